@@ -95,6 +95,7 @@ public enum Card_Type
     Skill,
     Build,
     Commander,
+    action = Solider,
 }
 public enum Card_atk_mod
 {

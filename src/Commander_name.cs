@@ -9,4 +9,5 @@ public enum Commander_name
     黄月英,
     邓艾,
     蔡文姬,
+    总理,
 }

@@ -59,7 +59,12 @@ public class GameData_manager : SigleManger_Mono<GameData_manager>
 
     void Update()
     {
-
+        // 开局后每 defaut_add_cd/defaut_add_Count 秒从仓储运 1 点粮草到战场（Count 越大越快）
+        if(is_Inite && Time.time - last_time >= defaut_add_cd / defaut_add_Count)
+        {
+            last_time = Time.time;
+            Defaut_Add_Cost();
+        }
     }
 
 

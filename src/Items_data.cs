@@ -16,5 +16,6 @@ public enum ItemType
     Generals,
     Soldier,
     Spell,
-    Building
+    Building,
+    无
 }

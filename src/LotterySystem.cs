@@ -220,7 +220,7 @@ public class LotterySystem : MonoBehaviour
     {
         // The count is incremented and saved before it is read, so the 10th and 20th draws in a
         // cycle are the ones that hit pity.
-        PersistentSingleton<ArchiveDataManager>.Instance.IncreaseCount_Lottery();
+        PersistentSingleton<ArchiveDataManager>.Instance.IncreaseCount_Lottery(1);
         PersistentSingleton<ArchiveDataManager>.Instance.SetData_AllLotteryCount();
 
         var count = PersistentSingleton<ArchiveDataManager>.Instance.GetCurrentCount_Lottery();

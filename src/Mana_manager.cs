@@ -347,7 +347,7 @@ public class Mana_manager : SigleManger_Mono<Mana_manager>
                 foreach (Card_Base card in SigleManger_Mono<Card_Manager>.Instance.Card_list)
                 {
                     // Passes only if every card in the deck is at least 传说 rarity.
-                    if (card.Rarity < Rarity.传说)
+                    if (card.Rarity < ItemRarity.Legendary)
                     {
                         is_pass = false;
                     }

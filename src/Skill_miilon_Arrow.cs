@@ -20,9 +20,9 @@ public class Skill_miilon_Arrow : Skill_Base
     public override void Inite_skill(Skill_Item_Data data)
     {
         base.Inite_skill(data);
-        // With value 600, time 3 and gap 0.5, this gives 600/3/0.5 = 400 per tick across 6 ticks,
-        // i.e. 2400 total, not 600.
-        Skill_attack = data.skill_value / Skill_Time / Damage_gap;
+        // The total is shared across the Skill_Time / Damage_gap ticks: with value 600, time 3 and
+        // gap 0.5, this gives 600*0.5/3 = 100 per tick across 6 ticks, i.e. 600 total.
+        Skill_attack = data.skill_value * Damage_gap / Skill_Time;
     }
 
     public override void Release_SKill(Vector2 place_pos, Card_Base owner)

@@ -59,11 +59,11 @@ public class Spwan_Manager : SigleManger_Mono<Spwan_Manager>
             var new_Base = new Data_Base(data.Data_base);
             // Each stat's Cur_Data_Lv selects its value from the level's table, so every stat tier
             // must be within that table's range.
-            new_Base.Speed.Value = lv_Data.speed_lv[new_Base.Speed.Cur_Data_Lv];
-            new_Base.Health_Value.Value = lv_Data.health_lv[new_Base.Health_Value.Cur_Data_Lv];
-            new_Base.Attack_Value.Value = lv_Data.Attack_lv[new_Base.Attack_Value.Cur_Data_Lv];
-            new_Base.Attack_CD.Value = lv_Data.AtkCD_lv[new_Base.Attack_CD.Cur_Data_Lv];
-            new_Base.Attack_Rage.Value = lv_Data.Atkrage_lv[new_Base.Attack_Rage.Cur_Data_Lv];
+            new_Base.Speed.Value = lv_Data.speed_lv[(int)new_Base.Speed.Cur_Data_Lv];
+            new_Base.Health_Value.Value = lv_Data.health_lv[(int)new_Base.Health_Value.Cur_Data_Lv];
+            new_Base.Attack_Value.Value = lv_Data.Attack_lv[(int)new_Base.Attack_Value.Cur_Data_Lv];
+            new_Base.Attack_CD.Value = lv_Data.AtkCD_lv[(int)new_Base.Attack_CD.Cur_Data_Lv];
+            new_Base.Attack_Rage.Value = lv_Data.Atkrage_lv[(int)new_Base.Attack_Rage.Cur_Data_Lv];
             enemy.Data_base = new_Base;
         }
     }

@@ -17,4 +17,5 @@ public enum UIType
 {
     指针,
     箭头,
+    主菜单_战斗,
 }

@@ -1,0 +1,43 @@
+// The title scene (build index 0) and the persistent managers that it holds.
+using UnityEngine;
+using UnityEngine.UI;
+using static SceneKit;
+
+public static class TitleScene
+{
+    public static void Build()
+    {
+        Obj("Main Camera").AddComponent<Camera>().tag = "MainCamera";
+
+        var archive = Obj("ArchiveDataManager").AddComponent<ArchiveDataManager>();
+        Set(archive, "itemAttributeList", Resources.Load<ItemAttributes>("Data/ItemAttributes"));
+        var data = Obj("DataManager").AddComponent<DataManager>();
+        data.room_Data = Resources.Load<Room_Data>("Data/Room_Data");
+        data.volume_BGM = 1;
+        data.volume_SFX = 1;
+        var audio = Obj("AudioManager");
+        var manager = audio.AddComponent<AudioManager>();
+        Set(manager, "audio_BGM", Audio(audio));
+        Set(manager, "bgmList", new AudioData[0]);
+        Set(manager, "sfxList", new System.Collections.Generic.List<AudioDataList>
+        {
+            new AudioDataList { sfxListName = "effects1", sfxListAudioData = new AudioData[0], audio = Audio(Obj("SFX", audio.transform)) },
+        });
+
+        var canvas = Obj("Canvas").transform;
+        var start = Obj("StartScene", canvas).AddComponent<StartScene>();
+        var newGame = Obj("new_game_obj", canvas, false);
+        start.new_game_obj = newGame;
+        start.new_game_txt = Text("new_game_txt", newGame.transform);
+        Button("Button_确定", newGame.transform, start, "DeletJosnData");
+        Set(start, "image_NewGame", Button("image_NewGame", canvas, start, "Open_newgame_txt").gameObject);
+        Set(start, "image_ContinueGame", Button("image_ContinueGame", canvas, start, "SwitchScene").gameObject);
+        Set(start, "image_ContinueGame_ZD", Obj("image_ContinueGame_ZD", canvas));
+        Set(start, "text_Vesion", Text("text_Vesion", canvas));
+        Set(start, "audioData", new AudioData { audioCliName = "title", audioClip = Clip("Audio/title"), volume = 1 });
+        Set(start, "slider_BGM", Slider("slider_BGM", canvas));
+        Set(start, "slider_SFX", Slider("slider_SFX", canvas));
+        Set(start, "button_SanLiang", Button("button_SanLiang", canvas, start, "SanLiang"));
+        Button("button_quit", canvas, start, "quit_game");
+    }
+}

@@ -1,0 +1,25 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Starts the game as the host does, on a fresh save folder, for each test.</summary>
+public static class TestHost
+{
+    public static void Boot(string save = null)
+    {
+        Engine.Reset();
+        SigleManger<EventManager>.instatnce.ClearEvent();
+        SigleManger<PoolManager>.instatnce.ClearPool();
+        Application.persistentDataPath = save ?? Directory.CreateTempSubdirectory("game").FullName;
+        Scenes.Start();
+    }
+
+    /// <summary>Runs host commands, one a line, as typed at the host.</summary>
+    public static void Run(params string[] lines)
+    {
+        foreach (var l in lines) Program.Run(l);
+    }
+}
