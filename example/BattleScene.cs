@@ -707,7 +707,9 @@ public static class BattleScene
         p.Card_Slot = slot;
         p.Commader_Icon = cmd.Commander_Icon.gameObject;
         p.Commander_Skill = cmd.Skill_Card.gameObject;
-        p.comd_trigger = Button("Comd_trigger", go.transform, active: false).gameObject;
+        var trigger = Button("Comd_trigger", go.transform, active: false);
+        trigger.onClick.AddPersistentListener(p, nameof(Teach_Panel.Complic_action), "Comd");
+        p.comd_trigger = trigger.gameObject;
         p.Teach_text = Text("Teach_text", go.transform);
         p.Teach_text.gameObject.SetActive(false);
         p.skip_text = Text("Skip_text", go.transform, "点击继续").gameObject;

@@ -9,7 +9,6 @@ using System.Reflection;
 using System.Runtime.CompilerServices;
 using UnityEngine;
 using UnityEngine.Events;
-using UnityEngine.UI;
 using static SceneKit;
 
 public static class BattleSkills
@@ -49,7 +48,6 @@ public static class BattleSkills
         elephant = ElephantPrefab();
         lightning = LightningPrefab();
         bigBoom = Engine.NewPrefab("BigBoom");
-        bigBoom.AddComponent<SpriteRenderer>();
 
         builds = new List<Character_Build_Base>
         {
@@ -97,7 +95,7 @@ public static class BattleSkills
     static void Skills(Skill_Manager manager)
     {
         var root = manager.transform;
-        manager.skill_list = new List<Skill_Base>();
+        manager.skill_list ??= new List<Skill_Base>();
         if (manager.skill_audio == null)
         {
             Audio(manager.gameObject);
@@ -136,7 +134,7 @@ public static class BattleSkills
         bolts.lightning_prefab = lightning;
         bolts.Skill_Duration = 3;
         bolts.Skill_Rage = 2.5f;
-        bolts.Linght_audio = Clip("Audio/Skill/雷击");
+        bolts.Linght_audio = Clip("Audio/Skill_雷击");
 
         var charge = Skill<Skill_ShiLuPoZhu>(root, Skill_name.势如破竹);
         charge.skill_Rage = 3;
@@ -169,14 +167,14 @@ public static class BattleSkills
         return skill;
     }
 
-    static Audio_Item Sound(string name) => new Audio_Item { auido_name = name, clip = Clip("Audio/Skill/" + name) };
+    /// <summary>A sound entry: its name and the (placeholder) clip at Audio/&lt;owner&gt;_&lt;name&gt;.</summary>
+    static Audio_Item Sound(string name, string owner = "Skill") => new Audio_Item { auido_name = name, clip = Clip("Audio/" + owner + "_" + name) };
 
     /// <summary>A thrown item: the cola and the chicken open their circle (particel) on landing, the noodles
     /// and the trotters only start their animator.</summary>
     static Coco_Prefab Coco(string name, bool circle)
     {
         var go = Engine.NewPrefab(name);
-        go.AddComponent<SpriteRenderer>();
         var coco = go.AddComponent<Coco_Prefab>();
         coco.anim = go.AddComponent<Animator>();
         coco.anim.enabled = false;
@@ -188,7 +186,6 @@ public static class BattleSkills
     static Elephant_logic ElephantPrefab()
     {
         var go = Engine.NewPrefab("Elephant");
-        go.AddComponent<SpriteRenderer>();
         var box = go.AddComponent<BoxCollider2D>();
         box.isTrigger = true;
         box.size = new Vector2(1.5f, 1.5f);
@@ -215,7 +212,6 @@ public static class BattleSkills
     {
         var go = Engine.NewPrefab(name);
         var a = Unity(go.AddComponent<Arrow>());
-        a.sprite = go.AddComponent<SpriteRenderer>();
         a.Speed = 1.5f;
         a.attack_size = 0.3f;
         return a;
@@ -238,7 +234,7 @@ public static class BattleSkills
         cmd.health.Owner_cmd = cmd;
         Audio(go);
         cmd.audio_play = go.AddComponent<Entity_Audio>();
-        cmd.audio_play.Audioitems = new List<Audio_Item> { Sound("skill"), Sound("death") };
+        cmd.audio_play.Audioitems = new List<Audio_Item> { Sound("skill", go.name), Sound("death", go.name) };
         cmd.anim = Animator(go.transform, "Model", cmd,
             new[] { (CharacterState.Attack, "Attack_Action"), (CharacterState.Die, "destroy_commder") }.Concat(extra).ToArray());
         return cmd;
@@ -301,7 +297,6 @@ public static class BattleSkills
         b.arrow = arrow;
         b.shoot_pos = Obj("shoot_pos", go.transform).transform;
         b.shoot_pos.localPosition = new Vector3(0, 1, 0);
-        b.shoot_pos_list = new List<Transform> { b.shoot_pos };
         return b;
     }
 
@@ -359,8 +354,7 @@ public static class BattleSkills
     // ---------------------------------------------------------------- player buildings
 
     /// <summary>A player building: its Character_Build_Base component with build_Item_Data.build_name (how
-    /// Spwan_Build finds it) and Data (read at init), Health owned by it, the collider, the sprite, and
-    /// Entity_Audio with its AudioSource.</summary>
+    /// Spwan_Build finds it) and Data (read at init), Health owned by it, the collider and the sprite.</summary>
     static T Build<T>(Build_name name, string tag) where T : Character_Build_Base
     {
         var go = Engine.NewPrefab("Build_" + name);
@@ -372,9 +366,6 @@ public static class BattleSkills
         b.Model_sprite = go.AddComponent<SpriteRenderer>();
         b.health = HealthOf(go);
         b.health.Owner = b;
-        Audio(go);
-        b.entity_audio = go.AddComponent<Entity_Audio>();
-        b.entity_audio.Audioitems = new List<Audio_Item> { Sound("init") };
         return b;
     }
 
@@ -387,10 +378,17 @@ public static class BattleSkills
         return b;
     }
 
+    /// <summary>A building that sends a unit every Spwan_time; the hall also plays its "init" sound.</summary>
     static T Spawner<T>(Build_name name) where T : Character_Build_Base
     {
         var b = Build<T>(name, "Build");
         Set(b, "Spwan_time", 8f);
+        if (b is Character_Hall_Build)
+        {
+            Audio(b.gameObject);
+            b.entity_audio = b.gameObject.AddComponent<Entity_Audio>();
+            b.entity_audio.Audioitems = new List<Audio_Item> { Sound("init", b.name) };
+        }
         return b;
     }
 

@@ -123,7 +123,7 @@ public static class MenuScene
         Set(lottery, "button_LotteryOne", one);
         Set(lottery, "button_LotteryFive", five);
         // The forced five-card draw of the tutorial sits on the tutorial overlay.
-        Set(lottery, "button_LotteryFive_Tutorial", Button("button_LotteryFive_Tutorial", menu.transform.parent.Find("panel_Tutorial")));
+        Set(lottery, "button_LotteryFive_Tutorial", Button("button_LotteryFive_Tutorial", canvas.Find("panel_Tutorial")));
         lottery.Get_Card_panel = Obj("Get_Card_panel", p, false);
         var mask = Obj("Get_Card_Mask", p, false);
         var unmask = mask.AddComponent<DelayCancleObjectActivate>();
@@ -142,10 +142,11 @@ public static class MenuScene
         Set(lottery, "button_Comfirmatin", confirm.gameObject);
         lottery.prizes = new List<ItemPrize>();
         Set(lottery, "fileAddress_Image", Art);
-        Set(lottery, "textUI_ItemImage_Name", "Image_卡牌");
+        Set(lottery, "textUI_ItemImage_Name", ArtChild);
         Set(lottery, "textUI_CurrentExperiencePoints", "Text_经验");
         Set(lottery, "prefab_ItemCard", FlipCard());
         Toggle(Button("Button_关闭抽卡", p, menu, "FristGameTutorial_Main"), panel, false);
+        Toggle(Button("Button_抽卡", canvas), panel, true);
     }
 
     /// <summary>The reveal card of a draw: back over front, then the rarity frame.</summary>
@@ -158,7 +159,7 @@ public static class MenuScene
         flip.front = Obj("front", t);
         flip.back = Obj("back", t);
         flip.text = Text("Text_遮罩", t);
-        Image("Image_卡牌", t);
+        Image(ArtChild, t);
         Text("Text_经验", t);
         Set(flip, "text_Level", Text("text_Level", flip.front.transform));
         Set(flip, "text_CardName", Text("text_CardName", flip.front.transform));
@@ -245,9 +246,10 @@ public static class MenuScene
         info.drag_Name = Text("drag_Name", d);
         info.drag_Cost = Text("drag_Cost", d);
         info.drag_sprite = Image("drag_sprite", d);
-        // A tap: pointer down then up on the tile opens its details.
+        // A tap: pointer down then up on the tile opens its details, and the card is no longer new.
         var tap = Button("AlreadyHave", t, info, "On_Point_Down");
         tap.onClick.AddPersistentListener(info, "On_Point_Up");
+        tap.onClick.AddPersistentListener(info, "Cancel_new");
         return tile;
     }
 

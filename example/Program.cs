@@ -79,7 +79,7 @@ public static class Program
         var card = n < hand.Count ? hand[n].card : slot.Skill_Card.gameObject.activeInHierarchy ? slot.skill.card : slot.commander.card;
         var cam = Camera.main;
         var go = card.gameObject;
-        Vector3 from = cam.WorldToScreenPoint(card.transform.position);
+        Vector3 from = card.transform.position; // the hand is a screen-space canvas
         Vector3 to = cam.WorldToScreenPoint(world);
         var data = new PointerEventData(null) { position = from, pressPosition = from };
         Engine.SetMouse(from);
@@ -109,7 +109,7 @@ public static class Program
             if (!string.IsNullOrEmpty(t.text)) sb.AppendLine($"  text {t.name}: {t.text}");
         foreach (var h in Engine.FindAll<Health>())
         {
-            int team = h.Owner != null ? h.Owner.Team : h.Owner_cmd != null ? 1 : 2;
+            int team = h.Owner != null ? h.Owner.Team : h.Owner_builds != null ? h.Owner_builds.Team : h.Owner_cmd != null ? 1 : 2;
             var pos = h.transform.position;
             sb.AppendLine($"  unit {h.name} team {team} at ({pos.x:0.0},{pos.y:0.0}) health {h.Cur_Health:0}/{h.Max_health:0}");
         }

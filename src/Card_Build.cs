@@ -15,8 +15,8 @@ public class Card_Build : Card_Base
         
         base.Card_Action(Place_pos);
 
-        // Built structures always go to team 1, the player.
-        SigleManger_Mono<Spwan_Manager>.Instance.Spwan_Build(Place_pos, BuildName, 1);
+        // Built structures always go to team 1, the player; a granary or farm plot starts its food rate.
+        (SigleManger_Mono<Spwan_Manager>.Instance.Spwan_Build(Place_pos, BuildName, 1) as Character_Stack_Build)?.Inite_Stack();
     }
 
 }

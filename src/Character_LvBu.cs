@@ -127,8 +127,8 @@ public class Character_LvBu : Character_Base
         }
         Rage_Attack();
         model.transform.localRotation = Quaternion.Euler(0, 0, 0);
-        // Always restores Team_1, whatever team this unit was set up with.
-        gameObject.layer = LayerMask.NameToLayer("Team_1");
+        // Back on its own team's layer.
+        gameObject.layer = LayerMask.NameToLayer("Team_" + Team);
         Change_State(state_name.find_Enemy);
     }
     public void Rage_Attack()

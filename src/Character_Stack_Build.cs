@@ -59,8 +59,8 @@ public class Character_Stack_Build : Character_Build_Base
         // This undoes the rate added in Inite_Stack, so add_Cost_Rate must not change while the
         // building is alive.
         SigleManger_Mono<GameData_manager>.Instance.Down_defaut_add_Count(add_Cost_Rate);
-        // Owner must be set before death, or this line throws.
-        Owner.Stack_list.Remove(this);
+        // Only 邓艾's plots have an Owner to leave; a plot or granary placed from a card has none.
+        Owner?.Stack_list.Remove(this);
         SigleManger_Mono<Spwan_Manager>.Instance.Update_solider_count(-1);
       
         Death_event();

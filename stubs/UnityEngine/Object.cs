@@ -19,8 +19,6 @@ namespace UnityEngine
         internal virtual string GetName() => m_Name;
         internal virtual void SetName(string value) => m_Name = value;
 
-        public int GetInstanceID() => id;
-
         internal static bool Alive(Object o) => !ReferenceEquals(o, null) && !o.destroyed;
         public static implicit operator bool(Object o) => Alive(o);
         public static bool operator ==(Object a, Object b)
@@ -34,7 +32,7 @@ namespace UnityEngine
         public override string ToString() => $"{name} ({GetType().FullName})";
 
         public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Clone(original, null, false);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Cloner.Clone(original, parent, true);
+        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Cloner.Clone(original, parent, parent != null);
 
         /// <summary>Destroys at the end of the current frame (or at Engine.Flush()).</summary>
         public static void Destroy(Object obj) => Engine.QueueDestroy(obj);
@@ -223,7 +221,6 @@ namespace UnityEngine
             set => m_LocalRotation = m_Parent == null ? value : m_Parent.rotation.Inverse * value;
         }
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
-        public Vector3 localEulerAngles { get => m_LocalRotation.eulerAngles; set => m_LocalRotation = Quaternion.Euler(value); }
         public Vector3 localScale { get => m_LocalScale; set => m_LocalScale = value; }
 
         public Vector3 right
@@ -241,6 +238,8 @@ namespace UnityEngine
         public void SetParent(Transform p) => SetParent(p, true);
         public void SetParent(Transform p, bool worldPositionStays)
         {
+            // A Transform replaced by a RectTransform (a UI component was added) hands over to its successor.
+            if (p is { destroyed: true } && Alive(p.m_GameObject)) p = p.m_GameObject.transform;
             if (ReferenceEquals(p, m_Parent)) return;
             for (var t = p; t != null; t = t.m_Parent) if (ReferenceEquals(t, this)) return; // no cycles
             Vector3 wp = position; Quaternion wr = rotation;

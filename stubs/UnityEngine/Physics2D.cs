@@ -41,7 +41,7 @@ namespace UnityEngine
 
     public class BoxCollider2D : Collider2D
     {
-        [SerializeField] Vector2 m_Size = Vector2.one;
+        [SerializeField] Vector2 m_Size = new Vector2(1, 1);
         public Vector2 size { get => m_Size; set => m_Size = value; }
 
         internal override bool HitsCircle(Vector2 c, float r) => CircleBox(c, r, Center, m_Size / 2);

@@ -7,7 +7,6 @@ namespace UnityEngine
 {
     public class Sprite : Object { }
     public class Texture : Object { }
-    public class Texture2D : Texture { }
 
     public class Shader : Object
     {
@@ -30,9 +29,6 @@ namespace UnityEngine
         public void SetColor(string name, Color value) => props[name] = value;
         public void SetTextureScale(int nameID, Vector2 value) => props["#" + nameID + "_scale"] = value;
         public float GetFloat(string name) => props.TryGetValue(name, out var v) ? System.Convert.ToSingle(v) : 0f;
-        public int GetInt(string name) => props.TryGetValue(name, out var v) ? System.Convert.ToInt32(v) : 0;
-        public Color GetColor(string name) => props.TryGetValue(name, out var v) && v is Color c ? c : default;
-        public Vector2 GetTextureScale(int nameID) => props.TryGetValue("#" + nameID + "_scale", out var v) ? (Vector2)v : Vector2.one;
     }
 
     public class Renderer : Component
@@ -82,11 +78,9 @@ namespace UnityEngine
         [SerializeField] AudioClip m_Clip;
         [SerializeField] float m_Volume = 1f;
         [SerializeField] bool m_Loop;
-        [SerializeField] bool m_Mute;
         public AudioClip clip { get => m_Clip; set => m_Clip = value; }
         public float volume { get => m_Volume; set => m_Volume = Mathf.Clamp01(value); }
         public bool loop { get => m_Loop; set => m_Loop = value; }
-        public bool mute { get => m_Mute; set => m_Mute = value; }
         public bool isPlaying { get; private set; }
         /// <summary>Every clip given to PlayOneShot, in order (stand-in only, for tests).</summary>
         public readonly List<AudioClip> oneShots = new List<AudioClip>();
@@ -99,20 +93,14 @@ namespace UnityEngine
         public void PlayOneShot(AudioClip clip, float volumeScale) { if (clip != null) oneShots.Add(clip); }
     }
 
-    /// <summary>Keeps parameters only; the last trigger set is in lastTrigger.</summary>
+    /// <summary>Keeps its bools; the last trigger set is in lastTrigger (stand-in only, for tests).</summary>
     public class Animator : Behaviour
     {
-        readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
+        readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
         public string lastTrigger { get; private set; }
-        public float speed { get; set; } = 1f;
-        public bool GetBool(string name) => parameters.TryGetValue(name, out var v) && v is bool b && b;
-        public void SetBool(string name, bool value) => parameters[name] = value;
-        public void SetFloat(string name, float value) => parameters[name] = value;
-        public float GetFloat(string name) => parameters.TryGetValue(name, out var v) && v is float f ? f : 0f;
-        public void SetInteger(string name, int value) => parameters[name] = value;
-        public int GetInteger(string name) => parameters.TryGetValue(name, out var v) && v is int i ? i : 0;
-        public void SetTrigger(string name) { parameters[name] = true; lastTrigger = name; }
-        public void ResetTrigger(string name) => parameters.Remove(name);
+        public bool GetBool(string name) => bools.TryGetValue(name, out var b) && b;
+        public void SetBool(string name, bool value) => bools[name] = value;
+        public void SetTrigger(string name) => lastTrigger = name;
     }
 
     /// <summary>An orthographic camera: world = position + (screen - screenCentre) * (2 * orthographicSize / pixelHeight).</summary>

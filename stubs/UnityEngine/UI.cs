@@ -99,12 +99,7 @@ namespace UnityEngine.EventSystems
 {
     public class UIBehaviour : MonoBehaviour { }
 
-    public class EventSystem : UIBehaviour
-    {
-        public static EventSystem current { get; set; }
-        void OnEnable() { if (current == null) current = this; }
-        void OnDisable() { if (current == this) current = null; }
-    }
+    public class EventSystem : UIBehaviour { }
 
     public class BaseEventData
     {
@@ -191,7 +186,6 @@ namespace UnityEngine.UI
         public SliderEvent onValueChanged { get => m_OnValueChanged; set => m_OnValueChanged = value; }
         /// <summary>Clamped to [minValue, maxValue]; onValueChanged fires only when the value changes.</summary>
         public virtual float value { get => m_Value; set => Set(value, true); }
-        public void SetValueWithoutNotify(float input) => Set(input, false);
 
         void Set(float v, bool notify)
         {

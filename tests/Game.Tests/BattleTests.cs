@@ -20,7 +20,6 @@ public class BattleTests
     static void Battle(string level = "武都", bool firstBattle = false, int food = 1000)
     {
         TestHost.Boot();
-        SigleManger<PoolManager>.instatnce.ClearPool();
         Save.SetBool_FristGame(!firstBattle);
         Save.SaveCount_Food(food);
         var data = DataManager.Instance;

@@ -151,14 +151,19 @@ public class MenuTests
     public void Job6_CollectionAndDeck()
     {
         Menu();
+        var data = ArchiveSystem.Load<ArchiveData>("ArchiveData.json");
+        data.itemAttributes[1].Is_new = true;   // 骑兵, as a level-up by a draw leaves it
+        ArchiveSystem.Save("ArchiveData.json", data);
         Click("Button_卡包");
         var tiles = Go("CardBagSystem/Panel_卡包/Content_Soldier").GetComponentsInChildren<CardInformation>();
         Assert.Equal(17, tiles.Length);
         Assert.Equal(new[] { "步兵", "骑兵", "弓兵" }, tiles.Take(3).Select(t => t.cardName));
         Assert.True(tiles[0].is_Active && !tiles[0].self_Mask.activeSelf && !tiles[3].is_Active);
 
+        Assert.True(tiles[1].new_point.activeSelf);
         tiles[1].transform.Find("AlreadyHave").GetComponent<Button>().OnPointerClick(null);
         Assert.Equal("骑兵", Text("InformationInterface_Soldier/m_name"));
+        Assert.False(tiles[1].new_point.activeSelf || Save.GetItemAttributeByName("骑兵").Is_new);
         Click("InformationInterface_Soldier/Button_确认");
         Click("InformationInterface_Soldier/Button_确认");
         Assert.Equal(new[] { "骑兵" }, Data.confirmCards.Select(c => c.Name));
@@ -173,6 +178,14 @@ public class MenuTests
         Assert.Equal(5, Data.confirmCards.Count);
         Assert.DoesNotContain(Data.confirmCards, c => c.Name == "骑兵");
 
+        // A long press lifts the tile's pen copy; released over the deck, it joins the deck.
+        Engine.SetMouse(Camera.main.WorldToScreenPoint(Go("Deck").transform.position));
+        tiles[0].On_Point_Down();
+        TestHost.Run("wait 0.3");
+        Assert.True(tiles[0].drag_Item.activeSelf);
+        tiles[0].On_Point_Up();
+        Assert.Equal("步兵", Data.confirmCards[5].Name);
+
         Click("CardBagSystem/Panel_卡包/Button_马超");
         Assert.Equal("马超", Text("InformationInterface_Generals/m_name"));
         Click("InformationInterface_Generals/Button_确认");
@@ -183,7 +196,7 @@ public class MenuTests
 
         // The deck is kept by the menu: coming back shows the same icons.
         TestHost.Run("call MainMenu.BackStartScene", "call StartScene.SwitchScene", "wait 0.1");
-        Assert.Equal(5, Go("Deck").GetComponentsInChildren<CardDeselect>().Length);
+        Assert.Equal(6, Go("Deck").GetComponentsInChildren<CardDeselect>().Length);
     }
 
     [Fact]

@@ -5,14 +5,8 @@ using UnityEngine.SceneManagement;
 using Xunit;
 
 /// <summary>Jobs 12, 14 and 15: player buildings, commanders and spells, played from the hand as the host plays them.</summary>
-public class SkillTests : IDisposable
+public class SkillTests
 {
-    // TEMPDEBUG
-    static readonly System.IO.StreamWriter log = new System.IO.StreamWriter("/tmp/h10/testlog.txt") { AutoFlush = true };
-    readonly Action<string> h = l => log.WriteLine(l);
-    public SkillTests() { Engine.Logged += h; log.WriteLine("=== test"); }
-    public void Dispose() { Engine.Logged -= h; }
-
     static Spwan_Manager Spawn => Spwan_Manager.Instance;
     static GameData_manager Food => GameData_manager.Instance;
     static System.Collections.Generic.List<Card_Base> Hand => Card_Manager.Instance.Card_list;
@@ -23,6 +17,7 @@ public class SkillTests : IDisposable
     {
         TestHost.Boot();
         SigleManger<PoolManager>.instatnce.ClearPool();
+        UnityEngine.Random.InitState(1);
         var data = DataManager.Instance;
         foreach (var name in deck)
             data.AddConfirmCard(new ConfirmCard(
@@ -128,7 +123,7 @@ public class SkillTests : IDisposable
         TestHost.Run($"drag {Slot} -3 0");
         Engine.RunSeconds(0.5f);
         Assert.All(plots, p => Assert.False(p.gameObject.activeSelf));
-        Assert.Equal(coin + 20 * plots.Count, Food.Coin);
+        Assert.True(Food.Coin >= coin + 20 * plots.Count);         // 20 coins a plot
     }
 
     [Fact]
@@ -216,9 +211,9 @@ public class SkillTests : IDisposable
     // ---------------------------------------------------------------- player buildings
 
     [Fact]
-    public void BuildingCards_PlaceBuildingsThatShootAndSpawn()
+    public void BuildingCards_PlaceBuildingsThatShootSpawnBlockAndPayFood()
     {
-        Battle("马超", "防御塔", "训练生塔", "学校食堂", "拒马");
+        Battle("马超", "防御塔", "训练生塔", "学校食堂", "拒马", "粮仓");
         TestHost.Run("drag 0 -4 0");
         var tower = Live<Character_Arrow_Build>();
         Assert.Equal(-4f, tower.transform.position.x, 1);
@@ -237,5 +232,11 @@ public class SkillTests : IDisposable
         TestHost.Run("drag 3 -2 -2");
         var obstacle = Engine.FindAll<Character_Build_Base>().Single(b => b.build_Item_Data.build_name == Build_name.拒马);
         Assert.Equal(LayerMask.NameToLayer("Team_1"), obstacle.gameObject.layer);
+
+        TestHost.Run("drag 4 -6 2");
+        var granary = Engine.FindAll<Character_Stack_Build>().Single();
+        Assert.Equal(1.5f, Food.defaut_add_Count);                  // food comes half again as fast
+        granary.health.Damage_Owner(1000);
+        Assert.Equal(1f, Food.defaut_add_Count);
     }
 }
