@@ -42,6 +42,8 @@ public static class Program
                 Drag(int.Parse(p[1]), new Vector2(float.Parse(p[2], CultureInfo.InvariantCulture), float.Parse(p[3], CultureInfo.InvariantCulture)));
                 break;
             case "key": Engine.PressKey(Enum.Parse<KeyCode>(p[1], true)); Engine.Step(); Engine.Flush(); break;
+            case "click": Named<UnityEngine.UI.Button>(p[1]).OnPointerClick(null); Engine.Flush(); Engine.Step(); break;
+            case "slide": Named<UnityEngine.UI.Slider>(p[1]).value = float.Parse(p[2], CultureInfo.InvariantCulture); Engine.Step(); break;
             case "show": Console.Write(Show()); break;
             default: Console.WriteLine("! unknown command: " + p[0]); break;
         }
@@ -61,6 +63,12 @@ public static class Program
         if (!method.IsStatic && self == null) throw new ArgumentException("no active " + type.Name);
         var values = method.GetParameters().Select((q, i) => Convert(args[i], q.ParameterType)).ToArray();
         return method.Invoke(self, values);
+    }
+
+    /// <summary>The first active component of T on an object of that name.</summary>
+    static T Named<T>(string name) where T : Component
+    {
+        return Engine.FindAll<T>().FirstOrDefault(c => c.name == name) ?? throw new ArgumentException("no active " + typeof(T).Name + " " + name);
     }
 
     static object Convert(string s, Type t)

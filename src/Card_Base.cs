@@ -116,16 +116,16 @@ public class Card_Base : MonoBehaviour
         {
             return;
         }
-        Change_value_cd.Add(value_name, Value);
-        // CD never goes below 1, but in that case the full Value is still stored, so removing it
-        // can leave CD higher than before, e.g. CD 3 minus 5 is clamped to 1, then adding 5 back
-        // gives 6.
+        // CD never goes below 1; the amount actually removed is stored, so removing it restores
+        // the CD it had, e.g. CD 3 minus 5 is clamped to 1, and adding 2 back gives 3.
         if (CD-Value>= 1)
         {
+            Change_value_cd.Add(value_name, Value);
             CD -= Value;
         }
         else
         {
+            Change_value_cd.Add(value_name, CD - 1);
             CD = 1;
         }
         card.Card_CD = CD;
@@ -143,10 +143,10 @@ public class Card_Base : MonoBehaviour
         }
         else
         {
-            // When clamped, a cost of 0 stays 0 and anything else becomes 1, and the new cost is
-            // stored as the delta rather than the amount actually removed.
+            // When clamped, a cost of 0 stays 0 and anything else becomes 1, and the amount
+            // actually removed is stored.
+            Change_value_Cost.Add(value_name, Cost == 0 ? 0 : Cost - 1);
             Cost = Cost == 0 ? 0 : 1;
-            Change_value_Cost.Add(value_name, Cost);
 
         }
 

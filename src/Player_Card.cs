@@ -202,7 +202,11 @@ public class Player_Card : MonoBehaviour, IPointerDownHandler, IBeginDragHandler
         }
         SigleManger_Mono<GameData_manager>.Instance.Reduce_Inside_Cost((int)Card_base.Cost);
         Card_base.Place_Card(place_pos);
-        StartCoroutine(Skill_cd());
+        // 出牌后卡牌可能被隐藏（指挥官卡换成技能卡），隐藏的卡不计冷却
+        if (gameObject.activeInHierarchy)
+        {
+            StartCoroutine(Skill_cd());
+        }
     }
 
     void End_drag()

@@ -194,7 +194,7 @@ public class Spwan_Manager : SigleManger_Mono<Spwan_Manager>
         }
     }
     /// <summary>
-    /// Buildings are not added to Active_Character or counted, so freezing and the field wipe do
+    /// Buildings are counted but not added to Active_Character, so freezing and the field wipe do
     /// not reach them through that list.
     /// </summary>
     public Character_Build_Base Spwan_Build(Vector2 spawn_pos, Build_name name, int Team)
@@ -217,6 +217,7 @@ public class Spwan_Manager : SigleManger_Mono<Spwan_Manager>
         newInstance.transform.position = spawn_pos;
 
         (newInstance as Character_Build_Base).Inite_character(Team, build, build_lv_data);
+        Update_solider_count(1);
 
         return newInstance as Character_Build_Base;
     }

@@ -61,7 +61,17 @@ namespace UnityEngine
             {
                 var p = base.CreateProperty(member, ms);
                 p.Readable = p.Writable = true;
+                // Unity writes a null string as "".
+                if (p.PropertyType == typeof(string)) p.ValueProvider = new EmptyString(p.ValueProvider);
                 return p;
+            }
+
+            sealed class EmptyString : IValueProvider
+            {
+                readonly IValueProvider inner;
+                public EmptyString(IValueProvider inner) => this.inner = inner;
+                public object GetValue(object target) => inner.GetValue(target) ?? "";
+                public void SetValue(object target, object value) => inner.SetValue(target, value);
             }
 
             protected override JsonObjectContract CreateObjectContract(Type t)
