@@ -118,9 +118,13 @@ public class BattleTests
         Assert.True(own.transform.position.x > x);
         Engine.RunSeconds(6);
         Assert.Contains(enemies, e => e.Is_dead);
+        // Each bar shows its unit's health and hides at full health.
+        var hurt = enemies.First(e => !e.Is_dead && e.health.Cur_Health < e.health.Max_health);
+        Assert.Equal(hurt.health.Cur_Health / hurt.health.Max_health, hurt.health.bar.fill.fillAmount, 3);
         // The dead went back to the pool and come out of it fresh.
         var again = Spawn.Spawn_Character_return(new Vector2(-6, 0), Character_Name.步兵, 1);
         Assert.Equal((again.health.Max_health, false), (again.health.Cur_Health, again.Is_dead));
+        Assert.False(again.health.bar.gameObject.activeSelf);
     }
 
     [Fact]

@@ -164,9 +164,14 @@ public class SkillTests
         Assert.Equal(0f, Hp(struck));                                // 300 a bolt
 
         var anywhere = Unit(8, -3);
+        var cam = Camare_Manager.Instance.transform;
+        var at = cam.position;
         TestHost.Run("drag 3 0 0");
-        Engine.RunSeconds(2);
+        Engine.RunSeconds(2.1f);
         Assert.Equal(0f, Hp(anywhere));                              // the nuke hits every unit
+        Assert.NotEqual(at, cam.position);                           // and shakes the camera
+        Engine.RunSeconds(1);
+        Assert.Equal(at, cam.position);
         Assert.True(Hand[3].card.Is_lock);
     }
 

@@ -11,6 +11,7 @@ public static class TestHost
     public static void Boot(string save = null)
     {
         Engine.Reset();
+        UnityEngine.Random.InitState(1);
         SigleManger<EventManager>.instatnce.ClearEvent();
         SigleManger<PoolManager>.instatnce.ClearPool();
         Application.persistentDataPath = save ?? Directory.CreateTempSubdirectory("game").FullName;
