@@ -636,8 +636,10 @@ public static class BattleScene
         var line = go.AddComponent<Line_manager>();
         line.Card_line = Add<LineRenderer>("Card_line", go.transform);
         line.Card_line.positionCount = 11;
-        line.line_material_red = new Material { name = "Line_red" };
-        line.line_material_green = new Material { name = "Line_green" };
+        // Line_manager shows line_material_green outside the zone and line_material_red inside it, so the
+        // scene holds the red material in the green-named field and the green one in the red-named field.
+        line.line_material_red = new Material { name = "Line_green" };
+        line.line_material_green = new Material { name = "Line_red" };
         line.Arrow_head = Obj("Arrow_head", go.transform);
         line.arrow_icon_green = Add<SpriteRenderer>("Arrow_green", line.Arrow_head.transform);
         line.arrow_icon_green.sprite = Sprite("UI/arrow_green");
@@ -698,7 +700,9 @@ public static class BattleScene
         p.panelName = Panel_name.Teach_panel;
         p.Mask = Image("Mask", go.transform, false).gameObject;
         p.obstacel_Mask = Image("Obstacle_mask", go.transform, false).gameObject;
-        p.Slider_tip = Image("Slider_tip", go.transform, false).gameObject;
+        // The swipe hint and the "点击继续" text take the player's swipe and tap.
+        p.Slider_tip = Button("Slider_tip", go.transform, active: false).gameObject;
+        p.Slider_tip.GetComponent<Button>().onClick.AddPersistentListener(p, nameof(Teach_Panel.Complic_action), "Slide");
         p.Arrow_tip = Image("Arrow_tip", go.transform, false).gameObject;
         p.Arrow_tip_2 = Image("Arrow_tip_2", go.transform, false).gameObject;
         p.Arrow_tip_2.transform.position = new Vector3(960, 300, 0);
@@ -713,6 +717,7 @@ public static class BattleScene
         p.Teach_text = Text("Teach_text", go.transform);
         p.Teach_text.gameObject.SetActive(false);
         p.skip_text = Text("Skip_text", go.transform, "点击继续").gameObject;
+        p.skip_text.AddComponent<Button>().onClick.AddPersistentListener(p, nameof(Teach_Panel.Complic_action), "Drag");
         p.skip_text.SetActive(false);
         return p;
     }

@@ -1,4 +1,4 @@
-// Commanders, spells and player buildings of the battle scene (issue 10): the commander prefabs that
+// Commanders, spells and player buildings of the battle scene: the commander prefabs that
 // Spwan_Manager loads by path, the prefabs the spells throw, the Skill_Manager's spell children and the
 // player buildings of Spwan_Manager.spwan_list_Builde, each with the components and serialized fields
 // its scripts read.

@@ -30,14 +30,21 @@ public static class TitleScene
         start.new_game_obj = newGame;
         start.new_game_txt = Text("new_game_txt", newGame.transform);
         Button("Button_确定", newGame.transform, start, "DeletJosnData");
-        Set(start, "image_NewGame", Button("image_NewGame", canvas, start, "Open_newgame_txt").gameObject);
-        Set(start, "image_ContinueGame", Button("image_ContinueGame", canvas, start, "SwitchScene").gameObject);
-        Set(start, "image_ContinueGame_ZD", Obj("image_ContinueGame_ZD", canvas));
+        Set(start, "image_NewGame", Labelled(Button("image_NewGame", canvas, start, "Open_newgame_txt").gameObject, "新游戏"));
+        Set(start, "image_ContinueGame", Labelled(Button("image_ContinueGame", canvas, start, "SwitchScene").gameObject, "继续游戏"));
+        Set(start, "image_ContinueGame_ZD", Labelled(Obj("image_ContinueGame_ZD", canvas), "继续游戏（无存档）"));
         Set(start, "text_Vesion", Text("text_Vesion", canvas));
         Set(start, "audioData", new AudioData { audioCliName = "title", audioClip = Clip("Audio/title"), volume = 1 });
         Set(start, "slider_BGM", Slider("slider_BGM", canvas));
         Set(start, "slider_SFX", Slider("slider_SFX", canvas));
         Set(start, "button_SanLiang", Button("button_SanLiang", canvas, start, "SanLiang"));
         Button("button_quit", canvas, start, "quit_game");
+    }
+
+    /// <summary>The button's caption, so that <c>show</c> tells which of them is shown.</summary>
+    static GameObject Labelled(GameObject button, string label)
+    {
+        Text(button.name, button.transform, label);
+        return button;
     }
 }
