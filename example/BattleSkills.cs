@@ -37,7 +37,6 @@ public static class BattleSkills
             [Commander_name.黄月英] = Huangyueying(),
             [Commander_name.邓艾] = DengAi(),
             [Commander_name.蔡文姬] = CaiWenJi(),
-            [Commander_name.总理] = Commander<Commander_Base>(Commander_name.总理),
         };
         foreach (var c in commanders) Engine.RegisterPrefab(CommanderPath(c.Key), c.Value.gameObject);
 

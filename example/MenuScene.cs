@@ -10,7 +10,7 @@ public static class MenuScene
     const string Art = "UI/Card_Image/";   // card art: this prefix + the card's imageID
     const string ArtChild = "Image_卡牌";    // the art child of a collection tile and a deck icon
 
-    static readonly string[] Generals = System.Enum.GetNames(typeof(Commander_name));
+    static readonly string[] Generals = { "马超", "甘宁", "郭嘉", "黄月英", "邓艾", "蔡文姬" };
     static readonly string[] Rarities = { "Common", "Rare", "Elite", "Legendary" };
 
     public static void Build()

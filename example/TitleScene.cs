@@ -15,21 +15,13 @@ public static class TitleScene
         data.room_Data = Resources.Load<Room_Data>("Data/Room_Data");
         data.volume_BGM = 1;
         data.volume_SFX = 1;
-        var audio = Obj("AudioManager");
-        var manager = audio.AddComponent<AudioManager>();
-        Set(manager, "audio_BGM", Audio(audio));
-        Set(manager, "bgmList", new AudioData[0]);
-        Set(manager, "sfxList", new System.Collections.Generic.List<AudioDataList>
-        {
-            new AudioDataList { sfxListName = "effects1", sfxListAudioData = new AudioData[0], audio = Audio(Obj("SFX", audio.transform)) },
-        });
 
         var canvas = Obj("Canvas").transform;
         var start = Obj("StartScene", canvas).AddComponent<StartScene>();
         var newGame = Obj("new_game_obj", canvas, false);
         start.new_game_obj = newGame;
         start.new_game_txt = Text("new_game_txt", newGame.transform);
-        Button("Button_确定", newGame.transform, start, "DeletJosnData");
+        Button("Button_确定", newGame.transform, start, "DeletJosnData").onClick.AddPersistentListener(start, "SwitchScene");
         Set(start, "image_NewGame", Labelled(Button("image_NewGame", canvas, start, "Open_newgame_txt").gameObject, "新游戏"));
         Set(start, "image_ContinueGame", Labelled(Button("image_ContinueGame", canvas, start, "SwitchScene").gameObject, "继续游戏"));
         Set(start, "image_ContinueGame_ZD", Labelled(Obj("image_ContinueGame_ZD", canvas), "继续游戏（无存档）"));
@@ -39,6 +31,16 @@ public static class TitleScene
         Set(start, "slider_SFX", Slider("slider_SFX", canvas));
         Set(start, "button_SanLiang", Button("button_SanLiang", canvas, start, "SanLiang"));
         Button("button_quit", canvas, start, "quit_game");
+
+        // After StartScene, so that its Start puts back the saved volume over the title music's own.
+        var audio = Obj("AudioManager");
+        var manager = audio.AddComponent<AudioManager>();
+        Set(manager, "audio_BGM", Audio(audio));
+        Set(manager, "bgmList", new AudioData[0]);
+        Set(manager, "sfxList", new System.Collections.Generic.List<AudioDataList>
+        {
+            new AudioDataList { sfxListName = "effects1", sfxListAudioData = new AudioData[0], audio = Audio(Obj("SFX", audio.transform)) },
+        });
     }
 
     /// <summary>The button's caption, so that <c>show</c> tells which of them is shown.</summary>

@@ -122,7 +122,7 @@ public class Mana_manager : SigleManger_Mono<Mana_manager>
         }
         SigleManger_Mono<Spwan_Manager>.Instance.Inite_spwan(room_info.Solider_LV);
         //卡牌
-        if (DataManager.Instance != null && DataManager.Instance.confirmCards != null && DataManager.Instance.confirmCards.Count>1)
+        if (DataManager.Instance != null && DataManager.Instance.confirmCards != null && DataManager.Instance.confirmCards.Count>0)
         {
             Confirm_card = DataManager.Instance.confirmCards;
             SigleManger_Mono<Card_Manager>.Instance.Inite_self(Confirm_card, DataManager.Instance.GetCommanderName());

@@ -227,13 +227,12 @@ public class BattleTests
         Battle(firstBattle: true);
         var cam = Camare_Manager.Instance.transform;
         Assert.Equal("滑动屏幕移动视角", Text("Teach_text"));
-        TestHost.Run("call Teach_Panel.Complic_action Slide", "wait 4");
+        TestHost.Run("click Slider_tip", "wait 4");
         Assert.Equal(4f, cam.position.x, 3);
         Assert.Equal("击破敌方大营即可获得胜利。", Text("Teach_text"));
-        TestHost.Run("wait 1", "call Teach_Panel.Complic_action Slide", "wait 8");
+        TestHost.Run("wait 1", "click Slider_tip", "wait 8");
         Assert.Equal(-4f, cam.position.x, 3);
-        TestHost.Run("call Teach_Panel.Complic_action Drag", "wait 1.5", "call Teach_Panel.Complic_action Comd",
-            "wait 1", "call Teach_Panel.Complic_action Comd");
+        TestHost.Run("click Skip_text", "wait 1.5", "click Comd_trigger", "wait 1", "click Comd_trigger");
         Assert.Null(Find<Teach_Panel>());
         Assert.True(Save.GetBool_FristGame());
         Assert.Equal(Card_Manager.Instance.Card_Slot.transform, Card_Manager.Instance.Card_list[0].transform.parent);
