@@ -79,6 +79,7 @@ public class SkillTests
     public void GuoJia_MakesSpellsCheaper_AndHisFireBurnsEnemiesInItsCircle()
     {
         Battle("郭嘉", "步兵", "可乐", "万剑齐发");
+        var costs = Hand.Select(c => c.Cost).ToArray();
         TestHost.Run($"drag {Slot} -3 0");
         Assert.IsType<Commander_Guojia>(Spawn.Cur_Commander);
         Assert.Equal(new[] { 3f, 1f, 1f }, Hand.Select(c => c.Cost));   // 运筹帷幄: spells -3, at least 1
@@ -88,6 +89,9 @@ public class SkillTests
         Engine.RunSeconds(1.5f);
         Assert.True(Hp(inside) < inside.health.Max_health);
         Assert.Equal(outside.health.Max_health, Hp(outside));
+        Spawn.Cur_Commander.health.Damage_Owner(9999);               // his fall gives back what was cut
+        Engine.RunSeconds(2);
+        Assert.Equal(costs, Hand.Select(c => c.Cost));
     }
 
     [Fact]
