@@ -128,6 +128,35 @@ public class BattleTests
     }
 
     [Fact]
+    public void Rules_AOneCardDeckIsDealtAsItIs()
+    {
+        TestHost.Boot();
+        var data = DataManager.Instance;
+        data.AddConfirmCard(new ConfirmCard(ItemType.Soldier, "骑兵", 1, 2, ItemRarity.Common));
+        data.name_Level = "武都";
+        data.SaveConfirmCards();
+        SceneManager.LoadScene(2);
+        Engine.RunSeconds(0.5f);
+        Assert.Equal(new[] { "骑兵" }, Card_Manager.Instance.Card_list.Select(c => c.card.Card_name_txt.text));
+    }
+
+    [Fact]
+    public void Rules_AnEnemyLvBuLandsBackOnItsOwnLayer()
+    {
+        Battle();
+        var lvbu = Spawn.Spawn_Character_return(new Vector2(2, 0), Character_Name.吕布, 2);
+        Spawn.Spawn_Character(new Vector2(-3, 0), Character_Name.步兵, 1);
+        bool left = false, wrong = false;
+        for (int i = 0; i < 600; i++)
+        {
+            Engine.Step();
+            left |= lvbu.gameObject.layer == LayerMask.NameToLayer("Default");   // in the air
+            wrong |= lvbu.gameObject.layer == LayerMask.NameToLayer("Team_1");
+        }
+        Assert.True(left && !wrong);
+    }
+
+    [Fact]
     public void Job12_TowersAndHallsShootEnemiesInRange()
     {
         Battle();
