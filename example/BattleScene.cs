@@ -525,8 +525,8 @@ public static class BattleScene
         spawn.Enemy_Items = new List<Charater_Item_Data>();
         foreach (var n in new[] { Character_Name.步兵, Character_Name.弓兵, Character_Name.骑兵 })
             spawn.Enemy_Items.Add(new Charater_Item_Data { name = n, Data_base = new Data_Base(), data_Adds = new List<Data_Add>() });
-        spawn.spwan_list_Builde = new List<Character_Build_Base>();
-        spawn.Spwan_Commander_list = new List<Commander_Base>();
+        spawn.spwan_list_Builde = BattleSkills.BuildPrefabs();
+        spawn.Spwan_Commander_list = BattleSkills.CommanderPrefabs();
         spawn.VFX_list = new List<VFX_Event_trigger>(vfx.Values);
         spawn.count_solider = Text("count_solider", ui);
 
@@ -585,7 +585,7 @@ public static class BattleScene
         panels.end_panel = EndPanel(panels.transform);
         Button("Button_pause", ui, pause, nameof(Pause_Panel.Open_panel));
 
-        BattleSkills.Build(root);
+        BattleSkills.Build(skills);
     }
 
     static Commander_Panel CommanderPanel(Transform parent)

@@ -69,21 +69,6 @@ public static class BattleSkills
     /// <summary>The commanders for Spwan_Manager.Spwan_Commander_list (Spawn_Commander needs it non-empty).</summary>
     public static List<Commander_Base> CommanderPrefabs() => commanders.Values.ToList();
 
-    /// <summary>Adds the spells to the battle scene as children of its Skill_Manager (made under sceneRoot when the
-    /// scene has none), and gives Spwan_Manager the player buildings and the commanders when its lists are empty.
-    /// The commander slot (Commander_Panel, its Card_Commander and the Commander_Skill_cmd with the skill card) is
-    /// BattleScene's.</summary>
-    public static void Build(Transform sceneRoot)
-    {
-        var spawner = Engine.FindAll<Spwan_Manager>(true).FirstOrDefault();
-        if (spawner != null)
-        {
-            if (spawner.spwan_list_Builde == null || spawner.spwan_list_Builde.Count == 0) spawner.spwan_list_Builde = BuildPrefabs();
-            if (spawner.Spwan_Commander_list == null || spawner.Spwan_Commander_list.Count == 0) spawner.Spwan_Commander_list = CommanderPrefabs();
-        }
-        Skills(Engine.FindAll<Skill_Manager>(true).FirstOrDefault() ?? Add<Skill_Manager>("Skill_Manager", sceneRoot));
-    }
-
     // ---------------------------------------------------------------- spells
 
     /// <summary>The names Skill_Manager.skill_audio plays: the fixed names of the scripts and each spell's own sound
@@ -91,16 +76,11 @@ public static class BattleSkills
     static readonly string[] SkillSounds =
         new[] { "cost", "coin", "马超", "甘宁", "郭嘉", "黄月英", "邓艾", "蔡文姬" }.Concat(Enum.GetNames(typeof(Skill_name))).ToArray();
 
-    static void Skills(Skill_Manager manager)
+    /// <summary>Adds the spells to the battle scene as children of its Skill_Manager.</summary>
+    public static void Build(Skill_Manager manager)
     {
         var root = manager.transform;
-        manager.skill_list ??= new List<Skill_Base>();
-        if (manager.skill_audio == null)
-        {
-            Audio(manager.gameObject);
-            manager.skill_audio = manager.gameObject.AddComponent<Entity_Audio>();
-        }
-        var items = manager.skill_audio.Audioitems ??= new List<Audio_Item>();
+        var items = manager.skill_audio.Audioitems;
         foreach (var n in SkillSounds)
             if (!items.Exists(i => i.auido_name == n)) items.Add(Sound(n));
 
