@@ -50,7 +50,7 @@ public static class BattleScene
         return e;
     }
 
-    static Health NewHealth(GameObject go, Transform barParent, float barHeight)
+    internal static Health NewHealth(GameObject go, Transform barParent, float barHeight)
     {
         var h = go.AddComponent<Health>();
         h.dead_event = Event();
@@ -64,7 +64,7 @@ public static class BattleScene
         return h;
     }
 
-    static Entity_Audio NewAudio(GameObject go, string owner, params string[] names)
+    internal static Entity_Audio NewAudio(GameObject go, string owner, params string[] names)
     {
         var source = go.AddComponent<AudioSource>();
         var a = go.AddComponent<Entity_Audio>();
@@ -102,15 +102,15 @@ public static class BattleScene
         return s;
     }
 
-    static Arrow ArrowPrefab()
+    internal static Arrow ArrowPrefab(string name = "Arrow", float attackSize = 0.4f)
     {
-        var go = Engine.NewPrefab("Arrow");
+        var go = Engine.NewPrefab(name);
         var a = go.AddComponent<Arrow>();
         a.Model = Obj("Model", go.transform);
         a.sprite = a.Model.AddComponent<SpriteRenderer>();
         a.sprite.sprite = Sprite("Character/Arrow");
         a.Speed = 1.5f;
-        a.attack_size = 0.4f;
+        a.attack_size = attackSize;
         return a;
     }
 

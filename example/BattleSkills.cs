@@ -28,7 +28,7 @@ public static class BattleSkills
     /// <summary>Registers the prefabs that the commanders, spells and player buildings load by path.</summary>
     public static void RegisterPrefabs()
     {
-        arrow = ArrowPrefab("Arrow_build");
+        arrow = BattleScene.ArrowPrefab("Arrow_build", 0.3f);
         commanders = new Dictionary<Commander_name, Commander_Base>
         {
             [Commander_name.马超] = MaChao(),
@@ -186,16 +186,6 @@ public static class BattleSkills
         return logic;
     }
 
-    /// <summary>An arrow (commander's and towers'): flies 1/Speed seconds and hits within attack_size.</summary>
-    static Arrow ArrowPrefab(string name)
-    {
-        var go = Engine.NewPrefab(name);
-        var a = Unity(go.AddComponent<Arrow>());
-        a.Speed = 1.5f;
-        a.attack_size = 0.3f;
-        return a;
-    }
-
     // ---------------------------------------------------------------- commanders
 
     /// <summary>A commander: its component, Health (Owner_cmd, bar), the body collider, Entity_Audio with its
@@ -209,11 +199,9 @@ public static class BattleSkills
         cmd.find_enemy_range = 4;
         cmd.circleCollider = go.AddComponent<CircleCollider2D>();
         cmd.circleCollider.radius = 0.44f;
-        cmd.health = HealthOf(go);
+        cmd.health = BattleScene.NewHealth(go, go.transform, 0.7f);
         cmd.health.Owner_cmd = cmd;
-        Audio(go);
-        cmd.audio_play = go.AddComponent<Entity_Audio>();
-        cmd.audio_play.Audioitems = new List<Audio_Item> { Sound("skill", go.name), Sound("death", go.name) };
+        cmd.audio_play = BattleScene.NewAudio(go, go.name, "skill", "death");
         cmd.anim = Animator(go.transform, "Model", cmd,
             new[] { (CharacterState.Attack, "Attack_Action"), (CharacterState.Die, "destroy_commder") }.Concat(extra).ToArray());
         return cmd;
@@ -251,7 +239,7 @@ public static class BattleSkills
     static Commander_Huangyueying Huangyueying()
     {
         var c = Commander<Commander_Huangyueying>(Commander_name.黄月英);
-        c.arrow = ArrowPrefab("Arrow_黄月英");
+        c.arrow = BattleScene.ArrowPrefab("Arrow_黄月英", 0.3f);
         c.hide_rage = 1.5f;
         c.Car_Data = new cmd_Data { damage = 80, attack_cd = 2, attack_rage = 1.5f, speed = 1, health = 1000 };
         c.Car_anim = Animator(c.transform, "Car", c, (CharacterState.Attack, "Car_Attack_Action"), (CharacterState.Die, null));
@@ -268,7 +256,7 @@ public static class BattleSkills
         go.tag = "Build";
         var b = Unity(go.AddComponent<Characher_Defand_Build>());
         go.AddComponent<CircleCollider2D>().radius = 0.5f;
-        b.health = HealthOf(go);
+        b.health = BattleScene.NewHealth(go, go.transform, 0.9f);
         b.health.Owner_builds = b;
         b.Model_sprite = go.AddComponent<SpriteRenderer>();
         b.Team_1_sprite = Sprite("Build/防御塔_1");
@@ -320,16 +308,6 @@ public static class BattleSkills
         return s;
     }
 
-    /// <summary>Health with its bar (a child whose fill image shows the fraction).</summary>
-    static Health HealthOf(GameObject go)
-    {
-        var h = Unity(go.AddComponent<Health>());
-        var bar = Add<character_healthBar>("HealthBar", go.transform, false);
-        bar.fill = Image("fill", bar.transform);
-        h.bar = bar;
-        return h;
-    }
-
     // ---------------------------------------------------------------- player buildings
 
     /// <summary>A player building: its Character_Build_Base component with build_Item_Data.build_name (how
@@ -343,7 +321,7 @@ public static class BattleSkills
         b.circleCollider2D = go.AddComponent<CircleCollider2D>();
         b.circleCollider2D.radius = 0.5f;
         b.Model_sprite = go.AddComponent<SpriteRenderer>();
-        b.health = HealthOf(go);
+        b.health = BattleScene.NewHealth(go, go.transform, 0.9f);
         b.health.Owner = b;
         return b;
     }
@@ -364,9 +342,7 @@ public static class BattleSkills
         Set(b, "Spwan_time", 8f);
         if (b is Character_Hall_Build)
         {
-            Audio(b.gameObject);
-            b.entity_audio = b.gameObject.AddComponent<Entity_Audio>();
-            b.entity_audio.Audioitems = new List<Audio_Item> { Sound("init", b.name) };
+            b.entity_audio = BattleScene.NewAudio(b.gameObject, b.name, "init");
         }
         return b;
     }

@@ -16,8 +16,6 @@ public class SkillTests
     static void Battle(string general, params string[] deck)
     {
         TestHost.Boot();
-        SigleManger<PoolManager>.instatnce.ClearPool();
-        UnityEngine.Random.InitState(1);
         var data = DataManager.Instance;
         foreach (var name in deck)
             data.AddConfirmCard(new ConfirmCard(
