@@ -62,15 +62,7 @@ public class Entity_Audio : MonoBehaviour
     /// </summary>
     public void Play_Auido_once(string name)
     {
-        AudioClip clip = Find_clip(name);
-        if (clip == null || (audiosource.isPlaying && audiosource.clip == clip))
-        {
-            return;
-        }
-        audiosource.clip = clip;
-        audiosource.loop = false;
-        audiosource.volume = SFX_Volum();
-        audiosource.Play();
+        Play_if_idle(Find_clip(name), false);
     }
 
     /// <summary>
@@ -87,12 +79,18 @@ public class Entity_Audio : MonoBehaviour
     /// </summary>
     public void Play_loop_audio()
     {
-        if (loop_clip == null || (audiosource.isPlaying && audiosource.clip == loop_clip))
+        Play_if_idle(loop_clip, is_loop);
+    }
+
+    //这段声音没在播放时才开始播放
+    void Play_if_idle(AudioClip clip, bool loop)
+    {
+        if (clip == null || (audiosource.isPlaying && audiosource.clip == clip))
         {
             return;
         }
-        audiosource.clip = loop_clip;
-        audiosource.loop = is_loop;
+        audiosource.clip = clip;
+        audiosource.loop = loop;
         audiosource.volume = SFX_Volum();
         audiosource.Play();
     }
