@@ -2,6 +2,7 @@
 // code as Unity's editor would lay them out: both bases with their buildings, a unit prefab for every
 // Character_Name, arrows, bullets and pooled effects, the hand cards and the panels.
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
@@ -9,9 +10,6 @@ using static SceneKit;
 
 public static class BattleScene
 {
-    /// <summary>The enemy base layouts Room_Info.Build_type may name (Team_build_enemy_&lt;n&gt;).</summary>
-    public const int EnemyBuildTypes = 4;
-
     // Prefabs that the scene references directly (made again on every RegisterPrefabs).
     static Dictionary<Character_Name, Character_Base> units;
     static Dictionary<vxf_name, VFX_Event_trigger> vfx;
@@ -30,7 +28,8 @@ public static class BattleScene
         showCard = ShowCardPrefab();
 
         Engine.RegisterPrefab("Build/Team_build", BasePrefab("Team_build", false, 0));
-        for (int n = 0; n < EnemyBuildTypes; n++)
+        // The enemy base layouts that Room_Data's rooms name by Build_type.
+        foreach (int n in Resources.Load<Room_Data>("Data/Room_Data").room_Info_list.Select(r => r.Build_type).Distinct())
             Engine.RegisterPrefab("Build/Enemy_Build_Type/Team_build_enemy_" + n, BasePrefab("Team_build_enemy_" + n, true, n));
 
         Engine.RegisterPrefab("UI/Card/Card_Soilder", CardPrefab<Card_Solider>("Card_Soilder").gameObject);
@@ -42,20 +41,9 @@ public static class BattleScene
         BattleSkills.RegisterPrefabs();
     }
 
-    /// <summary>An event as Unity serializes one: never null.</summary>
-    static UnityEvent Event(Object target = null, string method = null)
-    {
-        var e = new UnityEvent();
-        if (target != null) e.AddPersistentListener(target, method);
-        return e;
-    }
-
     internal static Health NewHealth(GameObject go, Transform barParent, float barHeight)
     {
         var h = go.AddComponent<Health>();
-        h.dead_event = Event();
-        h.Hurt_event = Event();
-        h.buff_list = new List<string>();
         var barGo = Obj("HealthBar", barParent);
         barGo.transform.localPosition = new Vector3(0, barHeight, 0);
         var bar = barGo.AddComponent<character_healthBar>();
@@ -69,36 +57,36 @@ public static class BattleScene
         var source = go.AddComponent<AudioSource>();
         var a = go.AddComponent<Entity_Audio>();
         a.audiosource = source;
-        a.Audioitems = new List<Audio_Item>();
         foreach (var n in names) a.Audioitems.Add(new Audio_Item { auido_name = n, clip = Clip("Audio/" + owner + "_" + n) });
         return a;
     }
 
-    /// <summary>One state's sprite sheet under a CharacterAnimator: 4 frames at 8 per second.</summary>
-    static SpriteSheetAnimator_SSS Sheet(CharacterAnimator ca, CharacterState state, string art, bool loop,
-        Object target = null, string method = null, bool backToIdle = false)
+    /// <summary>One state's sprite sheet on a new child of parent with its art, listed under ca if any: frames cells at
+    /// fps, calling target.method on eventFrame; an attack, or a sheet that goes back to Idle, raises attack end when done.</summary>
+    internal static SpriteSheetAnimator_SSS Sheet(Transform parent, CharacterAnimator ca, CharacterState state, string art, bool loop,
+        Object target = null, string method = null, bool backToIdle = false, int frames = 4, int fps = 8, int eventFrame = 2)
     {
-        var go = Obj(state.ToString(), ca.transform);
+        var go = Obj(state.ToString(), parent);
         go.AddComponent<SpriteRenderer>().sprite = Sprite(art + "/" + state);
         var s = go.AddComponent<SpriteSheetAnimator_SSS>();
-        s.columns = 4;
+        s.columns = frames;
         s.rows = 1;
-        s.framesPerSecond = 8;
+        s.framesPerSecond = fps;
         s.is_loop = loop;
-        s.is_attack = !loop && state != CharacterState.Die;
+        s.is_attack = state == CharacterState.Attack || backToIdle;
         s.characterAnimator = ca;
-        s.anim_event = Event(target, method);
         if (target != null)
         {
+            s.anim_event.AddPersistentListener(target, method);
             Set(s, "canTriggerEvent", true);
-            s.Event_Frame = 2;
+            s.Event_Frame = eventFrame;
         }
         if (backToIdle)
         {
             s.Is_Crow_state = true;
             s.Crow_state = CharacterState.Idle;
         }
-        ca.state_sprites.Add(new State_unit { state_sprite = s, state_name = state });
+        ca?.state_sprites.Add(new State_unit { state_sprite = s, state_name = state });
         return s;
     }
 
@@ -127,18 +115,11 @@ public static class BattleScene
     static VFX_Event_trigger VfxPrefab(vxf_name name)
     {
         var go = Engine.NewPrefab(name.ToString());
-        go.AddComponent<SpriteRenderer>().sprite = Sprite("VFX/" + name);
-        var s = go.AddComponent<SpriteSheetAnimator_SSS>();
-        s.columns = 4;
-        s.rows = 1;
-        s.framesPerSecond = 8;
-        s.anim_event = Event();
         var v = go.AddComponent<VFX_Event_trigger>();
-        v.anim = s;
+        v.anim = Sheet(go.transform, null, CharacterState.Idle, "VFX/" + name, false);
         v.vxf_Name = name;
         v.Is_Time = true;
         v.Duration_time = 0.5f;
-        v.inite_event = Event();
         return v;
     }
 
@@ -233,7 +214,6 @@ public static class BattleScene
                 break;
             case Character_Name.孙悟空:
                 var monkey = go.AddComponent<Character_Monkey_King>();
-                monkey.Attack_event = Event();
                 c = monkey;
                 break;
             case Character_Name.林黛玉:
@@ -257,7 +237,7 @@ public static class BattleScene
                 break;
         }
         go.tag = tag;
-        c.Data = new Charater_Item_Data { name = name, Data_base = new Data_Base(), data_Adds = new List<Data_Add>() };
+        c.Data.name = name;
         c.find_enemy_range = 3;
         c.attack_size = 0.4f;
         c.Hid_rage = 0.3f;
@@ -270,46 +250,44 @@ public static class BattleScene
         c.entity_audio = NewAudio(go, name.ToString(), sounds);
 
         var ca = Add<CharacterAnimator>("Anim", go.transform);
-        ca.state_sprites = new List<State_unit>();
-        ca.attack_end = Event();
         c.anim = ca;
-        Sheet(ca, CharacterState.Idle, art, true);
-        Sheet(ca, CharacterState.Walk, art, true);
-        Sheet(ca, CharacterState.Die, art, false);
+        Sheet(ca.transform, ca, CharacterState.Idle, art, true);
+        Sheet(ca.transform, ca, CharacterState.Walk, art, true);
+        Sheet(ca.transform, ca, CharacterState.Die, art, false);
         switch (c)
         {
             case Character_Shoot s:
-                Sheet(ca, CharacterState.Attack, art, false, s, nameof(Character_Shoot.shoot_Attack_Action));
+                Sheet(ca.transform, ca, CharacterState.Attack, art, false, s, nameof(Character_Shoot.shoot_Attack_Action));
                 break;
             case Character_Solider s:
-                Sheet(ca, CharacterState.Attack, art, false, s, nameof(Character_Base.Attack_Action));
-                Sheet(ca, CharacterState.Skill, art, false, s, nameof(Character_Solider.Shoot_Action), true);
+                Sheet(ca.transform, ca, CharacterState.Attack, art, false, s, nameof(Character_Base.Attack_Action));
+                Sheet(ca.transform, ca, CharacterState.Skill, art, false, s, nameof(Character_Solider.Shoot_Action), true);
                 break;
             case Character_LinDaiYu s:
-                Sheet(ca, CharacterState.Attack, art, false, s, nameof(Character_Base.Attack_Action));
-                Sheet(ca, CharacterState.Skill, art, false, s, nameof(Character_LinDaiYu.Shoot_Action), true);
+                Sheet(ca.transform, ca, CharacterState.Attack, art, false, s, nameof(Character_Base.Attack_Action));
+                Sheet(ca.transform, ca, CharacterState.Skill, art, false, s, nameof(Character_LinDaiYu.Shoot_Action), true);
                 break;
             case Character_AoTouMan s:
-                Sheet(ca, CharacterState.Attack, art, false, s, nameof(Character_Base.Attack_Action));
-                Sheet(ca, CharacterState.Skill, art, true);
-                Sheet(ca, CharacterState.Run, art, true);
+                Sheet(ca.transform, ca, CharacterState.Attack, art, false, s, nameof(Character_Base.Attack_Action));
+                Sheet(ca.transform, ca, CharacterState.Skill, art, true);
+                Sheet(ca.transform, ca, CharacterState.Run, art, true);
                 break;
             case Character_LvBu s:
                 s.model = ca.gameObject;
-                Sheet(ca, CharacterState.Attack, art, false, s, nameof(Character_Base.Attack_Action));
-                Sheet(ca, CharacterState.Skill, art, true);
+                Sheet(ca.transform, ca, CharacterState.Attack, art, false, s, nameof(Character_Base.Attack_Action));
+                Sheet(ca.transform, ca, CharacterState.Skill, art, true);
                 break;
             default:
-                Sheet(ca, CharacterState.Attack, art, false, c, nameof(Character_Base.Attack_Action));
+                Sheet(ca.transform, ca, CharacterState.Attack, art, false, c, nameof(Character_Base.Attack_Action));
                 break;
         }
         return c;
     }
 
-    /// <summary>One building of a base: its Enemy_Build_Base kind, Health, collider, art and arrow.</summary>
-    static T Building<T>(Transform parent, string name, Build_name role, Vector2 local, float radius) where T : Enemy_Build_Base
+    /// <summary>One building of a base (or a prefab, without parent): its Enemy_Build_Base kind, Health, collider, art and arrow.</summary>
+    internal static T Building<T>(Transform parent, string name, Build_name role, Vector2 local, float radius) where T : Enemy_Build_Base
     {
-        var go = Obj(name, parent);
+        var go = parent != null ? Obj(name, parent) : Engine.NewPrefab(name);
         go.tag = "Build";
         go.transform.localPosition = local;
         var b = go.AddComponent<T>();
@@ -321,11 +299,9 @@ public static class BattleScene
         col.radius = radius;
         b.health = NewHealth(go, go.transform, radius + 0.4f);
         b.health.Owner_builds = b;
-        b.attack_event = Event();
         b.arrow = arrow;
         b.shoot_pos = Obj("shoot_pos", go.transform).transform;
         b.shoot_pos.localPosition = new Vector3(0, radius, 0);
-        b.shoot_pos_list = new List<Transform>();
         return b;
     }
 
@@ -351,12 +327,9 @@ public static class BattleScene
             team = e;
         }
         else team = go.AddComponent<Team_Build>();
-        team.All_Build_list = new List<Enemy_Build_Base>();
-        team.defand_Build_list = new List<Enemy_Build_Base>();
 
         var hall = Building<Character_Main_Build>(go.transform, "Hall", Build_name.主城, Vector2.zero, 0.8f);
         hall.Arrow_Count = 3;
-        hall.anim = new List<CharacterAnimator>();
         for (int i = 0; i < 3; i++)
         {
             var p = Obj("shoot_pos_" + i, hall.transform).transform;
@@ -392,7 +365,6 @@ public static class BattleScene
         var c = go.AddComponent<T>();
         var p = go.AddComponent<Player_Card>();
         c.card = p;
-        if (c is Card_Solider s) s.add_data = new Data_Add { data_Name = "" };
         p.Card_image = Image("Card_image", go.transform);
         p.Card_name_txt = Text("Card_name", go.transform);
         p.Cost_txt = Text("Cost", go.transform);
@@ -432,10 +404,8 @@ public static class BattleScene
         var stars = Add<CardRarityStarShow>("Stars", go.transform);
         for (int i = 0; i < 4; i++) Image("Star_" + i, stars.transform);
         Set(info, "cardRarityStarShow", stars);
-        info.atk_mod_icon = new List<GameObject>();
         foreach (Card_atk_mod m in System.Enum.GetValues(typeof(Card_atk_mod)))
             info.atk_mod_icon.Add(Image(m.ToString(), go.transform, false).gameObject);
-        info.Commander_Skills = new List<GameObject>();
         if (type == Card_Type.Commander)
         {
             var portrait = Obj("Image_副将图像", go.transform);
@@ -508,21 +478,17 @@ public static class BattleScene
         var p2 = Obj("Team_2_point", battal.transform).transform;
         p2.position = new Vector3(11, -0.5f, 0);
         battal.Main_build_poing = new[] { p1, p2 };
-        battal.team_Builds = new List<Team_Build>();
 
         var gameData = Add<GameData_manager>("GameData_manager", root);
         gameData.erro_audio = Clip("Audio/error");
 
         // Spwan_Manager: a unit prefab per Character_Name for both sides, the enemy roster, the effects.
         var spawn = Add<Spwan_Manager>("Spwan_Manager", root);
-        spawn.spwan_list_Solider = new List<Character_Base>();
-        spawn.spwan_list_Solider_enemy = new List<Character_Base>();
         foreach (Character_Name n in System.Enum.GetValues(typeof(Character_Name)))
         {
             spawn.spwan_list_Solider.Add(units[n]);
             spawn.spwan_list_Solider_enemy.Add(units[n]);
         }
-        spawn.Enemy_Items = new List<Charater_Item_Data>();
         foreach (var n in new[] { Character_Name.步兵, Character_Name.弓兵, Character_Name.骑兵 })
             spawn.Enemy_Items.Add(new Charater_Item_Data { name = n, Data_base = new Data_Base(), data_Adds = new List<Data_Add>() });
         spawn.spwan_list_Builde = BattleSkills.BuildPrefabs();
@@ -532,7 +498,6 @@ public static class BattleScene
 
         // Skill_Manager: the spells are its children (BattleSkills); its audio plays the buildings' sounds.
         var skills = Add<Skill_Manager>("Skill_Manager", root);
-        skills.skill_list = new List<Skill_Base>();
         skills.skill_audio = NewAudio(skills.gameObject, "skill", "coin", "cost");
 
         // Audio_Manager: battle music and UI effects.
@@ -557,7 +522,6 @@ public static class BattleScene
         slot.transform.position = new Vector3(960, 120, 0);
         var cards = Add<Card_Manager>("Card_Manager", root);
         cards.Card_Slot = slot;
-        cards.Card_list = new List<Card_Base>();
         cards.test_list = new List<ConfirmCard>
         {
             new ConfirmCard(ItemType.Soldier, "步兵", 1, 1, ItemRarity.Common),
@@ -575,7 +539,6 @@ public static class BattleScene
 
         // The pause button and the panels.
         var panels = Add<Panel_manager>("Panel_manager", canvas);
-        panels.panel_list = new List<Panel_Base>();
         var win = WinPanel(panels.transform);
         var over = OverPanel(panels.transform);
         var pause = PausePanel(panels.transform);

@@ -5,8 +5,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
-using System.Runtime.CompilerServices;
 using UnityEngine;
 using UnityEngine.Events;
 using static SceneKit;
@@ -139,7 +137,7 @@ public static class BattleSkills
     /// scene) and the Entity_Audio that Skill_Base.Inite_skill adds that sound to.</summary>
     static T Skill<T>(Transform manager, Skill_name name) where T : Skill_Base
     {
-        var skill = Unity(Add<T>("Skill_" + name, manager));
+        var skill = Add<T>("Skill_" + name, manager);
         skill.skill_name = name;
         skill.skill_audio = Sound(name.ToString());
         skill.gameObject.AddComponent<Entity_Audio>();
@@ -178,11 +176,10 @@ public static class BattleSkills
         var go = Engine.NewPrefab("Lightning");
         var logic = go.AddComponent<Lightning_logic>();
         var sheet = Obj("Lightning_anim", go.transform);
-        sheet.AddComponent<SpriteRenderer>();
         var events = sheet.AddComponent<Lighyning_anim_event>();
         events.owner = logic;
-        Sheet(sheet, null, 8, false, 3, events, "attack_event");
-        Sheet(sheet, null, 8, false, 7, events, "end_event");
+        BattleScene.Sheet(sheet.transform, null, CharacterState.Skill, "VFX/Lightning", false, events, "attack_event", frames: 8, fps: 10, eventFrame: 3);
+        BattleScene.Sheet(sheet.transform, null, CharacterState.Die, "VFX/Lightning", false, events, "end_event", frames: 8, fps: 10, eventFrame: 7);
         return logic;
     }
 
@@ -194,7 +191,7 @@ public static class BattleSkills
     static T Commander<T>(Commander_name name, params (CharacterState state, string method)[] extra) where T : Commander_Base
     {
         var go = Engine.NewPrefab("Commander_" + name);
-        var cmd = Unity(go.AddComponent<T>());
+        var cmd = go.AddComponent<T>();
         cmd.cmd_name = name;
         cmd.find_enemy_range = 4;
         cmd.circleCollider = go.AddComponent<CircleCollider2D>();
@@ -248,22 +245,13 @@ public static class BattleSkills
         return c;
     }
 
-    /// <summary>The tower 黄月英 places: Characher_Defand_Build with Health (Owner_builds), its sprite, arrow and
-    /// shooting point, on a collider that the enemy finds.</summary>
+    /// <summary>The tower 黄月英 places: a base's tower with her arrow.</summary>
     static Characher_Defand_Build DefenceTower()
     {
-        var go = Engine.NewPrefab("Defand_Build_黄月英");
-        go.tag = "Build";
-        var b = Unity(go.AddComponent<Characher_Defand_Build>());
-        go.AddComponent<CircleCollider2D>().radius = 0.5f;
-        b.health = BattleScene.NewHealth(go, go.transform, 0.9f);
-        b.health.Owner_builds = b;
-        b.Model_sprite = go.AddComponent<SpriteRenderer>();
+        var b = BattleScene.Building<Characher_Defand_Build>(null, "Defand_Build_黄月英", Build_name.防御塔, Vector2.zero, 0.5f);
         b.Team_1_sprite = Sprite("Build/防御塔_1");
         b.Team_2_sprite = Sprite("Build/防御塔_2");
         b.arrow = arrow;
-        b.shoot_pos = Obj("shoot_pos", go.transform).transform;
-        b.shoot_pos.localPosition = new Vector3(0, 1, 0);
         return b;
     }
 
@@ -273,39 +261,17 @@ public static class BattleSkills
     static CharacterAnimator Animator(Transform parent, string name, Component target, params (CharacterState state, string method)[] states)
     {
         var model = Obj(name, parent);
-        var anim = Unity(model.AddComponent<CharacterAnimator>());
+        var anim = model.AddComponent<CharacterAnimator>();
         var all = new List<(CharacterState state, string method)> { (CharacterState.Idle, null), (CharacterState.Walk, null) };
         all.AddRange(states);
         foreach (var (state, method) in all)
         {
-            var sheet = Obj(state.ToString(), model.transform);
-            sheet.AddComponent<SpriteRenderer>();
             bool loop = state == CharacterState.Idle || state == CharacterState.Walk || state == CharacterState.Run;
-            var s = Sheet(sheet, anim, 6, loop, state == CharacterState.Attack ? 3 : 5, method != null ? target : null, method);
-            // An attack plays once, raises attack end and goes back to Idle, so the next attack restarts it.
-            s.is_attack = s.Is_Crow_state = state == CharacterState.Attack;
-            s.Crow_state = CharacterState.Idle;
-            anim.state_sprites.Add(new State_unit { state_name = state, state_sprite = s });
+            bool attack = state == CharacterState.Attack;
+            BattleScene.Sheet(model.transform, anim, state, "Character/" + parent.name + "/" + name, loop, method != null ? target : null, method,
+                attack, 6, 10, attack ? 3 : 5);
         }
         return anim;
-    }
-
-    /// <summary>A sprite sheet of frames cells at 10 frames a second, calling target.method on eventFrame.</summary>
-    static SpriteSheetAnimator_SSS Sheet(GameObject go, CharacterAnimator anim, int frames, bool loop, int eventFrame, UnityEngine.Object target, string method)
-    {
-        var s = Unity(go.AddComponent<SpriteSheetAnimator_SSS>());
-        s.columns = frames;
-        s.rows = 1;
-        s.framesPerSecond = 10;
-        s.is_loop = loop;
-        s.characterAnimator = anim;
-        if (target != null)
-        {
-            Set(s, "canTriggerEvent", true);
-            s.Event_Frame = eventFrame;
-            s.anim_event.AddPersistentListener(target, method);
-        }
-        return s;
     }
 
     // ---------------------------------------------------------------- player buildings
@@ -316,7 +282,7 @@ public static class BattleSkills
     {
         var go = Engine.NewPrefab("Build_" + name);
         go.tag = tag;
-        var b = Unity(go.AddComponent<T>());
+        var b = go.AddComponent<T>();
         b.build_Item_Data.build_name = name;
         b.circleCollider2D = go.AddComponent<CircleCollider2D>();
         b.circleCollider2D.radius = 0.5f;
@@ -353,45 +319,4 @@ public static class BattleSkills
         b.add_Cost_Rate = 0.5f;
         return b;
     }
-
-    // ---------------------------------------------------------------- Unity's defaults
-
-    /// <summary>What Unity's serializer gives a new component: each serialized field that is null and of a
-    /// serializable type (string, List, UnityEvent, [Serializable] class) gets its empty value.</summary>
-    static T Unity<T>(T target) where T : class
-    {
-        Fill(target, 0);
-        return target;
-    }
-
-    static void Fill(object target, int depth)
-    {
-        if (depth > 7) return;
-        for (Type t = target.GetType(); t != null && t != typeof(UnityEngine.Object) && t != typeof(object); t = t.BaseType)
-            foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-            {
-                if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute)) || !(f.IsPublic || f.IsDefined(typeof(SerializeField), true))) continue;
-                var ft = f.FieldType;
-                var v = f.GetValue(target);
-                if (v != null)
-                {
-                    if (!ft.IsValueType && ft != typeof(string) && !typeof(UnityEngine.Object).IsAssignableFrom(ft) && IsSerializableClass(ft)) Fill(v, depth + 1);
-                    continue;
-                }
-                if (ft == typeof(string)) f.SetValue(target, "");
-                else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(target, Activator.CreateInstance(ft));
-                else if (typeof(UnityEventBase).IsAssignableFrom(ft) && !ft.IsAbstract) f.SetValue(target, Activator.CreateInstance(ft));
-                else if (IsSerializableClass(ft))
-                {
-                    var o = ft.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
-                        ? Activator.CreateInstance(ft, true) : RuntimeHelpers.GetUninitializedObject(ft);
-                    Fill(o, depth + 1);
-                    f.SetValue(target, o);
-                }
-            }
-    }
-
-    static bool IsSerializableClass(Type t) =>
-        t.IsClass && !t.IsAbstract && t.IsDefined(typeof(SerializableAttribute), false)
-        && !typeof(UnityEngine.Object).IsAssignableFrom(t) && !typeof(Delegate).IsAssignableFrom(t);
 }

@@ -18,7 +18,9 @@ public static class MenuScene
         Obj("Main Camera").AddComponent<Camera>().tag = "MainCamera";
         var canvas = Obj("Canvas").transform;
         var menu = Menu(canvas);
-        MenuAudio();
+        // The menu's own AudioManager, after MainMenu so that its Start restores the saved volumes over the track's.
+        AudioManager("UI", new AudioData { audioCliName = "翻转卡牌", audioClip = Clip("Audio/翻转卡牌"), volume = 1 },
+            new AudioData { audioCliName = "抽到金卡", audioClip = Clip("Audio/抽到金卡"), volume = 1 });
         Lottery(canvas, menu);
         CardBag(canvas, menu);
         Map(canvas, menu);
@@ -88,27 +90,6 @@ public static class MenuScene
         return menu;
     }
 
-    /// <summary>The menu's own AudioManager, after MainMenu so that its Start restores the saved volumes over the track's.</summary>
-    static void MenuAudio()
-    {
-        var go = Obj("AudioManager");
-        var audio = go.AddComponent<AudioManager>();
-        Set(audio, "audio_BGM", Audio(go));
-        Set(audio, "bgmList", new AudioData[0]);
-        Set(audio, "sfxList", new List<AudioDataList>
-        {
-            new AudioDataList
-            {
-                sfxListName = "UI", audio = Audio(Obj("SFX", go.transform)),
-                sfxListAudioData = new[]
-                {
-                    new AudioData { audioCliName = "翻转卡牌", audioClip = Clip("Audio/翻转卡牌"), volume = 1 },
-                    new AudioData { audioCliName = "抽到金卡", audioClip = Clip("Audio/抽到金卡"), volume = 1 },
-                },
-            },
-        });
-    }
-
     static void Lottery(Transform canvas, MainMenu menu)
     {
         var panel = Obj("panel_Lottery", canvas);
@@ -140,7 +121,6 @@ public static class MenuScene
         Toggle(confirm, five.gameObject, true);
         Toggle(confirm, confirm.gameObject, false);
         Set(lottery, "button_Comfirmatin", confirm.gameObject);
-        lottery.prizes = new List<ItemPrize>();
         Set(lottery, "fileAddress_Image", Art);
         Set(lottery, "textUI_ItemImage_Name", ArtChild);
         Set(lottery, "textUI_CurrentExperiencePoints", "Text_经验");
@@ -236,7 +216,6 @@ public static class MenuScene
         Set(info, "text_Level", Text("text_Level", t));
         Set(info, "text_Name", Text("text_Name", t));
         Set(info, "text_Cost", Text("text_Cost", t));
-        info.mask_list = new List<GameObject>();
         foreach (var r in Rarities) info.mask_list.Add(Obj(r, t));
         info.new_point = Obj("new_point", t, false);
         info.drag_Item = Obj("drag_Item", t, false);
@@ -285,7 +264,6 @@ public static class MenuScene
         {
             names.AddRange(TroopTexts);
             names.AddRange(SkillTexts);
-            info.Commander_Skills = new List<GameObject>();
             var skills = Obj("Commander_Skills", t).transform;
             foreach (var g in Generals) info.Commander_Skills.Add(Obj(g, skills, false));
             GeneralImages(t);
@@ -307,7 +285,6 @@ public static class MenuScene
         }
         if (type == ItemType.Soldier)
         {
-            info.atk_mod_icon = new List<GameObject>();
             var mods = Obj("atk_mod_icon", t).transform;
             foreach (var m in System.Enum.GetNames(typeof(Card_atk_mod))) info.atk_mod_icon.Add(Obj(m, mods, false));
         }
@@ -346,7 +323,6 @@ public static class MenuScene
         var map = Add<Show_Hide_Level>("Panel_关卡", canvas);
         var m = map.transform;
         Toggle(Button("Button_出征", canvas, menu, "FristGameTutorial_OpenLevelPanel"), map.gameObject, true);
-        map.level_list = new List<Button_Level>();
         var locked = Sprite("UI/Map/锁");
         foreach (var level in new[] { "武都", "武都_村落", "祁山", "上邽", "上邽_村落", "阴平", "陈仓故道", "陈仓故道_村落", "散关",
                      "陈仓", "陈仓_村落", "褒斜道", "褒斜道_村落", "五丈原", "街亭", "安定", "安定_村落", "郿城", "长安" })

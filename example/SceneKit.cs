@@ -56,6 +56,18 @@ public static class SceneKit
         return a;
     }
 
+    /// <summary>An AudioManager: its music source and one list of effects with their own source.</summary>
+    public static void AudioManager(string sfxList, params AudioData[] sfx)
+    {
+        var go = Obj("AudioManager");
+        var audio = go.AddComponent<global::AudioManager>();
+        Set(audio, "audio_BGM", Audio(go));
+        Set(audio, "sfxList", new System.Collections.Generic.List<AudioDataList>
+        {
+            new AudioDataList { sfxListName = sfxList, sfxListAudioData = sfx, audio = Audio(Obj("SFX", go.transform)) },
+        });
+    }
+
     /// <summary>Sets a serialized field, public or [SerializeField], as the inspector does.</summary>
     public static T Set<T>(T target, string field, object value)
     {

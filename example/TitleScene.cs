@@ -33,14 +33,7 @@ public static class TitleScene
         Button("button_quit", canvas, start, "quit_game");
 
         // After StartScene, so that its Start puts back the saved volume over the title music's own.
-        var audio = Obj("AudioManager");
-        var manager = audio.AddComponent<AudioManager>();
-        Set(manager, "audio_BGM", Audio(audio));
-        Set(manager, "bgmList", new AudioData[0]);
-        Set(manager, "sfxList", new System.Collections.Generic.List<AudioDataList>
-        {
-            new AudioDataList { sfxListName = "effects1", sfxListAudioData = new AudioData[0], audio = Audio(Obj("SFX", audio.transform)) },
-        });
+        AudioManager("effects1");
     }
 
     /// <summary>The button's caption, so that <c>show</c> tells which of them is shown.</summary>

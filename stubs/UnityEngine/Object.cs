@@ -122,6 +122,7 @@ namespace UnityEngine
             if (type == typeof(Transform)) return transform;
             if (type == typeof(RectTransform)) { EnsureRectTransform(); return transform; }
             var c = AddRaw(type);
+            Serialized.Fill(c); // as a component loaded from a scene has them
             if (c is Behaviour b) Engine.Sync(b);
             return c;
         }
@@ -323,6 +324,20 @@ namespace UnityEngine
             return !bcl && !t.IsAbstract && !t.IsInterface && !t.IsGenericType && t.IsDefined(typeof(SerializableAttribute), false);
         }
         static bool IsElement(Type t) => !t.IsArray && !(t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) && IsSerializable(t);
+
+        /// <summary>Unity's serializer defaults: each null string, array, list, UnityEvent or serializable class field gets its empty value.</summary>
+        internal static void Fill(object target, int depth = 0)
+        {
+            foreach (var f in Fields(target.GetType()))
+            {
+                var t = f.FieldType;
+                if (t.IsValueType || t.IsAbstract || typeof(Object).IsAssignableFrom(t)) continue;
+                var v = f.GetValue(target);
+                if (v == null && depth < 7)
+                    f.SetValue(target, v = t == typeof(string) ? "" : t.IsArray ? Array.CreateInstance(t.GetElementType(), 0) : New(t));
+                if (v != null && t != typeof(string) && !t.IsArray && !(v is IList) && !(v is Events.UnityEventBase)) Fill(v, depth + 1);
+            }
+        }
 
         internal static object New(Type t) =>
             t.IsValueType || t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
