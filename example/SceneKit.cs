@@ -71,17 +71,6 @@ public static class SceneKit
         throw new MissingFieldException(target.GetType().Name, field);
     }
 
-    /// <summary>Reads a field, public or not (for the tests and the host's checks).</summary>
-    public static object Get(object target, string field)
-    {
-        for (Type t = target.GetType(); t != null; t = t.BaseType)
-        {
-            var f = t.GetField(field, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly);
-            if (f != null) return f.GetValue(target);
-        }
-        throw new MissingFieldException(target.GetType().Name, field);
-    }
-
     public static Sprite Sprite(string path) => Resources.Load<Sprite>(path);
     public static AudioClip Clip(string path) => Resources.Load<AudioClip>(path);
 }

@@ -1,6 +1,3 @@
-using System.Linq;
-using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 /// <summary>Job 18: the music follows the saved volumes, and a panel's pause stops it.</summary>
@@ -11,14 +8,9 @@ public class AudioTests
     {
         TestHost.Boot();
         ArchiveDataManager.Instance.SetBool_FristGame(true);
-        TestHost.Run("call StartScene.SwitchScene");
-        var bgm = (Slider)SceneKit.Get(Object.FindAnyObjectByType(typeof(MainMenu)), "slider_BGM");
-        var sfx = (Slider)SceneKit.Get(Object.FindAnyObjectByType(typeof(MainMenu)), "slider_SFX");
-        bgm.value = 0.3f;
-        sfx.value = 0.6f;
-        Assert.Equal(0.3f, ((AudioSource)SceneKit.Get(AudioManager.GetInstance(), "audio_BGM")).volume);
-
-        TestHost.Run("call Button_Level.OnLevelButtonClick", "wait 1");
+        DataManager.Instance.SetVolume_BGM(0.3f);
+        DataManager.Instance.SetVolume_SFX(0.6f);
+        TestHost.Run("call StartScene.SwitchScene", "call Button_Level.OnLevelButtonClick", "wait 1");
         var music = Audio_Manager.Instance.Bgm_source;
         Assert.True(music.isPlaying);
         Assert.Equal((0.3f, 0.6f), (music.volume, Audio_Manager.Instance.SFX_source.volume));

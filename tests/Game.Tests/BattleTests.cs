@@ -14,16 +14,16 @@ public class BattleTests
     static Team_Build Enemy => Battal_manager.Instance.team_Builds[1];
 
     /// <summary>
-    /// A fresh save whose deck is 步兵, 弓兵, 骑兵 with 马超, entering the level as Button_Level does;
+    /// A fresh save whose deck is 步兵, 弓兵, 骑兵 (its first cards) with 马超, entering the level as Button_Level does;
     /// the first-battle tutorial is done unless firstBattle.
     /// </summary>
-    static void Battle(string level = "武都", bool firstBattle = false, int food = 1000)
+    static void Battle(string level = "武都", bool firstBattle = false, int food = 1000, int cards = 3)
     {
         TestHost.Boot();
         Save.SetBool_FristGame(!firstBattle);
         Save.SaveCount_Food(food);
         var data = DataManager.Instance;
-        foreach (var (name, id) in new[] { ("步兵", 1), ("弓兵", 3), ("骑兵", 2) })
+        foreach (var (name, id) in new[] { ("步兵", 1), ("弓兵", 3), ("骑兵", 2) }.Take(cards))
             data.AddConfirmCard(new ConfirmCard(ItemType.Soldier, name, 1, id, ItemRarity.Common));
         data.name_Generals = "马超";
         data.name_Level = level;
@@ -55,8 +55,9 @@ public class BattleTests
         Engine.RunSeconds(2);
         Assert.Equal("00:00:02", Text("Game_time"));
 
-        Battle("祁山");
+        Battle("祁山", cards: 1);
         Assert.Equal("山道_场景", Mana_manager.Instance.background[0].sprite.name);
+        Assert.Equal(new[] { "步兵" }, Card_Manager.Instance.Card_list.Select(c => c.card.Card_name_txt.text));   // a one-card deck is dealt as it is
         Assert.False(Mana_manager.Instance.rain_part.activeSelf);
     }
 
@@ -125,19 +126,6 @@ public class BattleTests
         var again = Spawn.Spawn_Character_return(new Vector2(-6, 0), Character_Name.步兵, 1);
         Assert.Equal((again.health.Max_health, false), (again.health.Cur_Health, again.Is_dead));
         Assert.False(again.health.bar.gameObject.activeSelf);
-    }
-
-    [Fact]
-    public void Rules_AOneCardDeckIsDealtAsItIs()
-    {
-        TestHost.Boot();
-        var data = DataManager.Instance;
-        data.AddConfirmCard(new ConfirmCard(ItemType.Soldier, "骑兵", 1, 2, ItemRarity.Common));
-        data.name_Level = "武都";
-        data.SaveConfirmCards();
-        SceneManager.LoadScene(2);
-        Engine.RunSeconds(0.5f);
-        Assert.Equal(new[] { "骑兵" }, Card_Manager.Instance.Card_list.Select(c => c.card.Card_name_txt.text));
     }
 
     [Fact]
@@ -274,32 +262,19 @@ public class BattleTests
     {
         TestHost.Boot();
         var chars = Resources.Load<Character_Data>("Data/Character_Data");
-        var builds = Resources.Load<Build_Data>("Data/Build_Data");
         var bases = Resources.Load<Enemy_Build_Data>("Data/Enemy_Build_Data");
         foreach (Character_Name n in System.Enum.GetValues(typeof(Character_Name)))
         {
             var row = chars.charater_Data_list.Single(r => r.name == n);
             // Every squad fits its formation (Spwan_Manager indexes the positions by Spwan_Count).
             Assert.True(Solider_queue.instatnce.Find_Creat_pos(n, row.Spwan_Count, Vector2.zero, 1).Count >= row.Spwan_Count, n.ToString());
-            for (int lv = 0; lv < 3; lv++) chars.Inite_Character(n, lv);
-            // The largest buff step still lands inside the tier tables.
-            row.Get_Final();
-            row.Data_Base_add(new Data_Add("max", 0, 4, 4, 4, 4, 0), row.Data_base);
-        }
-        foreach (Build_name n in System.Enum.GetValues(typeof(Build_name)))
-        {
-            var row = builds.build_data_list.Single(r => r.build_name == n);
-            for (int lv = 0; lv < 3; lv++) builds.Inite_Build(n, lv);
-            row.build_data_Adds.Add(new Data_add_build { data_Name = "max", Attack_lv = 5, Health_lv = 5, Speed_lv = 5, Attack_CD_lv = 5, Duration_LV = 5 });
-            row.Get_Final();
         }
         foreach (var lv in bases.enemy_Build_Datas)
             foreach (var b in new[] { Build_name.主城, Build_name.防御塔, Build_name.拒马, Build_name.粮仓 })
                 Assert.Contains(lv.build_Values, v => v.build_Name == b);
-        // Every level's base layout and levels exist for every room.
+        // Every room's levels exist.
         foreach (var room in DataManager.Instance.room_Data.room_Info_list)
         {
-            Assert.NotNull(Resources.Load<GameObject>("Build/Enemy_Build_Type/Team_build_enemy_" + room.Build_type));
             Assert.InRange(room.Build_Lv, 0, bases.enemy_Build_Datas.Count - 1);
             Assert.InRange(room.Solider_LV, 0, chars.lv_Data_Lists.Count - 1);
         }

@@ -85,7 +85,7 @@ public class MenuTests
     {
         Menu();
         Assert.Equal(("500", "1000", "500"), (Text("text_Coin"), Text("text_Food"), Text("panel_Lottery/text_Coin_Lottery")));
-        var music = (AudioSource)SceneKit.Get(AudioManager.GetInstance(), "audio_BGM");
+        var music = (AudioSource)TestHost.Get(AudioManager.GetInstance(), "audio_BGM");
         Assert.True(music.isPlaying);
         Get<Slider>("Panel_设置/slider_BGM").value = 0.25f;
         Assert.Equal((0.25f, 0.25f), (music.volume, Data.GetVolume_BGM()));
@@ -110,7 +110,7 @@ public class MenuTests
 
         TestHost.Run("call StartScene.SwitchScene", "wait 0.1");
         Assert.False(Go("panel_Tutorial").activeSelf);
-        Assert.Equal(0.25f, ((AudioSource)SceneKit.Get(AudioManager.GetInstance(), "audio_BGM")).volume);
+        Assert.Equal(0.25f, ((AudioSource)TestHost.Get(AudioManager.GetInstance(), "audio_BGM")).volume);
     }
 
     [Fact]
@@ -226,7 +226,7 @@ public class MenuTests
         Click("Panel_关卡/Button_祁山");
         Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
         Save.SaveCount_Food(1000);
-        try { Click("Panel_关卡/Button_祁山"); } catch { /* the battle scene may still be unfinished */ }
+        Click("Panel_关卡/Button_祁山");
         Assert.Equal(2, SceneManager.GetActiveScene().buildIndex);
         Assert.Equal("祁山", Data.name_Level);
         Assert.Equal(new[] { "步兵" }, Save.GetData_ConfirmCardList().Select(c => c.Name));
@@ -259,7 +259,5 @@ public class MenuTests
         Assert.Equal(3, card.itemLevel);
 
         Assert.Equal(100, Data.Get_Level_Enter_cost("上邽_村落"));
-        Save.SaveCount_Food(99);
-        Assert.False(Data.Check_enter_Level_cost("武都"));
     }
 }

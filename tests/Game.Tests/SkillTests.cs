@@ -149,10 +149,11 @@ public class SkillTests
     {
         Battle("马超", "万剑齐发", "南蛮入侵", "五雷轰顶", "核弹");
         var rain = Unit(-2, 0);
+        rain.health.Inite_health(5000);
         var rainFar = Unit(-2, 2.5f);
         TestHost.Run("drag 0 -2 0");
         Engine.RunSeconds(3);
-        Assert.Equal(0f, Hp(rain));                                  // 600 over the rain
+        Assert.Equal(5000f - 600f, Hp(rain), 1);                     // 600 shared over the rain's ticks
         Assert.Equal(rainFar.health.Max_health, Hp(rainFar));
 
         var path = Unit(-1, -2);
@@ -202,17 +203,6 @@ public class SkillTests
         TestHost.Run("drag 3 -3 0");
         Engine.RunSeconds(1);
         Assert.Equal((food - 2 + 3, coin + 30), (Food.InSide_Cost, Food.Coin));
-    }
-
-    [Fact]
-    public void ArrowRain_DealsExactlyItsValueSharedOverItsTicks()
-    {
-        Battle("马超", "万剑齐发", "步兵");
-        var rain = Unit(-2, 0);
-        rain.health.Inite_health(5000);
-        TestHost.Run("drag 0 -2 0");
-        Engine.RunSeconds(4);
-        Assert.Equal(5000f - 600f, Hp(rain), 1);
     }
 
     // ---------------------------------------------------------------- player buildings

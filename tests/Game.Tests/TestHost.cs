@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -22,5 +23,16 @@ public static class TestHost
     public static void Run(params string[] lines)
     {
         foreach (var l in lines) Program.Run(l);
+    }
+
+    /// <summary>Reads a field, public or not.</summary>
+    public static object Get(object target, string field)
+    {
+        for (Type t = target.GetType(); t != null; t = t.BaseType)
+        {
+            var f = t.GetField(field, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly);
+            if (f != null) return f.GetValue(target);
+        }
+        throw new MissingFieldException(target.GetType().Name, field);
     }
 }
