@@ -496,9 +496,9 @@ public static class BattleScene
         spawn.VFX_list = new List<VFX_Event_trigger>(vfx.Values);
         spawn.count_solider = Text("count_solider", ui);
 
-        // Skill_Manager: the spells are its children (BattleSkills); its audio plays the buildings' sounds.
+        // Skill_Manager: the spells sit on it (BattleSkills); its audio plays the spells', buildings' and generals' sounds.
         var skills = Add<Skill_Manager>("Skill_Manager", root);
-        skills.skill_audio = NewAudio(skills.gameObject, "skill", "coin", "cost");
+        skills.skill_audio = NewAudio(skills.gameObject, "Skill", "coin", "cost", "马超", "甘宁", "郭嘉", "黄月英", "邓艾", "蔡文姬");
 
         // Audio_Manager: battle music and UI effects.
         var audioGo = Obj("Audio_Manager", root);

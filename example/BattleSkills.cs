@@ -1,5 +1,5 @@
 // Commanders, spells and player buildings of the battle scene: the commander prefabs that
-// Spwan_Manager loads by path, the prefabs the spells throw, the Skill_Manager's spell children and the
+// Spwan_Manager loads by path, the prefabs the spells throw, the spells on the Skill_Manager and the
 // player buildings of Spwan_Manager.spwan_list_Builde, each with the components and serialized fields
 // its scripts read.
 using System;
@@ -69,18 +69,10 @@ public static class BattleSkills
 
     // ---------------------------------------------------------------- spells
 
-    /// <summary>The names Skill_Manager.skill_audio plays: the fixed names of the scripts and each spell's own sound
-    /// (its skill_audio, named after the spell).</summary>
-    static readonly string[] SkillSounds =
-        new[] { "cost", "coin", "马超", "甘宁", "郭嘉", "黄月英", "邓艾", "蔡文姬" }.Concat(Enum.GetNames(typeof(Skill_name))).ToArray();
-
-    /// <summary>Adds the spells to the battle scene as children of its Skill_Manager.</summary>
+    /// <summary>Adds the spells to the battle scene's Skill_Manager object.</summary>
     public static void Build(Skill_Manager manager)
     {
-        var root = manager.transform;
-        var items = manager.skill_audio.Audioitems;
-        foreach (var n in SkillSounds)
-            if (!items.Exists(i => i.auido_name == n)) items.Add(Sound(n));
+        var root = manager.gameObject;
 
         var chickenSkill = Skill<Skill_chiken_meter>(root, Skill_name.黄焖鸡米饭);
         chickenSkill.Skill_Item_Prefab = chicken;
@@ -133,19 +125,14 @@ public static class BattleSkills
         heal.Health_rate = 0.3f;
     }
 
-    /// <summary>A Skill_Manager child holding one spell, with its sound (skill_audio, never null in a Unity
-    /// scene) and the Entity_Audio that Skill_Base.Inite_skill adds that sound to.</summary>
-    static T Skill<T>(Transform manager, Skill_name name) where T : Skill_Base
+    /// <summary>One spell on the Skill_Manager object, with its own sound, which Skill_Base.Inite_skill hands to the manager's Entity_Audio.</summary>
+    static T Skill<T>(GameObject manager, Skill_name name) where T : Skill_Base
     {
-        var skill = Add<T>("Skill_" + name, manager);
+        var skill = manager.AddComponent<T>();
         skill.skill_name = name;
-        skill.skill_audio = Sound(name.ToString());
-        skill.gameObject.AddComponent<Entity_Audio>();
+        skill.skill_audio = new Audio_Item { auido_name = name.ToString(), clip = Clip("Audio/Skill_" + name) };
         return skill;
     }
-
-    /// <summary>A sound entry: its name and the (placeholder) clip at Audio/&lt;owner&gt;_&lt;name&gt;.</summary>
-    static Audio_Item Sound(string name, string owner = "Skill") => new Audio_Item { auido_name = name, clip = Clip("Audio/" + owner + "_" + name) };
 
     /// <summary>A thrown item: the cola and the chicken open their circle (particel) on landing, the noodles
     /// and the trotters only start their animator.</summary>
