@@ -377,13 +377,6 @@ public static class BattleScene
         return c;
     }
 
-    static readonly string[] InfoTexts =
-    {
-        "m_name", "level", "experiencePoints", "rarity", "cd", "cost", "spawnCount", "health", "attack_CD",
-        "attack_Damage", "attack_Range", "moveSpeed", "describe", "skill_Name", "skill_describe", "pSkill_Name",
-        "pSkill_describe", "level_2", "cost_2", "gengYv",
-    };
-
     /// <summary>The card detail panel that Panel_manager loads for a card type.</summary>
     static GameObject InfoPanelPrefab(Card_Type type)
     {
@@ -391,34 +384,9 @@ public static class BattleScene
         var panel = go.AddComponent<Card_Info_panel>();
         panel.panelName = (Panel_name)System.Enum.Parse(typeof(Panel_name), type.ToString());
         panel.ui_audio = Clip("Audio/ui_close");
-        var info = go.AddComponent<CardInformationInterface>();
-        panel.cardInformation = info;
         var itemType = type == Card_Type.Solider ? ItemType.Soldier : type == Card_Type.Skill ? ItemType.Spell
             : type == Card_Type.Build ? ItemType.Building : ItemType.Generals;
-        Set(info, "cardType", itemType);
-        Set(info, "fileAddress_Image", "Sprites/Landelia/Image_Lottery/");
-        Set(info, "image_ItemCard", Image("image_ItemCard", go.transform));
-        Set(info, "image_FillAmount", Image("image_FillAmount", go.transform));
-        Set(info, "image_MaxLevel", Image("image_MaxLevel", go.transform, false).gameObject);
-        foreach (var t in InfoTexts) Set(info, t, Text(t, go.transform));
-        var stars = Add<CardRarityStarShow>("Stars", go.transform);
-        for (int i = 0; i < 4; i++) Image("Star_" + i, stars.transform);
-        Set(info, "cardRarityStarShow", stars);
-        foreach (Card_atk_mod m in System.Enum.GetValues(typeof(Card_atk_mod)))
-            info.atk_mod_icon.Add(Image(m.ToString(), go.transform, false).gameObject);
-        if (type == Card_Type.Commander)
-        {
-            var portrait = Obj("Image_副将图像", go.transform);
-            var label = Obj("Image_职业标签", go.transform);
-            var passive = Obj("Image_副将名称", Obj("Image_被动技能描述", go.transform).transform);
-            foreach (Commander_name n in System.Enum.GetValues(typeof(Commander_name)))
-            {
-                info.Commander_Skills.Add(Image(n.ToString(), go.transform, false).gameObject);
-                Image(n.ToString(), portrait.transform, false);
-                Image(n.ToString(), label.transform, false);
-                Image(n.ToString(), passive.transform, false);
-            }
-        }
+        panel.cardInformation = MenuScene.Details(go, itemType);
         return go;
     }
 

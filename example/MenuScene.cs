@@ -250,15 +250,22 @@ public static class MenuScene
     static readonly string[] TroopTexts = { "spawnCount", "health", "attack_CD", "attack_Damage", "attack_Range", "moveSpeed" };
     static readonly string[] SkillTexts = { "skill_Name", "skill_describe", "pSkill_Name", "pSkill_describe" };
 
-    /// <summary>The details panel of one card type, with the fields that its fill method reads and its Button_确认.</summary>
+    /// <summary>The menu's details panel of one card type, with its Button_确认.</summary>
     static GameObject Details(Transform canvas, ItemType type)
     {
         var panel = Obj("InformationInterface_" + type, canvas, false);
+        Button("Button_确认", panel.transform);
+        Toggle(Button("Button_关闭", panel.transform), panel, false);
+        Details(panel, type);
+        return panel;
+    }
+
+    /// <summary>A card details panel (the menu's, or the battle's prefab) of one card type, with the fields that its fill method reads.</summary>
+    internal static CardInformationInterface Details(GameObject panel, ItemType type)
+    {
         var t = panel.transform;
         var info = panel.AddComponent<CardInformationInterface>();
         Set(info, "cardType", type);
-        Button("Button_确认", t);
-        Toggle(Button("Button_关闭", t), panel, false);
         var names = new List<string>(StatTexts);
         if (type == ItemType.Generals)
         {
@@ -289,7 +296,7 @@ public static class MenuScene
             foreach (var m in System.Enum.GetNames(typeof(Card_atk_mod))) info.atk_mod_icon.Add(Obj(m, mods, false));
         }
         foreach (var n in names) Set(info, n, Text(n, t));
-        return panel;
+        return info;
     }
 
     /// <summary>The portrait, class tag and passive-skill name of every general, under the paths that the general panels look up.</summary>
