@@ -390,19 +390,24 @@ public static class BattleScene
         var go = Engine.NewPrefab(name);
         go.transform.position = new Vector3(960, 120, 0);
         var c = go.AddComponent<T>();
-        var p = go.AddComponent<Player_Card>();
-        c.card = p;
         if (c is Card_Solider s) s.add_data = new Data_Add { data_Name = "" };
-        p.Card_image = Image("Card_image", go.transform);
+        c.card = PlayerCard(go, Image("Card_image", go.transform));
+        c.card.Card_offset = new Vector2(0, 150);
+        return c;
+    }
+
+    /// <summary>The Player_Card of a card object: its face, name, cost, cooldown mask and seconds, and lock mask.</summary>
+    static Player_Card PlayerCard(GameObject go, Image face)
+    {
+        var p = go.AddComponent<Player_Card>();
+        p.Card_image = face;
         p.Card_name_txt = Text("Card_name", go.transform);
         p.Cost_txt = Text("Cost", go.transform);
         p.CD_mask = Image("CD_mask", go.transform, false);
         p.CD_txt = Text("CD", go.transform);
         p.CD_txt.gameObject.SetActive(false);
-        p.Lock_mask = Obj("Lock_mask", go.transform, false);
-        p.Lock_mask.AddComponent<Image>();
-        p.Card_offset = new Vector2(0, 150);
-        return c;
+        p.Lock_mask = Image("Lock_mask", go.transform, false).gameObject;
+        return p;
     }
 
     static readonly string[] InfoTexts =
@@ -598,13 +603,8 @@ public static class BattleScene
         cmdGo.transform.position = new Vector3(1700, 120, 0);
         panel.Commander_Icon = cmdGo.AddComponent<Image>();
         panel.commander = cmdGo.AddComponent<Card_Commander>();
-        var cmdCard = cmdGo.AddComponent<Player_Card>();
-        panel.commander.card = cmdCard;
-        cmdCard.Card_name_txt = Text("Card_name", cmdGo.transform);
-        cmdCard.Cost_txt = Text("Cost", cmdGo.transform);
-        cmdCard.CD_mask = Image("CD_mask", cmdGo.transform, false);
-        panel.lock_mask = Image("Lock_mask", cmdGo.transform, false);
-        cmdCard.Lock_mask = panel.lock_mask.gameObject;
+        panel.commander.card = PlayerCard(cmdGo, panel.Commander_Icon);
+        panel.lock_mask = panel.commander.card.Lock_mask.GetComponent<Image>();
 
         // The commander's skill card, shown once the commander is out.
         var skillGo = Obj("Commander_Skill", go.transform, false);
@@ -614,14 +614,7 @@ public static class BattleScene
         panel.skill_Icon = cmdSkill.Skill_Icon;
         cmdSkill.skill = skillGo.AddComponent<Card_Skill>();
         panel.skill = cmdSkill.skill;
-        var skillCard = skillGo.AddComponent<Player_Card>();
-        cmdSkill.skill.card = skillCard;
-        skillCard.Card_name_txt = Text("Card_name", skillGo.transform);
-        skillCard.Cost_txt = Text("Cost", skillGo.transform);
-        skillCard.CD_mask = Image("CD_mask", skillGo.transform, false);
-        skillCard.CD_txt = Text("CD", skillGo.transform);
-        skillCard.CD_txt.gameObject.SetActive(false);
-        skillCard.Lock_mask = Obj("Lock_mask", skillGo.transform, false);
+        cmdSkill.skill.card = PlayerCard(skillGo, cmdSkill.Skill_Icon);
         panel.Skill_Card = cmdSkill;
 
         // The skill's cost badge.

@@ -127,7 +127,8 @@ public class Line_manager : SigleManger_Mono<Line_manager>
             // Outside the placement box means x < -12.4, x > Plance_x, y > 2.4 or y < -3.8. The
             // is_red/is_green flags make the swap run once per state change instead of every
             // frame.
-            if(!In_Place_Area(Camera.main.ScreenToWorldPoint(Input.mousePosition)))
+            if(Camera.main.ScreenToWorldPoint(Input.mousePosition).x <-12.4 ||Camera.main.ScreenToWorldPoint(Input.mousePosition).x > Plance_x ||
+                Camera.main.ScreenToWorldPoint(Input.mousePosition).y>2.4||Camera.main.ScreenToWorldPoint(Input.mousePosition).y<-3.8)
             {
                 if(!is_red)
                 {   
@@ -194,14 +195,6 @@ public class Line_manager : SigleManger_Mono<Line_manager>
         }        
 
 
-    }
-
-    /// <summary>
-    /// 放置区域：与画线变绿的范围相同（Player_Card 松手时也用它判断）
-    /// </summary>
-    public bool In_Place_Area(Vector2 pos)
-    {
-        return !(pos.x <-12.4 || pos.x > Plance_x || pos.y>2.4 || pos.y<-3.8);
     }
 
     public void Set_Oringn_pos(Vector2 orign_pos,Card_rule rule)

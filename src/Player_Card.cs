@@ -4,10 +4,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 /// <summary>
-/// 手牌的界面与操作：和 Card_Base 挂在同一张卡牌预制体上。
-/// 按下并拖动画出瞄准线，在规则区域内松手且战场粮草足够时扣费出牌并进入冷却；
-/// 锁定或冷却中的卡牌不能拖动，区域外松手取消。
-/// 卡牌在屏幕空间画布上，transform.position 为屏幕像素坐标。
+/// 手牌的显示与拖动出牌
 /// </summary>
 public class Player_Card : MonoBehaviour, IPointerDownHandler, IBeginDragHandler, IDragHandler, IEndDragHandler, IPointerUpHandler
 {
@@ -27,7 +24,6 @@ public class Player_Card : MonoBehaviour, IPointerDownHandler, IBeginDragHandler
 
     public float Card_CD;
     public Card_rule rule;
-    public Card_Type type;
 
     public bool Is_lock;
     public bool Is_cd;
@@ -36,34 +32,23 @@ public class Player_Card : MonoBehaviour, IPointerDownHandler, IBeginDragHandler
     bool is_press;
     bool is_drag;
 
+    //费用以 Card_Base.Cost 为准（会被增减益修改）
     Card_Base card_base;
 
-    //费用以 Card_Base.Cost 为准（会被增减益修改）
-    Card_Base Card_base
+    void Awake()
     {
-        get
-        {
-            if (card_base == null)
-            {
-                card_base = GetComponent<Card_Base>();
-            }
-            return card_base;
-        }
+        card_base = GetComponent<Card_Base>();
     }
 
     /// <summary>
-    /// 初始化卡牌显示：名字、费用、卡面（为空时保留预制体原图），并记下规则、冷却和类型
+    /// 初始化卡牌显示：名字、费用、卡面（为空时保留预制体原图），并记下规则和冷却
     /// </summary>
     public void Inite_player_card(float cost, Card_rule rule, float cd, Card_Type type, string name, Sprite sprite)
     {
         this.rule = rule;
-        this.type = type;
         Card_CD = cd;
-        if (Card_name_txt != null)
-        {
-            Card_name_txt.text = name;
-        }
-        if (Card_image != null && sprite != null)
+        Card_name_txt.text = name;
+        if (sprite != null)
         {
             Card_image.sprite = sprite;
         }
@@ -72,28 +57,19 @@ public class Player_Card : MonoBehaviour, IPointerDownHandler, IBeginDragHandler
 
     public void Update_Cost_number(int cost)
     {
-        if (Cost_txt != null)
-        {
-            Cost_txt.text = cost.ToString();
-        }
+        Cost_txt.text = cost.ToString();
     }
 
     public void Lock_Card()
     {
         Is_lock = true;
-        if (Lock_mask != null)
-        {
-            Lock_mask.SetActive(true);
-        }
+        Lock_mask.SetActive(true);
     }
 
     public void Unlock_Card()
     {
         Is_lock = false;
-        if (Lock_mask != null)
-        {
-            Lock_mask.SetActive(false);
-        }
+        Lock_mask.SetActive(false);
     }
 
     /// <summary>
@@ -111,14 +87,8 @@ public class Player_Card : MonoBehaviour, IPointerDownHandler, IBeginDragHandler
         Show_cd(true);
         while (cur_cd > 0)
         {
-            if (CD_mask != null)
-            {
-                CD_mask.fillAmount = cur_cd / Card_CD;
-            }
-            if (CD_txt != null)
-            {
-                CD_txt.text = Mathf.CeilToInt(cur_cd).ToString();
-            }
+            CD_mask.fillAmount = cur_cd / Card_CD;
+            CD_txt.text = Mathf.CeilToInt(cur_cd).ToString();
             yield return null;
             cur_cd -= Time.deltaTime;
         }
@@ -128,14 +98,8 @@ public class Player_Card : MonoBehaviour, IPointerDownHandler, IBeginDragHandler
 
     void Show_cd(bool show)
     {
-        if (CD_mask != null)
-        {
-            CD_mask.gameObject.SetActive(show);
-        }
-        if (CD_txt != null)
-        {
-            CD_txt.gameObject.SetActive(show);
-        }
+        CD_mask.gameObject.SetActive(show);
+        CD_txt.gameObject.SetActive(show);
     }
 
     bool Can_use()
@@ -170,17 +134,16 @@ public class Player_Card : MonoBehaviour, IPointerDownHandler, IBeginDragHandler
     {
     }
 
-    //松手：区域内且粮草足够才出牌
+    //松手：瞄准线为绿（区域内）且粮草足够才出牌
     public void OnEndDrag(PointerEventData eventData)
     {
         if (!is_drag)
         {
             return;
         }
-        Vector2 place_pos = Camera.main.ScreenToWorldPoint(eventData.position);
-        if (SigleManger_Mono<Line_manager>.Instance.In_Place_Area(place_pos))
+        if (SigleManger_Mono<Line_manager>.Instance.is_green)
         {
-            Play_Card(place_pos);
+            Play_Card(Camera.main.ScreenToWorldPoint(eventData.position));
         }
         End_drag();
     }
@@ -196,12 +159,12 @@ public class Player_Card : MonoBehaviour, IPointerDownHandler, IBeginDragHandler
 
     void Play_Card(Vector2 place_pos)
     {
-        if (!Can_use() || !SigleManger_Mono<GameData_manager>.Instance.Check_inside_cost((int)Card_base.Cost))
+        if (!Can_use() || !SigleManger_Mono<GameData_manager>.Instance.Check_inside_cost((int)card_base.Cost))
         {
             return;
         }
-        SigleManger_Mono<GameData_manager>.Instance.Reduce_Inside_Cost((int)Card_base.Cost);
-        Card_base.Place_Card(place_pos);
+        SigleManger_Mono<GameData_manager>.Instance.Reduce_Inside_Cost((int)card_base.Cost);
+        card_base.Place_Card(place_pos);
         // 出牌后卡牌可能被隐藏（指挥官卡换成技能卡），隐藏的卡不计冷却
         if (gameObject.activeInHierarchy)
         {
