@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// 实体音效表中的一项：按 auido_name 查找要播放的 clip。
+/// Entity_Audio 音效表中的一项
 /// </summary>
 [Serializable]
 public class Audio_Item

@@ -1,8 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// 战斗场景的音频管理（菜单用的是另一个类 AudioManager）：背景音乐和界面音效，
-/// 音量来自存档（DataManager），打开面板时暂停背景音乐，关闭时继续。
+/// 战斗场景的背景音乐和界面音效
 /// </summary>
 public class Audio_Manager : SigleManger_Mono<Audio_Manager>
 {
@@ -36,10 +35,6 @@ public class Audio_Manager : SigleManger_Mono<Audio_Manager>
     /// </summary>
     public void play_vxf(AudioClip clip)
     {
-        if (clip == null)
-        {
-            return;
-        }
         SFX_source.volume = SFX_Volum;
         SFX_source.PlayOneShot(clip);
     }

@@ -2,8 +2,7 @@ using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// 战斗摄像机：Cur_map_Radious 为镜头左右可移动的距离（教学面板平移到两侧），
-/// Shake_Camare 让镜头短暂抖动后回到原位。
+/// 战斗摄像机的移动范围和抖动
 /// </summary>
 public class Camare_Manager : SigleManger_Mono<Camare_Manager>
 {
@@ -40,15 +39,5 @@ public class Camare_Manager : SigleManger_Mono<Camare_Manager>
         }
         transform.position = shake_orign;
         is_shake = false;
-    }
-
-    //抖动中被隐藏时协程会停止，先放回原位
-    void OnDisable()
-    {
-        if (is_shake)
-        {
-            transform.position = shake_orign;
-            is_shake = false;
-        }
     }
 }

@@ -3,11 +3,7 @@ using UnityEngine;
 using UnityEngine.Events;
 
 /// <summary>
-/// 战斗单位基类：所有士兵和玩家建筑都继承它。
-/// 状态机：find_build（走向敌方建筑）→ find_Enemy（走向最近的敌人）→ battel（冷却到了播攻击动画，
-/// 动画帧事件调 Attack_Action 造成伤害，动画结束调 Attack_End 重新判断）；
-/// Other 留给子类（远程射击、跳劈、光线），Impact 是被击退，Death 是死亡。
-/// 单位放在 "Team_" + Team 层，敌人在 "Team_" + Enemy_team 层里找。
+/// 士兵和玩家建筑的基类
 /// </summary>
 public class Character_Base : MonoBehaviour
 {
@@ -78,7 +74,6 @@ public class Character_Base : MonoBehaviour
             find_enemy_range = attack_rage;
         }
         Attack_cd = final.Attack_CD.Value;
-        health.Owner = this;
         health.Inite_health(final.Health_Value.Value);
         circleCollider2D.enabled = true;
 

@@ -3,8 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// 战斗界面的粮草面板：显示战场粮草、仓储粮草、运送速度和金币，
-/// 粮草不足（Shock_cost）时抖动一下。数据都来自 GameData_manager 的事件。
+/// 战斗界面的粮草和金币面板
 /// </summary>
 public class Cost_panel : MonoBehaviour
 {
@@ -85,15 +84,5 @@ public class Cost_panel : MonoBehaviour
         }
         transform.position = shock_orign;
         is_shock = false;
-    }
-
-    //抖动中被隐藏时协程会停止，先放回原位
-    void OnDisable()
-    {
-        if (is_shock)
-        {
-            transform.position = shock_orign;
-            is_shock = false;
-        }
     }
 }

@@ -2,8 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// 单位、指挥官和技能物体上的音效：按名字从 Audioitems 中查找，按音效音量播放。
-/// 循环音（如骑兵马蹄声）先用 Set_Loop_audio 选定，再每帧调用 Play_loop_audio 保持播放。
+/// 单位身上的音效，按名字播放
 /// </summary>
 public class Entity_Audio : MonoBehaviour
 {
@@ -13,14 +12,6 @@ public class Entity_Audio : MonoBehaviour
 
     AudioClip loop_clip;
     bool is_loop;
-
-    void Awake()
-    {
-        if (audiosource == null)
-        {
-            audiosource = GetComponent<AudioSource>();
-        }
-    }
 
     AudioClip Find_clip(string name)
     {
@@ -36,7 +27,7 @@ public class Entity_Audio : MonoBehaviour
     //音效音量跟随 Audio_Manager
     float SFX_Volum()
     {
-        return SigleManger_Mono<Audio_Manager>.Instance != null ? SigleManger_Mono<Audio_Manager>.Instance.SFX_Volum : 1;
+        return SigleManger_Mono<Audio_Manager>.Instance.SFX_Volum;
     }
 
     /// <summary>

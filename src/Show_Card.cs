@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// 结算面板中已拥有卡牌的一格：卡面和经验值。
+/// 结算面板中的一张卡牌
 /// </summary>
 public class Show_Card : MonoBehaviour
 {
