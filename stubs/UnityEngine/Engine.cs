@@ -38,20 +38,15 @@ namespace UnityEngine
             foreach (var c in coroutines) c.done = true;
             coroutines.Clear();
         }
-
-        /// <summary>Calls the named method (any visibility, no arguments) after that many seconds of scaled time.</summary>
-        public void Invoke(string methodName, float time) => Engine.invokes.Add((this, methodName, Time.time + time, Time.frameCount));
     }
 
-    public class YieldInstruction { }
-
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal readonly float seconds;
         public WaitForSeconds(float seconds) => this.seconds = seconds;
     }
 
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal readonly MonoBehaviour owner;
@@ -97,32 +92,26 @@ namespace UnityEngine
         static float scale = 1f;
         public static float time { get; internal set; }
         public static float deltaTime { get; internal set; }
-        public static float unscaledTime { get; internal set; }
-        public static float unscaledDeltaTime { get; internal set; }
         public static int frameCount { get; internal set; }
         public static float timeScale { get => scale; set => scale = Math.Max(0f, value); }
 
         internal static void Advance(float dt)
         {
-            unscaledDeltaTime = dt; unscaledTime += dt;
             deltaTime = dt * scale; time += deltaTime;
             frameCount++;
         }
-        internal static void Reset() { time = deltaTime = unscaledTime = unscaledDeltaTime = 0; frameCount = 0; scale = 1; }
+        internal static void Reset() { time = deltaTime = 0; frameCount = 0; scale = 1; }
     }
 
     public enum KeyCode
     {
-        None = 0, Return = 13, Escape = 27, Space = 32,
-        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
+        I = 105, J = 106, P = 112,
     }
 
     public static class Input
     {
         internal static readonly HashSet<KeyCode> pressed = new HashSet<KeyCode>();
         public static Vector3 mousePosition { get; internal set; }
-        public static bool GetKeyDown(KeyCode key) => pressed.Contains(key);
-        public static bool GetKey(KeyCode key) => pressed.Contains(key);
         public static bool GetKeyUp(KeyCode key) => pressed.Contains(key);
     }
 
@@ -134,7 +123,7 @@ namespace UnityEngine
         static string Text(object m) => m?.ToString() ?? "Null";
     }
 
-    /// <summary>The stand-in's frame loop and registries; see HOST_API.md.</summary>
+    /// <summary>The stand-in's frame loop and registries.</summary>
     public static class Engine
     {
         public const float FrameDelta = 1f / 60f;
@@ -142,7 +131,6 @@ namespace UnityEngine
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
-        internal static readonly List<(MonoBehaviour mb, string method, float at, int frame)> invokes = new List<(MonoBehaviour, string, float, int)>();
         internal static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
         static readonly List<Object> destroyQueue = new List<Object>();
         static readonly Dictionary<int, (string name, Action build)> scenes = new Dictionary<int, (string, Action)>();
@@ -150,21 +138,18 @@ namespace UnityEngine
         static int deferDepth;
         internal static Scene activeScene = new Scene(null, -1);
 
-        public static bool QuitRequested { get; set; }
-        public static string ResourcesRoot { get; set; } = Path.Combine(AppContext.BaseDirectory, "Resources");
-        public static event Action<string> Logged;
+        public static bool QuitRequested { get; internal set; }
+        public static string ResourcesRoot { get; } = Path.Combine(AppContext.BaseDirectory, "Resources");
 
         public static IEnumerable<GameObject> SceneRoots =>
             objects.Where(g => g.IsLive && g.transform.m_Parent == null).ToArray();
 
-        public static T[] FindAll<T>(bool includeInactive = false) where T : Component => FindAll(typeof(T), includeInactive).Cast<T>().ToArray();
-        internal static IEnumerable<Component> FindAll(Type type, bool includeInactive) =>
-            objects.Where(g => g.IsLive && (includeInactive || g.activeInHierarchy))
+        public static T[] FindAll<T>() where T : Component => FindAll(typeof(T)).Cast<T>().ToArray();
+        internal static IEnumerable<Component> FindAll(Type type) =>
+            objects.Where(g => g.IsLive && g.activeInHierarchy)
                    .SelectMany(g => g.components.Where(type.IsInstanceOfType)).ToArray();
 
         public static void RegisterScene(int buildIndex, string name, Action build) => scenes[buildIndex] = (name, build);
-        public static void LoadScene(int buildIndex) => SceneManager.LoadScene(buildIndex);
-        public static void LoadScene(string name) => SceneManager.LoadScene(name);
 
         internal static bool RequestLoad(int index)
         {
@@ -193,11 +178,6 @@ namespace UnityEngine
                 if (c.Ready) c.Advance();
             }
             coroutines.RemoveAll(c => c.done);
-            foreach (var inv in invokes.Where(i => Time.time >= i.at && Time.frameCount > i.frame).ToArray())
-            {
-                invokes.Remove(inv);
-                if (Object.Alive(inv.mb)) Call(inv.mb, inv.method);
-            }
             foreach (var mb in behaviours.ToArray())
                 if (mb.started && Runs(mb)) Call(mb, "LateUpdate");
             Physics2D.TriggerPass();
@@ -223,20 +203,16 @@ namespace UnityEngine
             }
         }
 
-        public static void Reset(bool keepRegistrations = false)
+        public static void Reset()
         {
             destroyQueue.Clear();
             pendingLoad = null;
             foreach (var root in SceneRoots) DestroyNow(root);
-            if (!keepRegistrations)
-            {
-                foreach (var g in objects.Where(g => g.isAsset && g.transform.m_Parent == null).ToArray()) DestroyNow(g);
-                prefabs.Clear();
-                scenes.Clear();
-            }
+            foreach (var g in objects.Where(g => g.isAsset && g.transform.m_Parent == null).ToArray()) DestroyNow(g);
+            prefabs.Clear();
+            scenes.Clear();
             Compact();
             coroutines.Clear();
-            invokes.Clear();
             Physics2D.ResetPairs();
             Resources.ClearCache();
             Time.Reset();
@@ -396,10 +372,6 @@ namespace UnityEngine
             Log($"{e.GetType().Name}: {e.Message}{at}");
         }
 
-        internal static void Log(string line)
-        {
-            Console.Out.WriteLine(line);
-            Logged?.Invoke(line);
-        }
+        internal static void Log(string line) => Console.Out.WriteLine(line);
     }
 }

@@ -44,7 +44,7 @@ namespace UnityEngine
         }
 
         /// <summary>Any live component of that type on an active object, else null.</summary>
-        public static Object FindAnyObjectByType(Type type) => Engine.FindAll(type, false).FirstOrDefault();
+        public static Object FindAnyObjectByType(Type type) => Engine.FindAll(type).FirstOrDefault();
     }
 
     public class ScriptableObject : Object
@@ -55,7 +55,6 @@ namespace UnityEngine
             so.name = "";
             return so;
         }
-        public static T CreateInstance<T>() where T : ScriptableObject => (T)CreateInstance(typeof(T));
     }
 
     public enum Space { World = 0, Self = 1 }
@@ -68,7 +67,6 @@ namespace UnityEngine
         int m_Layer;
         string m_Tag = "Untagged";
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, false) { }
         internal GameObject(string name, bool asset, bool rect = false)
         {
@@ -138,21 +136,20 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
-        public Component GetComponent(Type type) => components.FirstOrDefault(type.IsInstanceOfType);
         public T[] GetComponents<T>() => components.OfType<T>().ToArray();
         public bool TryGetComponent<T>(out T component) => (component = GetComponent<T>()) != null;
 
-        public T GetComponentInChildren<T>(bool includeInactive = false) => InChildren<T>(includeInactive).FirstOrDefault();
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) => InChildren<T>(includeInactive).ToArray();
-        public void GetComponentsInChildren<T>(List<T> results) { results.Clear(); results.AddRange(InChildren<T>(false)); }
+        public T GetComponentInChildren<T>() => InChildren<T>().FirstOrDefault();
+        public T[] GetComponentsInChildren<T>() => InChildren<T>().ToArray();
+        public void GetComponentsInChildren<T>(List<T> results) { results.Clear(); results.AddRange(InChildren<T>()); }
 
-        /// <summary>Depth-first, self first; inactive objects (and their subtrees) skipped unless asked.</summary>
-        internal IEnumerable<T> InChildren<T>(bool includeInactive)
+        /// <summary>Depth-first, self first; inactive objects (and their subtrees) skipped.</summary>
+        internal IEnumerable<T> InChildren<T>()
         {
-            if (!includeInactive && !activeInHierarchy) yield break;
+            if (!activeInHierarchy) yield break;
             foreach (var c in components.OfType<T>().ToArray()) yield return c;
             foreach (var child in transform.m_Children.ToArray())
-                foreach (var c in child.gameObject.InChildren<T>(includeInactive)) yield return c;
+                foreach (var c in child.gameObject.InChildren<T>()) yield return c;
         }
 
         /// <summary>This object and all its descendants, parents first.</summary>
@@ -179,11 +176,8 @@ namespace UnityEngine
         internal virtual void OnAttached() { }
 
         public T GetComponent<T>() => m_GameObject.GetComponent<T>();
-        public Component GetComponent(Type type) => m_GameObject.GetComponent(type);
-        public T[] GetComponents<T>() => m_GameObject.GetComponents<T>();
         public bool TryGetComponent<T>(out T component) => m_GameObject.TryGetComponent(out component);
-        public T GetComponentInChildren<T>(bool includeInactive = false) => m_GameObject.GetComponentInChildren<T>(includeInactive);
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) => m_GameObject.GetComponentsInChildren<T>(includeInactive);
+        public T[] GetComponentsInChildren<T>() => m_GameObject.GetComponentsInChildren<T>();
         public void GetComponentsInChildren<T>(List<T> results) => m_GameObject.GetComponentsInChildren(results);
     }
 
@@ -234,9 +228,8 @@ namespace UnityEngine
             set => rotation = Quaternion.Euler(0, 0, Mathf.Atan2(-value.x, value.y) * Mathf.Rad2Deg);
         }
 
-        public Transform parent { get => m_Parent; set => SetParent(value, true); }
-        public void SetParent(Transform p) => SetParent(p, true);
-        public void SetParent(Transform p, bool worldPositionStays)
+        public Transform parent { get => m_Parent; set => SetParent(value); }
+        void SetParent(Transform p)
         {
             // A Transform replaced by a RectTransform (a UI component was added) hands over to its successor.
             if (p is { destroyed: true } && Alive(p.m_GameObject)) p = p.m_GameObject.transform;
@@ -248,7 +241,7 @@ namespace UnityEngine
             p?.m_Children.Add(this);
             if (p != null && p.gameObject.isAsset)
                 foreach (var g in gameObject.Subtree()) g.isAsset = true;
-            if (worldPositionStays) { position = wp; rotation = wr; }
+            position = wp; rotation = wr;
             Engine.Refresh(gameObject);
         }
 

@@ -113,13 +113,7 @@ namespace UnityEngine
             names[4] = "Water"; names[5] = "UI"; names[6] = "Team_1"; names[7] = "Team_2";
         }
 
-        [SerializeField] int m_Mask;
-        public int value { get => m_Mask; set => m_Mask = value; }
-        public static implicit operator int(LayerMask mask) => mask.m_Mask;
-        public static implicit operator LayerMask(int mask) => new LayerMask { m_Mask = mask };
-
         public static int NameToLayer(string layerName) => string.IsNullOrEmpty(layerName) ? -1 : Array.IndexOf(names, layerName);
-        public static string LayerToName(int layer) => layer >= 0 && layer < 32 ? names[layer] ?? "" : "";
         public static int GetMask(params string[] layerNames)
         {
             int mask = 0;

@@ -6,7 +6,6 @@ using System.Linq;
 namespace UnityEngine
 {
     public class Sprite : Object { }
-    public class Texture : Object { }
 
     public class Shader : Object
     {
@@ -22,21 +21,16 @@ namespace UnityEngine
     public class Material : Object
     {
         internal readonly Dictionary<string, object> props = new Dictionary<string, object>();
-        public Material() { }
-        public Material(Material source) { foreach (var p in source.props) props[p.Key] = p.Value; name = source.name; }
         public void SetFloat(string name, float value) => props[name] = value;
         public void SetInt(string name, int value) => props[name] = value;
         public void SetColor(string name, Color value) => props[name] = value;
         public void SetTextureScale(int nameID, Vector2 value) => props["#" + nameID + "_scale"] = value;
-        public float GetFloat(string name) => props.TryGetValue(name, out var v) ? System.Convert.ToSingle(v) : 0f;
     }
 
     public class Renderer : Component
     {
-        [SerializeField] bool m_Enabled = true;
         [SerializeField] Material m_Material;
         [SerializeField] int m_SortingOrder;
-        public bool enabled { get => m_Enabled; set => m_Enabled = value; }
         /// <summary>Like Unity, reading gives this renderer its own material instance.</summary>
         public Material material { get => m_Material ??= new Material { name = "Default-Material" }; set => m_Material = value; }
         public int sortingOrder { get => m_SortingOrder; set => m_SortingOrder = value; }
@@ -46,10 +40,8 @@ namespace UnityEngine
     {
         [SerializeField] Sprite m_Sprite;
         [SerializeField] Color m_Color = Color.white;
-        [SerializeField] bool m_FlipX;
         public Sprite sprite { get => m_Sprite; set => m_Sprite = value; }
         public Color color { get => m_Color; set => m_Color = value; }
-        public bool flipX { get => m_FlipX; set => m_FlipX = value; }
     }
 
     public class LineRenderer : Renderer
@@ -67,9 +59,7 @@ namespace UnityEngine
     public class AudioClip : Object
     {
         [SerializeField] float m_Length = 1f;
-        public float length { get => m_Length; set => m_Length = value; }
-        public AudioClip() { }
-        public AudioClip(string name, float length) { this.name = name; m_Length = length; }
+        public float length => m_Length;
     }
 
     /// <summary>Records what it would play: isPlaying after Play until Stop/Pause; one-shots in oneShots.</summary>
@@ -93,22 +83,20 @@ namespace UnityEngine
         public void PlayOneShot(AudioClip clip, float volumeScale) { if (clip != null) oneShots.Add(clip); }
     }
 
-    /// <summary>Keeps its bools; the last trigger set is in lastTrigger (stand-in only, for tests).</summary>
+    /// <summary>Keeps its bools; triggers are dropped.</summary>
     public class Animator : Behaviour
     {
         readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
-        public string lastTrigger { get; private set; }
         public bool GetBool(string name) => bools.TryGetValue(name, out var b) && b;
         public void SetBool(string name, bool value) => bools[name] = value;
-        public void SetTrigger(string name) => lastTrigger = name;
+        public void SetTrigger(string name) { }
     }
 
-    /// <summary>An orthographic camera: world = position + (screen - screenCentre) * (2 * orthographicSize / pixelHeight).</summary>
+    /// <summary>An orthographic camera: world = position + (screen - screenCentre) * (2 * m_OrthographicSize / pixelHeight).</summary>
     public class Camera : Behaviour
     {
         internal static readonly List<Camera> all = new List<Camera>();
         [SerializeField] float m_OrthographicSize = 5f;
-        public float orthographicSize { get => m_OrthographicSize; set => m_OrthographicSize = value; }
         public int pixelWidth => 1920;
         public int pixelHeight => 1080;
 

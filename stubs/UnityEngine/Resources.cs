@@ -93,17 +93,8 @@ namespace UnityEngine
             ReferenceLoopHandling = ReferenceLoopHandling.Ignore,
             MissingMemberHandling = MissingMemberHandling.Ignore,
         };
-        static readonly JsonSerializerSettings pretty = new JsonSerializerSettings
-        {
-            ContractResolver = settings.ContractResolver,
-            ObjectCreationHandling = ObjectCreationHandling.Replace,
-            ReferenceLoopHandling = ReferenceLoopHandling.Ignore,
-            Formatting = Formatting.Indented,
-        };
 
-        public static string ToJson(object obj) => ToJson(obj, false);
-        public static string ToJson(object obj, bool prettyPrint) =>
-            obj == null ? "" : JsonConvert.SerializeObject(obj, prettyPrint ? pretty : settings);
+        public static string ToJson(object obj) => obj == null ? "" : JsonConvert.SerializeObject(obj, settings);
         public static T FromJson<T>(string json) => string.IsNullOrEmpty(json) ? default : JsonConvert.DeserializeObject<T>(json, settings);
         public static void FromJsonOverwrite(string json, object objectToOverwrite)
         {
@@ -125,8 +116,8 @@ namespace UnityEngine
             }
             set => dataPath = value;
         }
-        public static string productName { get; set; } = "Game";
-        public static string version { get; set; } = "1.0";
+        public static string productName { get; } = "Game";
+        public static string version { get; } = "1.0";
         public static int targetFrameRate { get; set; } = -1;
         public static void Quit() => Engine.QuitRequested = true;
         public static void OpenURL(string url) => Console.Out.WriteLine("OpenURL: " + url);
@@ -134,9 +125,9 @@ namespace UnityEngine
 
     [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
-    public class HeaderAttribute : Attribute { public readonly string header; public HeaderAttribute(string header) => this.header = header; }
+    public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
     [AttributeUsage(AttributeTargets.Class)]
-    public sealed class CreateAssetMenuAttribute : Attribute { public string fileName { get; set; } public string menuName { get; set; } public int order { get; set; } }
+    public sealed class CreateAssetMenuAttribute : Attribute { public string fileName { get; set; } public string menuName { get; set; } }
 }
 
 namespace UnityEngine.SceneManagement
@@ -167,10 +158,6 @@ namespace UnityEngine.SceneManagement
 
 namespace UnityEngine.Serialization
 {
-    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
-    public sealed class FormerlySerializedAsAttribute : Attribute
-    {
-        public FormerlySerializedAsAttribute(string oldName) => this.oldName = oldName;
-        public string oldName { get; }
-    }
+    // The game only imports this namespace; no type of it is used.
+    internal static class Serialization_Namespace { }
 }

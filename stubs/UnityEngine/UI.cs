@@ -86,7 +86,6 @@ namespace UnityEngine.Events
     public class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> call) => runtime.Add(call);
-        public void RemoveListener(UnityAction<T0> call) => runtime.RemoveAll(d => d.Equals(call));
         public void Invoke(T0 arg0)
         {
             InvokePersistent(new object[] { arg0 });
@@ -97,50 +96,34 @@ namespace UnityEngine.Events
 
 namespace UnityEngine.EventSystems
 {
-    public class UIBehaviour : MonoBehaviour { }
+    public class EventSystem { }
 
-    public class EventSystem : UIBehaviour { }
-
-    public class BaseEventData
+    public class PointerEventData
     {
-        public BaseEventData(EventSystem eventSystem) { }
-    }
-
-    public class PointerEventData : BaseEventData
-    {
-        public enum InputButton { Left = 0, Right = 1, Middle = 2 }
-        public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
+        public PointerEventData(EventSystem eventSystem) { }
         public Vector2 position { get; set; }
         public Vector2 pressPosition { get; set; }
-        public Vector2 delta { get; set; }
-        public InputButton button { get; set; }
     }
 
-    public interface IEventSystemHandler { }
-    public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
-    public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
-    public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
-    public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData eventData); }
-    public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData eventData); }
-    public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
-    public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
-    public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
+    public interface IPointerDownHandler { void OnPointerDown(PointerEventData eventData); }
+    public interface IPointerUpHandler { void OnPointerUp(PointerEventData eventData); }
+    public interface IBeginDragHandler { void OnBeginDrag(PointerEventData eventData); }
+    public interface IDragHandler { void OnDrag(PointerEventData eventData); }
+    public interface IEndDragHandler { void OnEndDrag(PointerEventData eventData); }
 }
 
 namespace UnityEngine.UI
 {
     using UnityEngine.Events;
 
-    public abstract class Graphic : UIBehaviour
+    public abstract class Graphic : MonoBehaviour
     {
         [SerializeField] Color m_Color = Color.white;
         public virtual Color color { get => m_Color; set => m_Color = value; }
         public RectTransform rectTransform => (RectTransform)transform;
     }
 
-    public abstract class MaskableGraphic : Graphic { }
-
-    public class Image : MaskableGraphic
+    public class Image : Graphic
     {
         [SerializeField] Sprite m_Sprite;
         [SerializeField] float m_FillAmount = 1f;
@@ -148,51 +131,41 @@ namespace UnityEngine.UI
         public float fillAmount { get => m_FillAmount; set => m_FillAmount = Mathf.Clamp01(value); }
     }
 
-    public class Text : MaskableGraphic
+    public class Text : Graphic
     {
         [SerializeField] string m_Text = "";
         public virtual string text { get => m_Text; set => m_Text = value ?? ""; }
     }
 
-    public class Selectable : UIBehaviour
-    {
-        [SerializeField] bool m_Interactable = true;
-        public bool interactable { get => m_Interactable; set => m_Interactable = value; }
-    }
-
-    public class Button : Selectable, IPointerClickHandler
+    public class Button : MonoBehaviour
     {
         [Serializable] public class ButtonClickedEvent : UnityEvent { }
         [SerializeField] ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
-        public ButtonClickedEvent onClick { get => m_OnClick; set => m_OnClick = value; }
+        public ButtonClickedEvent onClick => m_OnClick;
 
-        /// <summary>Fires onClick when active, enabled and interactable.</summary>
+        /// <summary>Fires onClick when active and enabled.</summary>
         public virtual void OnPointerClick(PointerEventData eventData)
         {
-            if (isActiveAndEnabled && interactable) m_OnClick.Invoke();
+            if (isActiveAndEnabled) m_OnClick.Invoke();
         }
     }
 
-    public class Slider : Selectable
+    public class Slider : MonoBehaviour
     {
         [Serializable] public class SliderEvent : UnityEvent<float> { }
-        [SerializeField] float m_MinValue;
-        [SerializeField] float m_MaxValue = 1f;
         [SerializeField] float m_Value;
         [SerializeField] SliderEvent m_OnValueChanged = new SliderEvent();
 
-        public float minValue { get => m_MinValue; set { m_MinValue = value; Set(m_Value, false); } }
-        public float maxValue { get => m_MaxValue; set { m_MaxValue = value; Set(m_Value, false); } }
-        public SliderEvent onValueChanged { get => m_OnValueChanged; set => m_OnValueChanged = value; }
-        /// <summary>Clamped to [minValue, maxValue]; onValueChanged fires only when the value changes.</summary>
-        public virtual float value { get => m_Value; set => Set(value, true); }
+        public SliderEvent onValueChanged => m_OnValueChanged;
+        /// <summary>Clamped to [0, 1]; onValueChanged fires only when the value changes.</summary>
+        public virtual float value { get => m_Value; set => Set(value); }
 
-        void Set(float v, bool notify)
+        void Set(float v)
         {
-            v = Mathf.Clamp(v, m_MinValue, m_MaxValue);
+            v = Mathf.Clamp01(v);
             if (v == m_Value) return;
             m_Value = v;
-            if (notify) m_OnValueChanged.Invoke(v);
+            m_OnValueChanged.Invoke(v);
         }
     }
 }
