@@ -125,6 +125,13 @@ public class BattleTests
         var again = Spawn.Spawn_Character_return(new Vector2(-6, 0), Character_Name.步兵, 1);
         Assert.Equal((again.health.Max_health, false), (again.health.Cur_Health, again.Is_dead));
         Assert.False(again.health.bar.gameObject.activeSelf);
+
+        // 奥特曼, alone with the enemy squads held, walks up to the enemy base and strikes it.
+        Battle();
+        TestHost.Run("call Team_Build_Enemy.Puase_Game");
+        Spawn.Spawn_Character(new Vector2(-4, 0), Character_Name.奥特曼, 1);
+        Engine.RunSeconds(15);
+        Assert.True(Building(Enemy, "Obstacle").health.Cur_Health < 300);
     }
 
     [Fact]
