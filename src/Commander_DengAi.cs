@@ -229,6 +229,7 @@ public class Commander_DengAi : Commander_Base
                 Stack_queue.Enqueue(init);
                 init.gameObject.SetActive(false);
             }
+            else Spwan_Manager.Instance.Update_solider_count(1);   // a harvested plot, counted out when cut, is counted in again
 
             var character = Stack_queue.Dequeue();
             character.gameObject.SetActive(true);

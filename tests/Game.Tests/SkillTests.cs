@@ -120,6 +120,7 @@ public class SkillTests
         Assert.Equal(1.5f, Food.defaut_add_Count);                  // a plot raises the food rate by 0.5
         Engine.RunSeconds(12);
         Assert.True(Food.Coin >= 20);                               // he cut one down for 20 coins
+        Assert.Equal(cmd.Stack_list.Count, Spawn.enemy_Count);      // a plot used again is counted again
         int coin = Food.Coin;
         var plots = cmd.Stack_list.ToList();
         TestHost.Run($"drag {Slot} -3 0");
