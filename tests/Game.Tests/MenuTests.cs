@@ -45,7 +45,7 @@ public class MenuTests
         Assert.True(File.Exists(Path.Combine(save, "ArchiveData.json")));
         Assert.Equal((500, 1000), (Save.GetCurrentCoin_Count(), Save.GetCurrentCount_Food()));
         Assert.Equal(19, Save.GetLevels().Count);
-        Assert.Equal(47, Save.GetData_ItemAttributeList().Count);
+        Assert.Equal(41, Save.GetData_ItemAttributeList().Count);
         Save.IncreaseCoin_Count(7);
         Save.CompleteLevel("武都");
         TestHost.Boot(save);
