@@ -351,11 +351,14 @@ public static class MenuScene
         foreach (var level in new[] { "武都", "武都_村落", "祁山", "上邽", "上邽_村落", "阴平", "陈仓故道", "陈仓故道_村落", "散关",
                      "陈仓", "陈仓_村落", "褒斜道", "褒斜道_村落", "五丈原", "街亭", "安定", "安定_村落", "郿城", "长安" })
         {
-            var b = Add<Button_Level>("Button_" + level, m);
+            // The level's place on the map: its button (the level's image), then the closed (or lock) and done icons drawn over it,
+            // which catch the pointer while shown.
+            var at = Obj("Button_" + level, m).transform;
+            var b = Image("Button_" + level, at).gameObject.AddComponent<Button_Level>();
             b.levelName = level;
             Set(b, "button_Level", b.gameObject.AddComponent<Button>());
-            Set(b, "isUnlocked", Image("isUnlocked", b.transform).gameObject);
-            Set(b, "isCompleteLevel", Obj("isCompleteLevel", b.transform, false));
+            Set(b, "isUnlocked", Image("isUnlocked", at).gameObject);
+            Set(b, "isCompleteLevel", Image("isCompleteLevel", at, false).gameObject);
             b.room_cost = Text("room_cost", b.transform);
             b.Lock_sprite = locked;
             map.level_list.Add(b);

@@ -42,7 +42,7 @@ public static class Program
                 Drag(int.Parse(p[1]), new Vector2(float.Parse(p[2], CultureInfo.InvariantCulture), float.Parse(p[3], CultureInfo.InvariantCulture)));
                 break;
             case "key": Engine.PressKey(Enum.Parse<KeyCode>(p[1], true)); Engine.Step(); Engine.Flush(); break;
-            case "click": Named<UnityEngine.UI.Button>(p[1]).OnPointerClick(null); Engine.Flush(); Engine.Step(); break;
+            case "click": Clickable(Named<UnityEngine.UI.Button>(p[1])).OnPointerClick(null); Engine.Flush(); Engine.Step(); break;
             case "slide": Named<UnityEngine.UI.Slider>(p[1]).value = float.Parse(p[2], CultureInfo.InvariantCulture); Engine.Step(); break;
             case "show": Console.Write(Show()); break;
             default: Console.WriteLine("! unknown command: " + p[0]); break;
@@ -69,6 +69,17 @@ public static class Program
     static T Named<T>(string name) where T : Component
     {
         return Engine.FindAll<T>().FirstOrDefault(c => c.name == name) ?? throw new ArgumentException("no active " + typeof(T).Name + " " + name);
+    }
+
+    /// <summary>The button, unless a shown image drawn after it lies over it. Unity's pointer finds a button by its own
+    /// image, and a later sibling's image at that place first; a button built without an image is reached as before.</summary>
+    static UnityEngine.UI.Button Clickable(UnityEngine.UI.Button b)
+    {
+        var t = b.transform;
+        var later = Enumerable.Range(0, t.parent?.childCount ?? 0).Select(i => t.parent.GetChild(i)).SkipWhile(s => s != t).Skip(1);
+        var over = b.GetComponent<UnityEngine.UI.Image>() == null ? null
+            : later.FirstOrDefault(s => s.gameObject.activeSelf && s.position == t.position && s.GetComponent<UnityEngine.UI.Image>() != null);
+        return over == null ? b : throw new ArgumentException(over.name + " lies over " + b.name);
     }
 
     static object Convert(string s, Type t)

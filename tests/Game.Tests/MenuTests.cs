@@ -204,8 +204,9 @@ public class MenuTests
     {
         var save = Menu();
         Assert.False(Go("Panel_关卡/Button_武都/isUnlocked").activeSelf);
-        Assert.Equal("100", Text("Panel_关卡/Button_武都/room_cost"));
+        Assert.Equal("100", Text("Panel_关卡/Button_武都/Button_武都/room_cost"));
         Assert.True(Go("Panel_关卡/Button_祁山/isUnlocked").activeSelf);
+        Assert.Throws<System.ArgumentException>(() => TestHost.Run("click Button_祁山"));   // its closed icon takes the click
         Assert.False(Go("Panel_关卡/Button_阴平").activeSelf);
 
         // A won battle at 武都 completes it, opens 祁山, locks the other starts and reveals the hidden road.
@@ -216,6 +217,8 @@ public class MenuTests
         Assert.True(Go("Panel_关卡/Button_武都/isCompleteLevel").activeSelf);
         Assert.False(Go("Panel_关卡/Button_祁山/isUnlocked").activeSelf);
         Assert.Equal(SceneKit.Sprite("UI/Map/锁"), Get<Image>("Panel_关卡/Button_褒斜道/isUnlocked").sprite);
+        Assert.Throws<System.ArgumentException>(() => TestHost.Run("click Button_褒斜道"));   // and so does the lock
+        Assert.Throws<System.ArgumentException>(() => TestHost.Run("click Button_武都"));     // and the done mark
         Assert.True(Go("Panel_关卡/Button_阴平").activeSelf && Go("Panel_关卡/Road_武都To阴平").activeSelf);
         Assert.True(Go("Panel_关卡/hide_tip_ui").activeSelf);
         TestHost.Run("wait 5.1");
@@ -223,10 +226,10 @@ public class MenuTests
 
         Data.AddConfirmCard(new ConfirmCard(ItemType.Soldier, "步兵", 1, 1, ItemRarity.Common));
         Save.SaveCount_Food(50);
-        Click("Panel_关卡/Button_祁山");
+        TestHost.Run("click Button_祁山");
         Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
         Save.SaveCount_Food(1000);
-        try { Click("Panel_关卡/Button_祁山"); } catch { /* the battle scene may still be unfinished */ }
+        try { TestHost.Run("click Button_祁山"); } catch { /* the battle scene may still be unfinished */ }
         Assert.Equal(2, SceneManager.GetActiveScene().buildIndex);
         Assert.Equal("祁山", Data.name_Level);
         Assert.Equal(new[] { "步兵" }, Save.GetData_ConfirmCardList().Select(c => c.Name));
