@@ -321,12 +321,13 @@ namespace UnityEngine
         /// <summary>Unity's serializer defaults: each null string, array, list, UnityEvent or serializable class field gets its empty value.</summary>
         internal static void Fill(object target, int depth = 0)
         {
+            if (depth > 7) return; // Unity's serialization depth limit
             foreach (var f in Fields(target.GetType()))
             {
                 var t = f.FieldType;
                 if (t.IsValueType || t.IsAbstract || typeof(Object).IsAssignableFrom(t)) continue;
                 var v = f.GetValue(target);
-                if (v == null && depth < 7)
+                if (v == null)
                     f.SetValue(target, v = t == typeof(string) ? "" : t.IsArray ? Array.CreateInstance(t.GetElementType(), 0) : New(t));
                 if (v != null && t != typeof(string) && !t.IsArray && !(v is IList) && !(v is Events.UnityEventBase)) Fill(v, depth + 1);
             }
