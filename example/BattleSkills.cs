@@ -2,11 +2,9 @@
 // Spwan_Manager loads by path, the prefabs the spells throw, the spells on the Skill_Manager and the
 // player buildings of Spwan_Manager.spwan_list_Builde, each with the components and serialized fields
 // its scripts read.
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.Events;
 using static SceneKit;
 
 public static class BattleSkills

@@ -2,7 +2,6 @@
 using System;
 using System.Reflection;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.UI;
 
 public static class SceneKit
