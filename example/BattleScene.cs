@@ -117,7 +117,7 @@ public static class BattleScene
         var v = go.AddComponent<VFX_Event_trigger>();
         v.anim = Sheet(go.transform, null, CharacterState.Idle, "VFX/" + name, false);
         v.vxf_Name = name;
-        v.Is_Time = true;
+        v.Is_Time = name != vxf_name.Lighning_smok;   // the lightning's smoke lasts until its skill hides it
         v.Duration_time = 0.5f;
         return v;
     }

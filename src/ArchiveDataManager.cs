@@ -410,8 +410,9 @@ public class ArchiveDataManager : PersistentSingleton<ArchiveDataManager>
         var itemData = data.itemAttributes.Find(x => x.archiveData_ItemName == itemName);
         if (itemData != null)
         {
-            // The points argument is not passed on; the amount added is decided by AddExperience.
-            itemData.AddExperience();
+            // One AddExperience call a point.
+            for (int i = 0; i < points; i++)
+                itemData.AddExperience();
             SaveData(data);
         }
     }

@@ -6,17 +6,10 @@ public class ArchiveSystem
     // 保存数据到文件
     public static void Save(string saveFileName, object data)
     {
-        // Writes failures are swallowed, so a failed save leaves the old file and the caller is
-        // not told.
+        // A failed write throws to the caller, so a lost save is never taken for a saved game.
         string json = JsonUtility.ToJson(data);
         string path = Path.Combine(Application.persistentDataPath, saveFileName);
-        try
-        {
-            File.WriteAllText(path, json);
-        }
-        catch (System.Exception)
-        {
-        }
+        File.WriteAllText(path, json);
     }
 
     // 从文件加载数据

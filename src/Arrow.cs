@@ -75,11 +75,11 @@ public class Arrow : MonoBehaviour
         {
             // Orignel_rotate is the angle between the starting heading and the horizontal; for
             // leftward shots it is taken from 180 so it reads the same way on both sides.
-            Orignel_rotate = Quaternion.Angle(transform.rotation, Quaternion.Euler(1, 0, 0));
+            Orignel_rotate = Quaternion.Angle(transform.rotation, Quaternion.identity);
         }
         else
         {
-            Orignel_rotate = 180 - Quaternion.Angle(transform.rotation, Quaternion.Euler(1, 0, 0));
+            Orignel_rotate = 180 - Quaternion.Angle(transform.rotation, Quaternion.identity);
         }
     }
     public float Speed;

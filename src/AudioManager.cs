@@ -55,8 +55,8 @@ public class AudioManager : MonoSingleton<AudioManager>
     public void PlayBGM(AudioData audioData)
     {
         audio_BGM.clip = audioData.audioClip;
-        // The clip's own volume replaces the user's BGM volume for this track.
-        audio_BGM.volume = audioData.volume;
+        // The user's BGM volume stays in force for every new track.
+        audio_BGM.volume = PersistentSingleton<DataManager>.Instance.GetVolume_BGM();
         audio_BGM.Play();
     }
 

@@ -59,9 +59,9 @@ public class Bullet : MonoBehaviour
                 }
             }
         }
-        // Every 20th frame, a bullet more than 20 units from its owner is removed. Owner must
-        // still exist at that point.
-        if (Time.frameCount % 20 == 0 && Vector2.Distance(transform.position, Owner.transform.position) > 20)
+        // Every 20th frame, a bullet more than 20 units from its owner, or whose owner is gone, is
+        // removed.
+        if (Time.frameCount % 20 == 0 && (Owner == null || Vector2.Distance(transform.position, Owner.transform.position) > 20))
         {
             Destroy(gameObject);
         }

@@ -65,6 +65,8 @@ public class CardInformation : MonoBehaviour
             Point_Time = 0;
             Is_Drag = false;
             drag_Item.SetActive(false);
+            drag_anim.SetBool("drag",false);
+            drag_Item.transform.parent = transform;
             drag_Item.transform.localPosition = Vector3.zero;
         }
     }

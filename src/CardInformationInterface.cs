@@ -84,7 +84,10 @@ public class CardInformationInterface : MonoBehaviour
         // with no match Find returns null and SetActive throws.
         Commander_Skills.Find(i => i.name == cardName).SetActive(true);
         // These paths must exist under this panel with a child named after the card, or the
-        // .gameObject lines below throw; they are only ever activated, never hidden here.
+        // .gameObject lines below throw; the other commanders' children are hidden first.
+        foreach (string path in new[] { "Image_副将图像", "Image_职业标签", "Image_被动技能描述/Image_副将名称" })
+            foreach (Transform child in transform.Find(path))
+                child.gameObject.SetActive(child.name == itemCardName);
         Transform tran_adv = transform.Find("Image_副将图像" + "/" + itemCardName);
         Transform tran_biao = transform.Find("Image_职业标签" + "/" + itemCardName);
         Transform tran_biao_1 = transform.Find("Image_被动技能描述" + "/" + "Image_副将名称"+"/"+itemCardName);
@@ -158,12 +161,17 @@ public class CardInformationInterface : MonoBehaviour
         // Both sides are cast to float so the ratio is fractional: 30 of 120 gives 0.25 rather
         // than integer 0. A maxExperiencePoints of 0 gives infinity or NaN.
         image_FillAmount.fillAmount = (float)card_info.experiencePoints / (float)card_info.maxExperiencePoints;
-        // At level 3 or above the max-level marker replaces the experience text; nothing here
-        // turns them back, so a panel reused for a lower-level card keeps this state.
+        // At level 3 or above the max-level marker replaces the experience text; below it they
+        // are turned back, so a panel reused for a lower-level card shows its experience.
         if (card_info.itemLevel >= 3)
         {
             image_MaxLevel.SetActive(true);
             experiencePoints.enabled = false;
+        }
+        else
+        {
+            image_MaxLevel.SetActive(false);
+            experiencePoints.enabled = true;
         }
     }
     void ActivateObject_Spell(string itemCardName)
@@ -190,6 +198,11 @@ public class CardInformationInterface : MonoBehaviour
         {
             image_MaxLevel.SetActive(true);
             experiencePoints.enabled = false;
+        }
+        else
+        {
+            image_MaxLevel.SetActive(false);
+            experiencePoints.enabled = true;
         }
     }
     void ActivateObject_Building(string itemCardName)
@@ -219,6 +232,11 @@ public class CardInformationInterface : MonoBehaviour
         {
             image_MaxLevel.SetActive(true);
             experiencePoints.enabled = false;
+        }
+        else
+        {
+            image_MaxLevel.SetActive(false);
+            experiencePoints.enabled = true;
         }
 
     }

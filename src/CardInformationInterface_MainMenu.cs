@@ -65,11 +65,14 @@ public class CardInformationInterface_MainMenu : MonoBehaviour
     }
 
     /// <summary>
-    /// Only activates the child objects for this commander and never hides others, so changing
-    /// cardName can leave the previous commander's images showing.
+    /// Shows the child objects for this commander and hides the others, so changing cardName
+    /// leaves no previous commander's images showing.
     /// </summary>
     public void ActivateObject_Generals(string itemCardName)
     {
+        foreach (string path in new[] { "Image_副将图像", "Image_职业标签", "Image_被动技能描述/Image_副将名称" })
+            foreach (Transform child in transform.Find(path))
+                child.gameObject.SetActive(child.name == itemCardName);
         // Each path must have a child named after the card; a missing one makes the .gameObject
         // access throw every frame.
         Transform tran_adv = transform.Find("Image_副将图像" + "/" + itemCardName);

@@ -132,9 +132,11 @@ public class Card_Base : MonoBehaviour
     }
     public void add_Chagne_value_Cost(string value_name, float Value)
     {
-
-        // A duplicate value_name makes Dictionary.Add throw, since there is no ContainsKey check
-        // here.
+        // Each source may reduce the cost only once, and a duplicate name is ignored.
+        if (Change_value_Cost.ContainsKey(value_name))
+        {
+            return;
+        }
         if (Cost - Value >= 1)
         {
             Cost -= Value;

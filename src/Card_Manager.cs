@@ -109,28 +109,31 @@ public class Card_Manager : SigleManger_Mono<Card_Manager>
                 cardname = "Card_Soilder";
                 Character_Name name = (Character_Name)System.Enum.Parse(typeof(Character_Name), Card_name);
                 Card_Solider card = Instantiate((Card_Solider)Resources.Load<Card_Solider>(loadpath + cardname));
-                // Unlike Inite_self, the data is not re-initialised for lv first, so the list
-                // entry keeps whatever level it was last set up with.
+                // As in Inite_self, the data is first set up for lv.
+                Solider_data.Inite_Character(name,Mathf.Clamp(lv-1,0,2));
                 card.Inite_Card_Character(Solider_data.charater_Data_list.Find(i=> i.name == name),lv,ItemRarity.Elite,-1);
-                // localScale is not reset here, so the card keeps the scale it gets from
-                // re-parenting.
                 card.transform.parent = Card_Slot.transform;
+                card.transform.localScale = Vector3.one;
                 Card_list.Add(card);
                 return;
             case Card_Type.Skill:
                 cardname = "Card_Skill";
                 Skill_name skill_name = (Skill_name)System.Enum.Parse(typeof(Skill_name), Card_name);
+                Skill_data.Inte_skill(skill_name,Mathf.Clamp(lv-1,0,2));
                 Card_Skill card_2 = Instantiate((Card_Skill)Resources.Load<Card_Skill>(loadpath + cardname));
                 card_2.Inite_Card_Skill(Skill_data.skill_Item_Datas.Find(i=>i.Skill_name == skill_name),lv,ItemRarity.Elite,-1);
                 card_2.transform.parent = Card_Slot.transform;
+                card_2.transform.localScale = Vector3.one;
                 Card_list.Add(card_2);
                 return;
             case Card_Type.Build:
                 cardname = "Card_Build";
                 Build_name build_name = (Build_name)System.Enum.Parse(typeof(Build_name), Card_name);
+                Build_Data.Inite_Build(build_name,Mathf.Clamp(lv-1,0,2));
                 Card_Build card_3 = Instantiate((Card_Build)Resources.Load<Card_Build>(loadpath + cardname));
                 card_3.Inite_Card_Build(Build_Data.build_data_list.Find(i => i.build_name == build_name), lv, ItemRarity.Elite, -1);
                 card_3.transform.parent = Card_Slot.transform;
+                card_3.transform.localScale = Vector3.one;
                 Card_list.Add(card_3);
                 return;
             default:

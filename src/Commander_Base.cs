@@ -287,6 +287,7 @@ public class Commander_Base : MonoBehaviour
     {
         // The commander's card is shown again before the passive is removed.
         SigleManger_Mono<Commander_Panel>.Instance.Show_Comd_Card(cmd_name);
+        SigleManger<EventManager>.instatnce.RemoveEvent("Release_Skill",Release_Skill);
         End_Pass_Skill();
         circleCollider.enabled = false;
         Change_State(state_name.Death);

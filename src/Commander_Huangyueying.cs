@@ -147,6 +147,7 @@ public class Commander_Huangyueying : Commander_Base
 
         if (Vector2.Distance(this.transform.position, Target) < Data.attack_rage)
         {
+            Attack_last_time = Time.time;
             Car_anim.ChangeState(CharacterState.Attack);
         }
     }

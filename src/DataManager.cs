@@ -131,9 +131,8 @@ public class DataManager : PersistentSingleton<DataManager>
     }
     public void DeletConfirmCards()
     {
-        // Set to null, while clear_Game_data uses an empty string; GetCommanderName throws on
-        // null.
-        name_Generals = null;
+        // An empty string, as clear_Game_data uses, so GetCommanderName falls back.
+        name_Generals = "";
         confirmCards.Clear();
     }
     public void SaveConfirmCards()

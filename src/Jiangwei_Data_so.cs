@@ -204,12 +204,12 @@ public class Data_Lv_height
             return; 
         }
         Character_Data character_Data = Resources.Load<Character_Data>("Data/Character_Data");
-        // The new index is computed but never written back to Cur_Data_Lv, so repeated buffs all
-        // step from the same stored tier instead of stacking.
+        // The new index is written back to Cur_Data_Lv, so repeated buffs stack.
         int index = 0;
         if (value > 0) { index = add_lv(value); }
         // Negative steps are turned positive before Reduce_lv, which subtracts them.
         if (value < 0) { index = Reduce_lv(value*(-1)); }
+        Cur_Data_Lv = (Data_LV)index;
         switch (type)
         {
             case Data_type.attack:
@@ -253,10 +253,11 @@ public class Data_Lv_fast
             return; }
         Character_Data character_Data = Resources.Load<Character_Data>("Data/Character_Data");
         // Starts from the current tier, unlike Data_Lv_height, which starts from 0. The result is
-        // still not stored in Cur_Data_Lv.
+        // stored in Cur_Data_Lv, so repeated buffs stack.
         int index = (int)Cur_Data_Lv;
         if (value > 0) { index = add_lv(value); }
         if (value < 0) { index = Reduce_lv(value*(-1)); }
+        Cur_Data_Lv = (Data_lv_2)index;
      
         switch (type)
         {

@@ -280,7 +280,7 @@ public class Mana_manager : SigleManger_Mono<Mana_manager>
     {
         // cur_audio_lenth tracks how long the current rain clip has been playing so it can be
         // replayed in a loop; last_play marks the last lightning.
-        float cur_audio_lenth = Time.time;
+        float cur_audio_lenth = 0;
         float last_play = Time.time;
 
         int light_time = 0;

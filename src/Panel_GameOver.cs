@@ -94,9 +94,9 @@ public class Panel_GameOver : Panel_Base
         StopAllCoroutines();
         SigleManger<PoolManager>.instatnce.ClearPool();
         SigleManger<EventManager>.instatnce.ClearEvent();
-        // Records a completed run. StartScene reads this to keep the previous cards when a new
-        // game is started.
-        PersistentSingleton<ArchiveDataManager>.Instance.set_iswine(true);
+        // Records whether the run was won. StartScene reads this to keep the previous cards when
+        // a new game is started.
+        PersistentSingleton<ArchiveDataManager>.Instance.set_iswine(isWin);
 
         // The pool and the events are cleared first, so that no pooled objects or listeners carry
         // into the next scene.

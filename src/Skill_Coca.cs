@@ -66,7 +66,9 @@ public class Skill_Coca : Skill_Base
         }
 
         //生成药物
-        Coco_Prefab newItem = GameObject.Instantiate(Skill_Item_Entity.Dequeue());
+        // Only the prefab itself is cloned; a pooled item is used again as it is.
+        Coco_Prefab newItem = Skill_Item_Entity.Dequeue();
+        if (newItem == Skill_Item_Prefab) newItem = GameObject.Instantiate(newItem);
         newItem.gameObject.SetActive(true);
         newItem.transform.localScale = Vector3.one ;
 
@@ -119,7 +121,7 @@ public class Skill_Coca : Skill_Base
         //关闭物体动画
       newItem.Pause_coco();
         newItem.gameObject.SetActive(false);
-        // The used instance goes back in the pool so later casts dequeue and clone it.
+        // The used instance goes back in the pool so a later cast uses it again.
         Skill_Item_Entity.Enqueue(newItem);
     }
 

@@ -107,7 +107,7 @@ public class Skill_Lightning_Attack : Skill_Base
                         spawn_Lightning(item.transform.position);
                         Cur_count--;
                         // One strike per scan: break ends this scan while strikes remain; the last
-                        // strike hides the smoke and stops the coroutine.
+                        // strike, or the end of the duration, hides the smoke and stops the coroutine.
                         if (Cur_count > 0)
                             break;
                         else
@@ -123,6 +123,8 @@ public class Skill_Lightning_Attack : Skill_Base
             yield return new WaitForSeconds(0.1f);
             time -= 0.1f;
         }  
+        // The duration ran out before the last strike: the smoke is hidden here too.
+        VET.hide_self();
 
     }
 

@@ -34,8 +34,9 @@ public class Skill_chiken_meter : Skill_Base
         {
             Skill_Item_Entity.Enqueue(Skill_Item_Prefab);
         }
-        // Always instantiates a new copy, even of a pooled item taken back from the queue.
-        Coco_Prefab newItem = Instantiate(Skill_Item_Entity.Dequeue());
+        // Only the prefab itself is cloned; a pooled item is used again as it is.
+        Coco_Prefab newItem = Skill_Item_Entity.Dequeue();
+        if (newItem == Skill_Item_Prefab) newItem = Instantiate(newItem);
         newItem.gameObject.SetActive(true);
         newItem.transform.localScale = Vector3.one;
         float besizer = 1;
@@ -73,7 +74,7 @@ public class Skill_chiken_meter : Skill_Base
         }
         newItem.Pause_coco();
         newItem.gameObject.SetActive(false);
-        // The used item is parked inactive and later cloned for the next cast.
+        // The used item is parked inactive and used again by the next cast.
         Skill_Item_Entity.Enqueue(newItem);
     }
 

@@ -66,6 +66,7 @@ public class SpriteSheetAnimator_SSS : MonoBehaviour
         is_hit = false;
         material.SetFloat("_FlashAmount", 0f);
         currentFrame = 0;
+        material.SetInt("_Frame", currentFrame);
         timer = 0;
     }
 

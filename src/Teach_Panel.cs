@@ -89,7 +89,10 @@ public class Teach_Panel : Panel_Base
         switch (action_name)
         {
             case "Slide":
-                // The first slide pans the camera to the enemy, and every later slide pans it back
+                // A slide counts only while its tip asks for one, so none starts a second pan.
+                if (!Slider_tip.activeSelf)
+                    break;
+                // The first slide pans the camera to the enemy, and the next one pans it back
                 // toward the player's side.
                 if (!IsSlider)
                 {
@@ -114,7 +117,7 @@ public class Teach_Panel : Panel_Base
             case "Drag":
                 if (IsDrag)
                 {
-                   
+                    IsDrag = false;
 
                     skip_text.SetActive(false);
                     Drag_Card_anim.SetActive(false);

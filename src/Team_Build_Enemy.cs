@@ -43,7 +43,7 @@ public class Team_Build_Enemy : Team_Build
     private void OnDestroy()
     {
         SigleManger<EventManager>.instatnce.RemoveEvent("Puase_Game", Puase_Game);
-
+        SigleManger<EventManager>.instatnce.RemoveEvent("old_game", old_game);
     }
     private void Awake()
     {
@@ -116,9 +116,8 @@ public class Team_Build_Enemy : Team_Build
 
     public Character_Name Random_Solider()
     {
-        // With int arguments, Range returns 1 to 99, so a range that starts at 0 never sees a 0
-        // and 100 is never drawn.
-        float rand = UnityEngine.Random.Range(1, 100);
+        // With int arguments, Range returns 1 to 100, so each range (x, y] gets y - x rolls.
+        float rand = UnityEngine.Random.Range(1, 101);
 
         foreach (var item in solider_Spwan_Rates)
         {
