@@ -18,7 +18,7 @@ public static class MenuScene
         Obj("Main Camera").AddComponent<Camera>().tag = "MainCamera";
         var canvas = Obj("Canvas").transform;
         var menu = Menu(canvas);
-        // The menu's own AudioManager, after MainMenu so that its Start restores the saved volumes over the track's.
+        // The menu's own AudioManager.
         AudioManager("UI", new AudioData { audioCliName = "翻转卡牌", audioClip = Clip("Audio/翻转卡牌"), volume = 1 },
             new AudioData { audioCliName = "抽到金卡", audioClip = Clip("Audio/抽到金卡"), volume = 1 });
         Lottery(canvas, menu);

@@ -32,7 +32,6 @@ public static class TitleScene
         Set(start, "button_SanLiang", Button("button_SanLiang", canvas, start, "SanLiang"));
         Button("button_quit", canvas, start, "quit_game");
 
-        // After StartScene, so that its Start puts back the saved volume over the title music's own.
         AudioManager("effects1");
     }
 

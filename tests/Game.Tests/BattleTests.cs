@@ -230,6 +230,7 @@ public class BattleTests
         Assert.Equal(("00:00:00", "0", "10"), (Text("text_AllGameTiem"), Text("text_AllCaptureCityCount"), Text("text_AllCostFood")));
         TestHost.Run("call Panel_GameOver.SwichScene", "wait 0.1");
         Assert.Equal("StartScene", SceneManager.GetActiveScene().name);
+        Assert.False(Save.get_iswine());                             // a lost run keeps no cards
     }
 
     [Fact]
@@ -251,7 +252,7 @@ public class BattleTests
         Battle(firstBattle: true);
         var cam = Camare_Manager.Instance.transform;
         Assert.Equal("滑动屏幕移动视角", Text("Teach_text"));
-        TestHost.Run("click Slider_tip", "wait 4");
+        TestHost.Run("click Slider_tip", "call Teach_Panel.Complic_action Slide", "wait 4");   // a second swipe mid-pan is ignored
         Assert.Equal(4f, cam.position.x, 3);
         Assert.Equal("击破敌方大营即可获得胜利。", Text("Teach_text"));
         TestHost.Run("wait 1", "click Slider_tip", "wait 8");
@@ -262,6 +263,42 @@ public class BattleTests
         Assert.Equal(Card_Manager.Instance.Card_Slot.transform, Card_Manager.Instance.Card_list[0].transform.parent);
         Engine.RunSeconds(1);
         Assert.True(Units(2) > 0);
+    }
+
+    [Fact]
+    public void Rules_CardModifiersAndCardsAddedInPlay()
+    {
+        Battle(cards: 1);
+        var card = Card_Manager.Instance.Card_list[0];
+        float cd = card.CD;
+        card.add_Chagne_value_Cost("x", 1);
+        card.add_Chagne_value_Cost("x", 1);                          // the same source twice cuts once
+        card.add_Chagne_value_CD("x", 99);                           // clamped at 1
+        Assert.Equal((2f, 1f), (card.Cost, card.CD));
+        card.remove_Chagne_value_Cost("x");
+        card.remove_Chagne_value_CD("x");
+        Assert.Equal((3f, cd), (card.Cost, card.CD));
+
+        TestHost.Run("call Card_Manager.Add_Card Solider 骑兵 0 0 3");
+        Assert.Equal(2, Card_Manager.Instance.Card_list.Count);
+        Assert.Equal(2, Card_Manager.Instance.Solider_data.charater_Data_list.Find(r => r.name == Character_Name.骑兵).Data_Lv);
+    }
+
+    [Fact]
+    public void Rules_BuffsStackTheirTiersAndABulletWithoutOwnerGoes()
+    {
+        Battle(cards: 1);
+        var row = new Charater_Item_Data(Card_Manager.Instance.Solider_data.charater_Data_list.Find(r => r.name == Character_Name.步兵));
+        row.Add_Buff(new Data_Add("a", 0, 1, 1, 0, 0, 0));
+        row.Add_Buff(new Data_Add("b", 0, 1, 1, 0, 0, 0));
+        Assert.Equal((15f, 1.6f), (row.Get_Final().Attack_Value.Value, row.Get_Final().Speed.Value));   // two tiers up each
+
+        var owner = Spawn.Spawn_Character_return(new Vector2(-5, 0), Character_Name.步兵, 1);
+        var bullet = new GameObject("bullet").AddComponent<Bullet>();
+        bullet.Inite_Bullet_direct(Vector2.up, owner, 1, new Vector2(-5, 5));
+        Object.Destroy(owner.gameObject);
+        Engine.RunSeconds(0.5f);
+        Assert.True(bullet == null);
     }
 
     [Fact]

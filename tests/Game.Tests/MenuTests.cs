@@ -51,6 +51,10 @@ public class MenuTests
         TestHost.Boot(save);
         Assert.Equal(507, Save.GetCurrentCoin_Count());
         Assert.True(Save.GetLevelDataByName("武都").isCompleteLevel);
+
+        // A save that cannot be written is not taken for saved.
+        Application.persistentDataPath = Directory.CreateDirectory(Path.Combine(save, "blocked", "ArchiveData.json")).Parent.FullName;
+        Assert.ThrowsAny<System.Exception>(() => ArchiveSystem.Save("ArchiveData.json", new ArchiveData()));
     }
 
     [Fact]
@@ -89,6 +93,8 @@ public class MenuTests
         Assert.True(music.isPlaying);
         Get<Slider>("Panel_设置/slider_BGM").value = 0.25f;
         Assert.Equal((0.25f, 0.25f), (music.volume, Data.GetVolume_BGM()));
+        AudioManager.GetInstance().PlayBGM(new AudioData { volume = 1 });   // a new track keeps the user's volume
+        Assert.Equal(0.25f, music.volume);
 
         // The tutorial: each step shows once and closes on a tap; skipping ends it for good.
         Assert.True(Go("panel_Tutorial").activeSelf);
@@ -153,6 +159,7 @@ public class MenuTests
         Menu();
         var data = ArchiveSystem.Load<ArchiveData>("ArchiveData.json");
         data.itemAttributes[1].Is_new = true;   // 骑兵, as a level-up by a draw leaves it
+        data.itemAttributes[1].itemLevel = 3;
         ArchiveSystem.Save("ArchiveData.json", data);
         Click("Button_卡包");
         var tiles = Go("CardBagSystem/Panel_卡包/Content_Soldier").GetComponentsInChildren<CardInformation>();
@@ -163,6 +170,7 @@ public class MenuTests
         Assert.True(tiles[1].new_point.activeSelf);
         tiles[1].transform.Find("AlreadyHave").GetComponent<Button>().OnPointerClick(null);
         Assert.Equal("骑兵", Text("InformationInterface_Soldier/m_name"));
+        Assert.True(Go("InformationInterface_Soldier/image_MaxLevel").activeSelf);
         Assert.False(tiles[1].new_point.activeSelf || Save.GetItemAttributeByName("骑兵").Is_new);
         Click("InformationInterface_Soldier/Button_确认");
         Click("InformationInterface_Soldier/Button_确认");
@@ -173,6 +181,7 @@ public class MenuTests
             Click("InformationInterface_Soldier/Button_确认");
         }
         Assert.Equal(6, Data.confirmCards.Count);
+        Assert.False(Go("InformationInterface_Soldier/image_MaxLevel").activeSelf);   // the last one is below the top level
         Assert.Equal(6, Go("Deck").GetComponentsInChildren<CardDeselect>().Length);
         Click("Deck/icon_confirmCard(Clone)/Button_移除");
         Assert.Equal(5, Data.confirmCards.Count);
@@ -186,8 +195,10 @@ public class MenuTests
         tiles[0].On_Point_Up();
         Assert.Equal("步兵", Data.confirmCards[5].Name);
 
+        Click("CardBagSystem/Panel_卡包/Button_甘宁");
         Click("CardBagSystem/Panel_卡包/Button_马超");
         Assert.Equal("马超", Text("InformationInterface_Generals/m_name"));
+        Assert.False(Go("InformationInterface_Generals/Image_副将图像/甘宁").activeSelf);
         Click("InformationInterface_Generals/Button_确认");
         Assert.Equal("马超", Data.name_Generals);
         TestHost.Run("wait 0.1");
@@ -197,6 +208,8 @@ public class MenuTests
         // The deck is kept by the menu: coming back shows the same icons.
         TestHost.Run("call MainMenu.BackStartScene", "call StartScene.SwitchScene", "wait 0.1");
         Assert.Equal(6, Go("Deck").GetComponentsInChildren<CardDeselect>().Length);
+        Data.DeletConfirmCards();
+        Assert.Equal(Commander_name.马超, Data.GetCommanderName());   // an empty deck falls back to the first general
     }
 
     [Fact]
@@ -245,6 +258,10 @@ public class MenuTests
         Save.SaveCount_Lottery(19);
         Assert.Equal(ItemRarity.Legendary, lottery.DrawPrize().Rarity);
         Assert.Equal(0, Save.GetCurrentCount_Lottery());
+
+        int points = Save.GetItemAttributeByName("步兵").experiencePoints;
+        TestHost.Run("call ArchiveDataManager.AddExperienceToItem 步兵 3");
+        Assert.Equal(points + 3, Save.GetItemAttributeByName("步兵").experiencePoints);
 
         // Every card at the top level: a draw refunds 50 of its 100 coins.
         var data = ArchiveSystem.Load<ArchiveData>("ArchiveData.json");

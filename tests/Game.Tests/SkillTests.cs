@@ -177,6 +177,10 @@ public class SkillTests
         Engine.RunSeconds(1);
         Assert.Equal(at, cam.position);
         Assert.True(Hand[3].card.Is_lock);
+
+        TestHost.Run("drag 2 3 1");                                  // no enemy is left there
+        Engine.RunSeconds(7);
+        Assert.DoesNotContain(Engine.FindAll<VFX_Event_trigger>(), v => v.vxf_Name == vxf_name.Lighning_smok);   // the smoke goes when the bolts' time runs out
     }
 
     [Fact]
