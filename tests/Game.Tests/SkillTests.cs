@@ -104,6 +104,10 @@ public class SkillTests
         Assert.True(cmd.Car_anim.gameObject.activeSelf);
         Assert.Equal(1000f, cmd.health.Cur_Health);
         Assert.True(Commander_Panel.Instance.skill.card.Is_lock);
+        var wall = Battal_manager.Instance.team_Builds[1].All_Build_list.First(b => b.name == "Tower_up");
+        cmd.transform.position = wall.transform.position + Vector3.left;
+        Engine.RunSeconds(4.5f);
+        Assert.Equal(400f - 2 * 80, wall.health.Cur_Health);        // one blow of 80 every 2 s
         cmd.health.Damage_Owner(1000);                              // the machine falls: she is back
         Assert.False(cmd.Car_anim.gameObject.activeSelf);
         Assert.False(Commander_Panel.Instance.skill.card.Is_lock);
