@@ -1,10 +1,10 @@
 using Xunit;
 
-/// <summary>Job 18: the music follows the saved volumes, and a panel's pause stops it.</summary>
+/// <summary>The music follows the saved volumes, and a panel's pause stops it.</summary>
 public class AudioTests
 {
     [Fact]
-    public void Job18_MenuVolumesReachTheBattleMusicAndPauseStopsIt()
+    public void MenuVolumesReachTheBattleMusicAndPauseStopsIt()
     {
         TestHost.Boot();
         ArchiveDataManager.Instance.SetBool_FristGame(true);

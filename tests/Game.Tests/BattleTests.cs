@@ -4,7 +4,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 8 to 13, 16 and 17: the battle scene, entered as the campaign map enters it.</summary>
+/// <summary>The battle scene, entered as the campaign map enters it.</summary>
 public class BattleTests
 {
     static ArchiveDataManager Save => ArchiveDataManager.Instance;
@@ -38,7 +38,7 @@ public class BattleTests
     static int Units(int team) => Spawn.Active_Character.Count(c => c.Team == team && !c.Is_dead);
 
     [Fact]
-    public void Job8_SetupShowsLevelTerrainWeatherBasesHandAndTimer()
+    public void SetupShowsLevelTerrainWeatherBasesHandAndTimer()
     {
         Battle("五丈原");
         var mana = Mana_manager.Instance;
@@ -62,7 +62,7 @@ public class BattleTests
     }
 
     [Fact]
-    public void Job9_PlayingACardPaysFoodSpawnsItsSquadAndCoolsDown_RefusedWhenShortOutsideOrCooling()
+    public void PlayingACardPaysFoodSpawnsItsSquadAndCoolsDown_RefusedWhenShortOutsideOrCooling()
     {
         Battle();
         TestHost.Run("drag 0 -6 0");
@@ -85,7 +85,7 @@ public class BattleTests
     }
 
     [Fact]
-    public void Job10_FoodTricklesFromReserveShortfallWarnsAndCoinsShow()
+    public void FoodTricklesFromReserveShortfallWarnsAndCoinsShow()
     {
         Battle(food: 4);
         Engine.RunSeconds(2);
@@ -106,7 +106,7 @@ public class BattleTests
     }
 
     [Fact]
-    public void Job11_SquadsWalkFindEachOtherFightAndDie()
+    public void SquadsWalkFindEachOtherFightAndDie()
     {
         Battle();
         Spawn.Spawn_Character(new Vector2(-3, 0), Character_Name.步兵, 1);
@@ -152,7 +152,7 @@ public class BattleTests
     }
 
     [Fact]
-    public void Job12_TowersAndHallsShootEnemiesInRange()
+    public void TowersAndHallsShootEnemiesInRange()
     {
         Battle();
         var intruder = Spawn.Spawn_Character_return(new Vector2(-6, 1), Character_Name.大盾兵, 2);
@@ -163,7 +163,7 @@ public class BattleTests
     }
 
     [Fact]
-    public void Job13_EnemyBaseSendsSquadsButHoldsThemDuringTheFirstBattleTutorial()
+    public void EnemyBaseSendsSquadsButHoldsThemDuringTheFirstBattleTutorial()
     {
         Battle(firstBattle: true);
         Engine.RunSeconds(10);
@@ -181,7 +181,7 @@ public class BattleTests
     }
 
     [Fact]
-    public void Job16_WinPaysAndUnlocks()
+    public void WinPaysAndUnlocks()
     {
         Battle(food: 500);
         int coins = Save.GetCurrentCoin_Count();
@@ -199,7 +199,7 @@ public class BattleTests
     }
 
     [Fact]
-    public void Job16_DefeatRetreatAndRunOver()
+    public void DefeatRetreatAndRunOver()
     {
         // Defeat with food left: the panel's exit goes back to the menu.
         Battle();
@@ -234,7 +234,7 @@ public class BattleTests
     }
 
     [Fact]
-    public void Job16_TakingChangAnEndsTheRunWithTheOwnedCards()
+    public void TakingChangAnEndsTheRunWithTheOwnedCards()
     {
         Battle("长安");
         Building(Enemy, "Hall").health.Damage_Owner(99999);
@@ -247,7 +247,7 @@ public class BattleTests
     }
 
     [Fact]
-    public void Job17_FirstBattleTutorialStepsPanTheCameraThenReleasesTheEnemy()
+    public void FirstBattleTutorialStepsPanTheCameraThenReleasesTheEnemy()
     {
         Battle(firstBattle: true);
         var cam = Camare_Manager.Instance.transform;

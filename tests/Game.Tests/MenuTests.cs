@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 1 to 7: the save, the title screen and the main menu, played through the host and the menu's buttons.</summary>
+/// <summary>The save, the title screen and the main menu, played through the host and the menu's buttons.</summary>
 public class MenuTests
 {
     static ArchiveDataManager Save => ArchiveDataManager.Instance;
@@ -38,7 +38,7 @@ public class MenuTests
     static string Text(string path) => Get<Text>(path).text;
 
     [Fact]
-    public void Job1_FirstStartWritesDefaultSaveThatPersists()
+    public void FirstStartWritesDefaultSaveThatPersists()
     {
         var save = Directory.CreateTempSubdirectory("game").FullName;
         TestHost.Boot(save);
@@ -58,7 +58,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void Job2_TitleScreen()
+    public void TitleScreen()
     {
         var save = Directory.CreateTempSubdirectory("game").FullName;
         TestHost.Boot(save);
@@ -85,7 +85,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void Job3_MainMenu()
+    public void MainMenu()
     {
         Menu();
         Assert.Equal(("500", "1000", "500"), (Text("text_Coin"), Text("text_Food"), Text("panel_Lottery/text_Coin_Lottery")));
@@ -120,7 +120,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void Job4_LikeRewardPaysOnce()
+    public void LikeRewardPaysOnce()
     {
         Menu();
         Click("Panel_点赞/Button_三连");
@@ -131,7 +131,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void Job5_DrawPaysAddsExperienceAndRevealsOrIsRefused()
+    public void DrawPaysAddsExperienceAndRevealsOrIsRefused()
     {
         Menu();
         var before = Save.GetData_ItemAttributeList();
@@ -154,7 +154,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void Job6_CollectionAndDeck()
+    public void CollectionAndDeck()
     {
         Menu();
         var data = ArchiveSystem.Load<ArchiveData>("ArchiveData.json");
@@ -213,7 +213,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void Job7_CampaignMap()
+    public void CampaignMap()
     {
         var save = Menu();
         Assert.False(Go("Panel_关卡/Button_武都/isUnlocked").activeSelf);

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>Jobs 12, 14 and 15: player buildings, commanders and spells, played from the hand as the host plays them.</summary>
+/// <summary>Player buildings, commanders and spells, played from the hand as the host plays them.</summary>
 public class SkillTests
 {
     static Spwan_Manager Spawn => Spwan_Manager.Instance;
