@@ -41,7 +41,7 @@ public class Commander_Guojia : Commander_Base
     public override void Pass_Skill()
     {
         base.Pass_Skill();
-        float cd = 0;
+        float cd;
         foreach (var item in Card_Manager.Instance.Card_list)
         {
             if (item.Type == Card_Type.Skill)
