@@ -17,7 +17,7 @@ public class Character_Tank : Character_Base
         // Aim at whatever is still at the target point; if nothing is, retarget the closest enemy
         // in range, or fire at the old point when there are none.
         var enemy = Physics2D.OverlapCircle(Target, attack_size, LayerMask.GetMask("Team_" + Enemy_team));
-        Vector2 dir=Vector2.zero;
+        Vector2 dir;
         if (enemy != null)
         {
             dir = ((Vector2)enemy.transform.position - (Vector2)Shoot_pos.position).normalized;
