@@ -22,8 +22,7 @@ public class Hide_Level_tip : Panel_Base
     public void set_txt()
     {
         // This throws if no room matches Room_name, because Find returns null.
-        string  val = SigleManger_Mono<Mana_manager>.Instance.Room_Data.room_Info_list.Find(i => i.roomName == SigleManger_Mono<Mana_manager>.Instance.Room_name).hide_text;
-        txt.text = val;
+        txt.text = SigleManger_Mono<Mana_manager>.Instance.Room_Data.room_Info_list.Find(i => i.roomName == SigleManger_Mono<Mana_manager>.Instance.Room_name).hide_text;
     }
 
     public void Back_Main_Scence()
