@@ -77,9 +77,9 @@ public class Item_attbute_panel : MonoBehaviour
             card.transform.parent = transform;
         }
 
-        List<CardInformation> list_0 = card_info_list.FindAll(i => !i.is_Active);
+        List<CardInformation> inactive_list = card_info_list.FindAll(i => !i.is_Active);
 
-        foreach (CardInformation card in list_0)
+        foreach (CardInformation card in inactive_list)
         {
             card.transform.parent = transform;
         }
