@@ -43,8 +43,8 @@ public class Character_Tank : Character_Base
         }
         // The shell is instantiated rather than pooled; its callback explodes at the shell's
         // position when it lands.
-        Bullet newarrow = Instantiate(bullet);
-        newarrow.Inite_Bullet_direct(dir, this, Data.Get_Final().Attack_Value.Value, Shoot_pos.position,()=> { Bullet_Boom(newarrow.transform.position); });
+        Bullet newbullet = Instantiate(bullet);
+        newbullet.Inite_Bullet_direct(dir, this, Data.Get_Final().Attack_Value.Value, Shoot_pos.position,()=> { Bullet_Boom(newbullet.transform.position); });
 
         target_active = false;
     }
