@@ -51,12 +51,12 @@ public class Commander_CaiWenJi : Commander_Base
         base.Pass_Skill();
         // The passive builds a named buff whose one non-zero value is 1, and gives it to soldier
         // cards costing 5 or more.
-        Data_Add addcost = new Data_Add("炼药",0,0,0,0,1,0);
+        Data_Add addhealth = new Data_Add("炼药",0,0,0,0,1,0);
         foreach (var item in SigleManger_Mono<Card_Manager>.Instance.Card_list.FindAll((i) => { return i.Type == Card_Type.Solider; }))
         {
             if (item.Cost >= 5)
             {
-                (item as Card_Solider).Intensify_solider(addcost);
+                (item as Card_Solider).Intensify_solider(addhealth);
                 Debug.Log((item as Card_Solider).Solider_name);
             }
         }
