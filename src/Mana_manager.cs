@@ -283,7 +283,7 @@ public class Mana_manager : SigleManger_Mono<Mana_manager>
         float cur_audio_lenth = 0;
         float last_play = Time.time;
 
-        int light_time = 0;
+        int light_time;
         while (true)
         {
             // A new interval of 8 to 11 seconds is drawn every frame, so the lightning gap varies
