@@ -81,15 +81,15 @@ public class Mana_manager : SigleManger_Mono<Mana_manager>
         // null, so the level name must exist in Room_Data.
         Room_Info room_info = new Room_Info(Room_Data.room_Info_list.Find(i => i.roomName == Room_name));
 
-        Sprite sprite1 = Resources.Load<Sprite>("UI/Map_sprite/" + room_info.ground_Type.ToString() + "_场景");
-        Sprite sprite2 = Resources.Load<Sprite>("UI/Map_sprite/" + room_info.ground_Type.ToString() + "_前景");
+        Sprite background_sprite = Resources.Load<Sprite>("UI/Map_sprite/" + room_info.ground_Type.ToString() + "_场景");
+        Sprite foreground_sprite = Resources.Load<Sprite>("UI/Map_sprite/" + room_info.ground_Type.ToString() + "_前景");
         foreach (var item in background)
         {
-            item.sprite = sprite1;
+            item.sprite = background_sprite;
         }
-        foreach (var item2 in fowground)
+        foreach (var item in fowground)
         {
-            item2.sprite = sprite2;
+            item.sprite = foreground_sprite;
         }
         if (ArchiveDataManager.Instance != null) {
             // A new game is one where the archive does not yet report a first game; only then is
