@@ -204,9 +204,9 @@ public class LotterySystem : MonoBehaviour
     {
        // This appends to the Inspector list rather than replacing it, so any entries already in
        // prizes stay in the pool and can be drawn alongside archive items.
-       var itemsname = PersistentSingleton<ArchiveDataManager>.Instance.GetData_ItemAttributeList();
+       var itemAttributes = PersistentSingleton<ArchiveDataManager>.Instance.GetData_ItemAttributeList();
 
-       foreach(var item in itemsname)
+       foreach(var item in itemAttributes)
        {
         prizes.Add(new ItemPrize(item.archiveData_ItemName, item.rarity));
        }
