@@ -332,10 +332,10 @@ public class LotterySystem : MonoBehaviour
     {
         // All five prizes are drawn and the count is advanced up front; the delay only paces how
         // the cards are shown.
-        List<ItemPrize> prizes = DrawPrizes(count);
-        for (int i = 0; i < prizes.Count; i++)
+        List<ItemPrize> drawnPrizes = DrawPrizes(count);
+        for (int i = 0; i < drawnPrizes.Count; i++)
         {
-            ItemPrize itemPrize = prizes[i];
+            ItemPrize itemPrize = drawnPrizes[i];
             
             // Experience is added before the card is spawned, so the label shows the post-draw
             // value. This matches the single-draw path.
