@@ -41,20 +41,20 @@ public class Panel_manager : SigleManger_Mono<Panel_manager>
     public void Open_Card_info_panel(Card_Type panel_name,string card_name) {
         // Matches by enum name text, so a Card_Type value must share its name with a Panel_name
         // value to be reused.
-        Panel_Base temp= panel_list.Find(i => i.panelName.ToString() == panel_name.ToString());
+        Panel_Base info_panel= panel_list.Find(i => i.panelName.ToString() == panel_name.ToString());
         
-        if (temp == null)
+        if (info_panel == null)
         {
             // The first request for a card type loads its panel from Resources and adds it to
             // panel_list, so later requests reuse it.
-            var temp_card = Instantiate(Resources.Load<Card_Info_panel>("UI/Card/Card_info_panel/InformationInterface_" + panel_name.ToString()), this.transform);
-            temp_card.cardName = card_name;
-            temp_card.Open_panel();
-            panel_list.Add(temp_card);
+            var new_panel = Instantiate(Resources.Load<Card_Info_panel>("UI/Card/Card_info_panel/InformationInterface_" + panel_name.ToString()), this.transform);
+            new_panel.cardName = card_name;
+            new_panel.Open_panel();
+            panel_list.Add(new_panel);
         }
         else {
-            (temp as Card_Info_panel).cardName = card_name;
-            (temp as Card_Info_panel).Open_panel();
+            (info_panel as Card_Info_panel).cardName = card_name;
+            (info_panel as Card_Info_panel).Open_panel();
         }
         
     }
