@@ -75,8 +75,8 @@ public class Skill_Coca : Skill_Base
         // besizer runs from 1 down to 0; position is besizer*first + (1-besizer)*second, a
         // straight blend rather than a curve.
         float besizer = 1;
-        Vector2 startpoint =  (1 - besizer) * orign_pos;
-        Vector2 endpoint = besizer * target_pos;
+        Vector2 startpoint;
+        Vector2 endpoint;
         while (besizer > 0 )
         {
             startpoint = (1 - besizer) * orign_pos;

@@ -45,8 +45,8 @@ public class  Skill_Fast_Nodell : Skill_Base
         // Same linear blend as the heal skill: about two thirds of a second of flight at 1.5 per
         // second.
         float besizer = 1;
-        Vector2 startpoint =  (1 - besizer) * orign_pos;
-        Vector2 endpoint = besizer * target_pos;
+        Vector2 startpoint;
+        Vector2 endpoint;
         while (besizer > 0 )
         {
             startpoint = (1 - besizer) * orign_pos;

@@ -39,8 +39,8 @@ public class Skill_Pig_meter : Skill_Base
         // Linear flight of about two thirds of a second, with scale growing then shrinking at
         // double speed.
         float besizer = 1;
-        Vector2 startpoint =  (1 - besizer) * orign_pos;
-        Vector2 endpoint = besizer * target_pos;
+        Vector2 startpoint;
+        Vector2 endpoint;
         while (besizer > 0 )
         {
             startpoint = (1 - besizer) * orign_pos;

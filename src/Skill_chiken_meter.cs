@@ -42,8 +42,8 @@ public class Skill_chiken_meter : Skill_Base
         float besizer = 1;
         // besizer falls from 1 to 0, so the item travels from target_pos to orign_pos, the point
         // where the skill was placed.
-        Vector2 point1 = (1 - besizer) * orign_pos;
-        Vector2 point2 = besizer * target_pos;
+        Vector2 point1;
+        Vector2 point2;
         while (besizer>0)
         {
             point1 = (1 - besizer) * orign_pos;
