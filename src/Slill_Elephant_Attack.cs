@@ -45,9 +45,9 @@ public class Slill_Elephant_Attack : Skill_Base
         {
             // The beast's damage and speed are set only when it is created, so pooled beasts keep
             // their original values.
-            Elephant_logic temp1 = Instantiate(Elephant_Prefab);
-            temp1.Inite_Elehpant(Elephant_damage,Elephant_speed);
-            Elephant_Entity.Enqueue(temp1);
+            Elephant_logic new_elephant = Instantiate(Elephant_Prefab);
+            new_elephant.Inite_Elehpant(Elephant_damage,Elephant_speed);
+            Elephant_Entity.Enqueue(new_elephant);
         }
         temp = Elephant_Entity.Dequeue();
         temp.gameObject.SetActive(true);
