@@ -267,10 +267,10 @@ public class ArchiveDataManager : PersistentSingleton<ArchiveDataManager>
     }
 
     // Food count related methods
-    public void SaveCount_Food(int coinCount)
+    public void SaveCount_Food(int foodCount)
     {
         ArchiveData data = LoadData();
-        data.value_Food = coinCount;
+        data.value_Food = foodCount;
         SaveData(data);
     }
 
@@ -287,9 +287,9 @@ public class ArchiveDataManager : PersistentSingleton<ArchiveDataManager>
 
     public void IncreaseCount_Food(int amount)
     {
-        int currentCoins = LoadCount_Food();
-        currentCoins += amount;
-        SaveCount_Food(currentCoins);
+        int currentFood = LoadCount_Food();
+        currentFood += amount;
+        SaveCount_Food(currentFood);
     }
 
     /// <summary>
@@ -298,17 +298,17 @@ public class ArchiveDataManager : PersistentSingleton<ArchiveDataManager>
     /// </summary>
     public void DecreaseCount_Food(int amount)
     {
-        int currentCoins = LoadCount_Food();
-        currentCoins = Mathf.Max(0, currentCoins - amount);
-        SaveCount_Food(currentCoins);
+        int currentFood = LoadCount_Food();
+        currentFood = Mathf.Max(0, currentFood - amount);
+        SaveCount_Food(currentFood);
     }
 
 
     // Lottery count related methods
-    public void SaveCount_Lottery(int coinCount)
+    public void SaveCount_Lottery(int lotteryCount)
     {
         ArchiveData data = LoadData();
-        data.value_Lottery = coinCount;
+        data.value_Lottery = lotteryCount;
         SaveData(data);
     }
 
@@ -325,16 +325,16 @@ public class ArchiveDataManager : PersistentSingleton<ArchiveDataManager>
 
     public void IncreaseCount_Lottery(int amount)
     {
-        int currentCoins = LoadCount_Lottery();
-        currentCoins += amount;
-        SaveCount_Lottery(currentCoins);
+        int currentLottery = LoadCount_Lottery();
+        currentLottery += amount;
+        SaveCount_Lottery(currentLottery);
     }
 
     public void DecreaseCount_Lottery(int amount)
     {
-        int currentCoins = LoadCount_Lottery();
-        currentCoins = Mathf.Max(0, currentCoins - amount);
-        SaveCount_Lottery(currentCoins);
+        int currentLottery = LoadCount_Lottery();
+        currentLottery = Mathf.Max(0, currentLottery - amount);
+        SaveCount_Lottery(currentLottery);
     }
 
     /// <summary>
