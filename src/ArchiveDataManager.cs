@@ -451,7 +451,6 @@ public class ArchiveDataManager : PersistentSingleton<ArchiveDataManager>
     /// </summary>
     private void Initialize_LevelData(ArchiveData data)
     {
-        ArchiveData archiveData = data;
         List<Level> levels = new List<Level>();
         levels.Add(new Level("武都", new List<string> { "祁山", "武都_村落" }, new List<string>(), true, false, false));
         levels.Add(new Level("武都_村落", new List<string>(), new List<string> { "武都" }, false, false, false));
@@ -475,7 +474,7 @@ public class ArchiveDataManager : PersistentSingleton<ArchiveDataManager>
         // No next levels, so completing it unlocks nothing further.
         levels.Add(new Level("长安", new List<string>(), new List<string>(), false, false, false));
 
-        archiveData.levels = levels;
+        data.levels = levels;
     }
 
 
