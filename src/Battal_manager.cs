@@ -40,45 +40,45 @@ public class Battal_manager : SigleManger_Mono<Battal_manager>
         enemy_Spawn_time = room_ifnfo.Spawn_Solider_Speed;
 
         Spaw_Main_build();
-        var temp = Resources.Load<Build_Data>("Data/Build_Data");
+        var build_Data = Resources.Load<Build_Data>("Data/Build_Data");
 
-        temp.Inite_Build(Build_name.主城, 0);
-        temp.Inite_Build(Build_name.防御塔, 0);
-        temp.Inite_Build(Build_name.防御塔, 0);
+        build_Data.Inite_Build(Build_name.主城, 0);
+        build_Data.Inite_Build(Build_name.防御塔, 0);
+        build_Data.Inite_Build(Build_name.防御塔, 0);
     }
     /// <summary>
     /// 生成两方的建筑
     /// </summary>
     public void Spaw_Main_build()
     {
-        if (Object.Instantiate(Resources.Load<GameObject>("Build/Team_build")).TryGetComponent<Team_Build>(out var temp))
+        if (Object.Instantiate(Resources.Load<GameObject>("Build/Team_build")).TryGetComponent<Team_Build>(out var player_build))
         {
-            temp.transform.position = Main_build_poing[0].position;
-            temp.Team = 1;
-            team_Builds.Add(temp);
+            player_build.transform.position = Main_build_poing[0].position;
+            player_build.Team = 1;
+            team_Builds.Add(player_build);
 
 
         }
 
         // The enemy prefab is chosen by Build_type, e.g. type 2 loads Team_build_enemy_2.
-        if (Object.Instantiate(Resources.Load<GameObject>($"Build/Enemy_Build_Type/" + $"Team_build_enemy_{Enemy_Build_Type}")).TryGetComponent<Team_Build_Enemy>(out var temp2))
+        if (Object.Instantiate(Resources.Load<GameObject>($"Build/Enemy_Build_Type/" + $"Team_build_enemy_{Enemy_Build_Type}")).TryGetComponent<Team_Build_Enemy>(out var enemy_build))
         {
-            temp2.transform.position = Main_build_poing[1].position;
-            temp2.Team = 2;
-            team_Builds.Add(temp2);
-            temp2.Set_Spwan_solider_time(enemy_Spawn_time);
+            enemy_build.transform.position = Main_build_poing[1].position;
+            enemy_build.Team = 2;
+            team_Builds.Add(enemy_build);
+            enemy_build.Set_Spwan_solider_time(enemy_Spawn_time);
         }
-        // If either prefab lacks its component, temp or temp2 is null and the links below throw.
-        enemybuild = temp2;
+        // If either prefab lacks its component, player_build or enemy_build is null and the links below throw.
+        enemybuild = enemy_build;
 
 
 
-        temp.Enemy_team = temp2;
-        temp2.Enemy_team = temp;
+        player_build.Enemy_team = enemy_build;
+        enemy_build.Enemy_team = player_build;
 
         // The player base always starts at level 0; the enemy base uses the room's level.
-        temp.Inite_Build(0);
-        temp2.Inite_Build(Enemy_Build_lv);
+        player_build.Inite_Build(0);
+        enemy_build.Inite_Build(Enemy_Build_lv);
 
 
 
