@@ -160,7 +160,7 @@ public class CardInformationInterface : MonoBehaviour
         gengYv.text = card_info.string_GengYv.ToString();
         // Both sides are cast to float so the ratio is fractional: 30 of 120 gives 0.25 rather
         // than integer 0. A maxExperiencePoints of 0 gives infinity or NaN.
-        image_FillAmount.fillAmount = (float)card_info.experiencePoints / (float)card_info.maxExperiencePoints;
+        image_FillAmount.fillAmount = (float)card_info.experiencePoints / card_info.maxExperiencePoints;
         // At level 3 or above the max-level marker replaces the experience text; below it they
         // are turned back, so a panel reused for a lower-level card shows its experience.
         if (card_info.itemLevel >= 3)
@@ -192,7 +192,7 @@ public class CardInformationInterface : MonoBehaviour
         gengYv.text = card_info.string_GengYv.ToString();
         // Same ratio as the other card types, but the maximum comes from a second lookup of the
         // same name.
-        image_FillAmount.fillAmount = (float)card_info.experiencePoints / (float)ArchiveDataManager.Instance.GetItemAttributeByName(itemCardName).maxExperiencePoints;
+        image_FillAmount.fillAmount = (float)card_info.experiencePoints / ArchiveDataManager.Instance.GetItemAttributeByName(itemCardName).maxExperiencePoints;
 
         if (card_info.itemLevel >= 3)
         {
@@ -226,7 +226,7 @@ public class CardInformationInterface : MonoBehaviour
         attack_CD.text = card_info.attack_CD.ToString();
         attack_Damage.text = card_info.attck_Damage.ToString();
         gengYv.text = card_info.string_GengYv.ToString();
-        image_FillAmount.fillAmount = (float)card_info.experiencePoints / (float)card_info.maxExperiencePoints;
+        image_FillAmount.fillAmount = (float)card_info.experiencePoints / card_info.maxExperiencePoints;
 
         if (card_info.itemLevel >= 3)
         {

@@ -137,7 +137,7 @@ public class CardInformationInterface_MainMenu : MonoBehaviour
         gengYv.text = ArchiveDataManager.Instance.GetItemAttributeByName(itemCardName).string_GengYv.ToString();
         // Float division gives a fraction, e.g. 45 of 90 gives 0.5; zero maximum experience
         // produces infinity or NaN.
-        image_FillAmount.fillAmount = (float)ArchiveDataManager.Instance.GetItemAttributeByName(itemCardName).experiencePoints / (float)ArchiveDataManager.Instance.GetItemAttributeByName(itemCardName).maxExperiencePoints;
+        image_FillAmount.fillAmount = (float)ArchiveDataManager.Instance.GetItemAttributeByName(itemCardName).experiencePoints / ArchiveDataManager.Instance.GetItemAttributeByName(itemCardName).maxExperiencePoints;
 
     }
     void ActivateObject_Spell(string itemCardName)
@@ -154,7 +154,7 @@ public class CardInformationInterface_MainMenu : MonoBehaviour
         level_2.text = ArchiveDataManager.Instance.GetItemAttributeByName(itemCardName).itemLevel.ToString();
         
         gengYv.text = ArchiveDataManager.Instance.GetItemAttributeByName(itemCardName).string_GengYv.ToString();
-        image_FillAmount.fillAmount = (float)ArchiveDataManager.Instance.GetItemAttributeByName(itemCardName).experiencePoints / (float)ArchiveDataManager.Instance.GetItemAttributeByName(itemCardName).maxExperiencePoints;
+        image_FillAmount.fillAmount = (float)ArchiveDataManager.Instance.GetItemAttributeByName(itemCardName).experiencePoints / ArchiveDataManager.Instance.GetItemAttributeByName(itemCardName).maxExperiencePoints;
 
     }
     void ActivateObject_Building(string itemCardName)
@@ -171,7 +171,7 @@ public class CardInformationInterface_MainMenu : MonoBehaviour
         level_2.text = ArchiveDataManager.Instance.GetItemAttributeByName(itemCardName).itemLevel.ToString();
         cost_2.text = ArchiveDataManager.Instance.GetItemAttributeByName(itemCardName).cost.ToString();
         gengYv.text = ArchiveDataManager.Instance.GetItemAttributeByName(itemCardName).string_GengYv.ToString();
-        image_FillAmount.fillAmount = (float)ArchiveDataManager.Instance.GetItemAttributeByName(itemCardName).experiencePoints / (float)ArchiveDataManager.Instance.GetItemAttributeByName(itemCardName).maxExperiencePoints;
+        image_FillAmount.fillAmount = (float)ArchiveDataManager.Instance.GetItemAttributeByName(itemCardName).experiencePoints / ArchiveDataManager.Instance.GetItemAttributeByName(itemCardName).maxExperiencePoints;
 
     }
 }
