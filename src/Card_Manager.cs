@@ -44,7 +44,7 @@ public class Card_Manager : SigleManger_Mono<Card_Manager>
                     // 0 and level 5 gives 2, while the card itself keeps the raw level.
                     Solider_data.Inite_Character(name,Mathf.Clamp( item.Level-1,0,2));
                     cardname = "Card_Soilder";
-                    Card_Solider card = Instantiate((Card_Solider)Resources.Load<Card_Solider>(loadpath + cardname));
+                    Card_Solider card = Instantiate(Resources.Load<Card_Solider>(loadpath + cardname));
                     // Find returns null when no data entry has this name, and the card is then
                     // initialised with null data.
                     card.Inite_Card_Character(Solider_data.charater_Data_list.Find(i=>i.name == name),item.Level,item.Rarity,item.ImageID);
@@ -59,7 +59,7 @@ public class Card_Manager : SigleManger_Mono<Card_Manager>
                     Skill_name skill_name = (Skill_name)System.Enum.Parse(typeof(Skill_name), item.Name);
                     Skill_data.Inte_skill(skill_name,Mathf.Clamp( item.Level - 1, 0, 2));
                     cardname = "Card_Skill";
-                    Card_Skill card_1 = Instantiate((Card_Skill)Resources.Load<Card_Skill>(loadpath + cardname));
+                    Card_Skill card_1 = Instantiate(Resources.Load<Card_Skill>(loadpath + cardname));
                     card_1.Inite_Card_Skill(Skill_data.skill_Item_Datas.Find(i => i.Skill_name == skill_name), item.Level, item.Rarity, item.ImageID);
                     
                     card_1.transform.parent = Card_Slot.transform;
@@ -70,7 +70,7 @@ public class Card_Manager : SigleManger_Mono<Card_Manager>
                     Build_name build_name = (Build_name)System.Enum.Parse(typeof(Build_name), item.Name);
                     Build_Data.Inite_Build(build_name, Mathf.Clamp(item.Level - 1, 0, 2));
                     cardname = "Card_Build";
-                    Card_Build card_2 = Instantiate((Card_Build)Resources.Load<Card_Build>(loadpath + cardname));                
+                    Card_Build card_2 = Instantiate(Resources.Load<Card_Build>(loadpath + cardname));                
                     card_2.Inite_Card_Build(Build_Data.build_data_list.Find(i => i.build_name == build_name), item.Level, item.Rarity, item.ImageID);               
                     
                     card_2.transform.parent = Card_Slot.transform;
@@ -108,7 +108,7 @@ public class Card_Manager : SigleManger_Mono<Card_Manager>
             case Card_Type.Solider:
                 cardname = "Card_Soilder";
                 Character_Name name = (Character_Name)System.Enum.Parse(typeof(Character_Name), Card_name);
-                Card_Solider card = Instantiate((Card_Solider)Resources.Load<Card_Solider>(loadpath + cardname));
+                Card_Solider card = Instantiate(Resources.Load<Card_Solider>(loadpath + cardname));
                 // As in Inite_self, the data is first set up for lv.
                 Solider_data.Inite_Character(name,Mathf.Clamp(lv-1,0,2));
                 card.Inite_Card_Character(Solider_data.charater_Data_list.Find(i=> i.name == name),lv,ItemRarity.Elite,-1);
@@ -120,7 +120,7 @@ public class Card_Manager : SigleManger_Mono<Card_Manager>
                 cardname = "Card_Skill";
                 Skill_name skill_name = (Skill_name)System.Enum.Parse(typeof(Skill_name), Card_name);
                 Skill_data.Inte_skill(skill_name,Mathf.Clamp(lv-1,0,2));
-                Card_Skill card_2 = Instantiate((Card_Skill)Resources.Load<Card_Skill>(loadpath + cardname));
+                Card_Skill card_2 = Instantiate(Resources.Load<Card_Skill>(loadpath + cardname));
                 card_2.Inite_Card_Skill(Skill_data.skill_Item_Datas.Find(i=>i.Skill_name == skill_name),lv,ItemRarity.Elite,-1);
                 card_2.transform.parent = Card_Slot.transform;
                 card_2.transform.localScale = Vector3.one;
@@ -130,7 +130,7 @@ public class Card_Manager : SigleManger_Mono<Card_Manager>
                 cardname = "Card_Build";
                 Build_name build_name = (Build_name)System.Enum.Parse(typeof(Build_name), Card_name);
                 Build_Data.Inite_Build(build_name,Mathf.Clamp(lv-1,0,2));
-                Card_Build card_3 = Instantiate((Card_Build)Resources.Load<Card_Build>(loadpath + cardname));
+                Card_Build card_3 = Instantiate(Resources.Load<Card_Build>(loadpath + cardname));
                 card_3.Inite_Card_Build(Build_Data.build_data_list.Find(i => i.build_name == build_name), lv, ItemRarity.Elite, -1);
                 card_3.transform.parent = Card_Slot.transform;
                 card_3.transform.localScale = Vector3.one;
