@@ -80,7 +80,6 @@ public class Card_Manager : SigleManger_Mono<Card_Manager>
                     break;
                 // Unknown item types add no card and are skipped silently.
                 default:
-                    cardname = "";
                     break;
            
             }
@@ -88,7 +87,6 @@ public class Card_Manager : SigleManger_Mono<Card_Manager>
         // Assumes a Commander_Data asset exists at this Resources path; a missing asset gives a
         // null reference here.
         var commander_cardlist = Resources.Load<Commander_Data>("Data/Commander_Data").cmd_Card_Data_List;
-        cardname = "Card_Commander";
         // If no commander entry matches cmd_name, Find passes null to the panel.
         SigleManger_Mono<Commander_Panel>.Instance.inite_Commander_Card(cmd_name, commander_cardlist.Find(i => i.Name == cmd_name));
       
@@ -137,7 +135,6 @@ public class Card_Manager : SigleManger_Mono<Card_Manager>
                 Card_list.Add(card_3);
                 return;
             default:
-                cardname = "";
                 break;
 
         }
