@@ -59,23 +59,23 @@ public class Card_Manager : SigleManger_Mono<Card_Manager>
                     Skill_name skill_name = (Skill_name)System.Enum.Parse(typeof(Skill_name), item.Name);
                     Skill_data.Inte_skill(skill_name,Mathf.Clamp( item.Level - 1, 0, 2));
                     cardname = "Card_Skill";
-                    Card_Skill card_1 = Instantiate(Resources.Load<Card_Skill>(loadpath + cardname));
-                    card_1.Inite_Card_Skill(Skill_data.skill_Item_Datas.Find(i => i.Skill_name == skill_name), item.Level, item.Rarity, item.ImageID);
+                    Card_Skill skill_card = Instantiate(Resources.Load<Card_Skill>(loadpath + cardname));
+                    skill_card.Inite_Card_Skill(Skill_data.skill_Item_Datas.Find(i => i.Skill_name == skill_name), item.Level, item.Rarity, item.ImageID);
                     
-                    card_1.transform.parent = Card_Slot.transform;
-                    card_1.transform.localScale = Vector3.one;
-                    Card_list.Add(card_1);
+                    skill_card.transform.parent = Card_Slot.transform;
+                    skill_card.transform.localScale = Vector3.one;
+                    Card_list.Add(skill_card);
                     break;
                 case ItemType.Building:
                     Build_name build_name = (Build_name)System.Enum.Parse(typeof(Build_name), item.Name);
                     Build_Data.Inite_Build(build_name, Mathf.Clamp(item.Level - 1, 0, 2));
                     cardname = "Card_Build";
-                    Card_Build card_2 = Instantiate(Resources.Load<Card_Build>(loadpath + cardname));                
-                    card_2.Inite_Card_Build(Build_Data.build_data_list.Find(i => i.build_name == build_name), item.Level, item.Rarity, item.ImageID);               
+                    Card_Build build_card = Instantiate(Resources.Load<Card_Build>(loadpath + cardname));                
+                    build_card.Inite_Card_Build(Build_Data.build_data_list.Find(i => i.build_name == build_name), item.Level, item.Rarity, item.ImageID);               
                     
-                    card_2.transform.parent = Card_Slot.transform;
-                    card_2.transform.localScale = Vector3.one;
-                    Card_list.Add(card_2);
+                    build_card.transform.parent = Card_Slot.transform;
+                    build_card.transform.localScale = Vector3.one;
+                    Card_list.Add(build_card);
 
                     break;
                 // Unknown item types add no card and are skipped silently.
@@ -118,21 +118,21 @@ public class Card_Manager : SigleManger_Mono<Card_Manager>
                 cardname = "Card_Skill";
                 Skill_name skill_name = (Skill_name)System.Enum.Parse(typeof(Skill_name), Card_name);
                 Skill_data.Inte_skill(skill_name,Mathf.Clamp(lv-1,0,2));
-                Card_Skill card_2 = Instantiate(Resources.Load<Card_Skill>(loadpath + cardname));
-                card_2.Inite_Card_Skill(Skill_data.skill_Item_Datas.Find(i=>i.Skill_name == skill_name),lv,ItemRarity.Elite,-1);
-                card_2.transform.parent = Card_Slot.transform;
-                card_2.transform.localScale = Vector3.one;
-                Card_list.Add(card_2);
+                Card_Skill skill_card = Instantiate(Resources.Load<Card_Skill>(loadpath + cardname));
+                skill_card.Inite_Card_Skill(Skill_data.skill_Item_Datas.Find(i=>i.Skill_name == skill_name),lv,ItemRarity.Elite,-1);
+                skill_card.transform.parent = Card_Slot.transform;
+                skill_card.transform.localScale = Vector3.one;
+                Card_list.Add(skill_card);
                 return;
             case Card_Type.Build:
                 cardname = "Card_Build";
                 Build_name build_name = (Build_name)System.Enum.Parse(typeof(Build_name), Card_name);
                 Build_Data.Inite_Build(build_name,Mathf.Clamp(lv-1,0,2));
-                Card_Build card_3 = Instantiate(Resources.Load<Card_Build>(loadpath + cardname));
-                card_3.Inite_Card_Build(Build_Data.build_data_list.Find(i => i.build_name == build_name), lv, ItemRarity.Elite, -1);
-                card_3.transform.parent = Card_Slot.transform;
-                card_3.transform.localScale = Vector3.one;
-                Card_list.Add(card_3);
+                Card_Build build_card = Instantiate(Resources.Load<Card_Build>(loadpath + cardname));
+                build_card.Inite_Card_Build(Build_Data.build_data_list.Find(i => i.build_name == build_name), lv, ItemRarity.Elite, -1);
+                build_card.transform.parent = Card_Slot.transform;
+                build_card.transform.localScale = Vector3.one;
+                Card_list.Add(build_card);
                 return;
             default:
                 break;
