@@ -14,7 +14,7 @@ public class Card_View_panel : MonoBehaviour
     //遍历抽取出的卡牌列表，实例化物体背景图片和经验升级
     public void Show_Cards()
     {
-        List<ItemAttribute> list = new List<ItemAttribute>();
+        List<ItemAttribute> list;
 
         list = PersistentSingleton<ArchiveDataManager>.Instance.GetData_ItemAttributeList().FindAll(i => i.itemLevel > 0);//筛选等级大于0的ItemAttribute
 
