@@ -191,11 +191,11 @@ public class Character_LinDaiYu : Character_Base
             {
                 if (Vector2.Dot((Vector2)(Quaternion.Euler(Vector3.forward * 90) * Direct), hit_dir) > 0)
                 {
-                    hit_dir += (Vector3)(Quaternion.Euler(Vector3.forward * 90) * Direct);
+                    hit_dir += Quaternion.Euler(Vector3.forward * 90) * Direct;
                 }
                 else
                 {
-                    hit_dir += (Vector3)(Quaternion.Euler(Vector3.forward * -90) * Direct);
+                    hit_dir += Quaternion.Euler(Vector3.forward * -90) * Direct;
 
                 }
             }
