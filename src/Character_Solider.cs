@@ -127,9 +127,9 @@ public class Character_Solider : Character_Base
     {
 
         Attack_last_time = Time.time;
-        Bullet newarrow = SigleManger<PoolManager>.instatnce.Spwan_Bullet(bullet, bullet.gameObject.name);
+        Bullet newbullet = SigleManger<PoolManager>.instatnce.Spwan_Bullet(bullet, bullet.gameObject.name);
         Vector2 dir = (Target - (Vector2)shoot_pos.position).normalized;
-        newarrow.Inite_Bullet_direct(dir,this, Data.Get_Final().Attack_Value.Value,shoot_pos.position,null);
+        newbullet.Inite_Bullet_direct(dir,this, Data.Get_Final().Attack_Value.Value,shoot_pos.position,null);
         // Clearing target_active after a shot makes the following attack end re-evaluate the
         // target.
         target_active = false;
