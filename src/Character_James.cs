@@ -16,10 +16,10 @@ public class Character_James : Character_Base
         Attack_last_time = Time.time;
         // Only the first collider found inside attack_size around Target is hit; others in range
         // are ignored.
-        Collider2D action = Physics2D.OverlapCircle(Target, attack_size, LayerMask.GetMask("Team_" + Enemy_team.ToString()));
-        if (action != null)
+        Collider2D target = Physics2D.OverlapCircle(Target, attack_size, LayerMask.GetMask("Team_" + Enemy_team.ToString()));
+        if (target != null)
         {
-            if (action.TryGetComponent<Health>(out Health health))
+            if (target.TryGetComponent<Health>(out Health health))
             {
                 // Impact_object keeps the last owner hit, so a later hit with no owner still
                 // knocks back the previous one.
