@@ -21,9 +21,9 @@ public class Character_Main_Build : Enemy_Build_Base
         // The guard makes the loop a no-op on an empty list, but it still throws if anim is null.
         if (anim.Count > 0)
         {
-            foreach (var a in anim)
+            foreach (var animator in anim)
             {
-                a.ChangeState(CharacterState.Idle);
+                animator.ChangeState(CharacterState.Idle);
             }
         }
     }
