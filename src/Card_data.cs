@@ -18,7 +18,7 @@ public enum Data_LV
     较高,
     高,
 }
-public enum Data_lv_2
+public enum Data_lv_speed
 {
     慢,
     较慢,

@@ -239,9 +239,9 @@ public class Data_Lv_height
 public class Data_Lv_fast
 {
     public float Value;
-    public Data_lv_2 Cur_Data_Lv;
+    public Data_lv_speed Cur_Data_Lv;
       public Data_Lv_fast(){}
-    public Data_Lv_fast(float value,Data_lv_2 cur_data_lv)
+    public Data_Lv_fast(float value,Data_lv_speed cur_data_lv)
     {
         this.Value = value;
         this.Cur_Data_Lv = cur_data_lv;
@@ -257,7 +257,7 @@ public class Data_Lv_fast
         int index = (int)Cur_Data_Lv;
         if (value > 0) { index = add_lv(value); }
         if (value < 0) { index = Reduce_lv(value*(-1)); }
-        Cur_Data_Lv = (Data_lv_2)index;
+        Cur_Data_Lv = (Data_lv_speed)index;
      
         switch (type)
         {
