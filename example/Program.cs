@@ -30,7 +30,7 @@ public static class Program
         return 0;
     }
 
-    /// <summary>Runs one command line of DESIGN.md's table.</summary>
+    /// <summary>Runs one command line of README.md's command table.</summary>
     public static void Run(string line)
     {
         string[] p = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
@@ -72,7 +72,7 @@ public static class Program
     }
 
     /// <summary>The button, unless a shown image drawn after it lies over it. Unity's pointer finds a button by its own
-    /// image, and a later sibling's image at that place first; a button built without an image is reached as before.</summary>
+    /// image, and a later sibling's image at that place first; a button built without an image is always reached.</summary>
     static UnityEngine.UI.Button Clickable(UnityEngine.UI.Button b)
     {
         var t = b.transform;
