@@ -507,7 +507,7 @@ public static class BattleScene
         var cmdPanel = CommanderPanel(bottom.transform);
 
         // The aim line that a dragged card draws.
-        var line = LineManager(root, bottom);
+        LineManager(root, bottom);
 
         // The pause button and the panels.
         var panels = Add<Panel_manager>("Panel_manager", canvas);
