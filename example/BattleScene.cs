@@ -329,7 +329,7 @@ public static class BattleScene
 
         var hall = Building<Character_Main_Build>(go.transform, "Hall", Build_name.主城, Vector2.zero, 0.8f);
         hall.Arrow_Count = 3;
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < hall.Arrow_Count; i++)
         {
             var p = Obj("shoot_pos_" + i, hall.transform).transform;
             p.localPosition = new Vector3(-0.4f + 0.4f * i, 0.8f, 0);
