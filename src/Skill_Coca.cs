@@ -56,7 +56,7 @@ public class Skill_Coca : Skill_Base
     /// 技能物品飞行-二阶贝塞尔曲线 （飞行开始位置，飞行向量，飞行结束位置）
     /// </summary>
     /// <returns></returns>
-    public IEnumerator  Shoot_Item(Vector2 target_pos,Vector2 orign_pos)
+    public IEnumerator  Shoot_Item(Vector2 orign_pos,Vector2 target_pos)
     {
         // Refills an empty pool with the prefab itself, so the next Instantiate clones the prefab
         // rather than a pooled copy.
@@ -79,8 +79,8 @@ public class Skill_Coca : Skill_Base
         Vector2 endpoint;
         while (besizer > 0 )
         {
-            startpoint = (1 - besizer) * orign_pos;
-            endpoint = besizer * target_pos;
+            endpoint = (1 - besizer) * target_pos;
+            startpoint = besizer * orign_pos;
 
             newItem.transform.position = (startpoint + endpoint);
             // Grows during the first half of the flight and shrinks in the second, so the scale
@@ -113,7 +113,7 @@ public class Skill_Coca : Skill_Base
         while (Skill_Duration > 0)
         {
             //规定为0.5秒恢复一次
-            Skill_Action(orign_pos); 
+            Skill_Action(target_pos); 
             yield return new WaitForSeconds(0.5f);
             Skill_Duration -= 0.5f;
         }

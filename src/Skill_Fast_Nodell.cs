@@ -35,7 +35,7 @@ public class  Skill_Fast_Nodell : Skill_Base
     /// 技能物品飞行-二阶贝塞尔曲线 （飞行开始位置，飞行向量，飞行结束位置）
     /// </summary>
     /// <returns></returns>
-    public IEnumerator  Shoot_Item(Vector2 target_pos,Vector2 orign_pos)
+    public IEnumerator  Shoot_Item(Vector2 orign_pos,Vector2 target_pos)
     {
         //生成药物
         Coco_Prefab newItem = GameObject.Instantiate(Skill_Item_Prefab);
@@ -49,8 +49,8 @@ public class  Skill_Fast_Nodell : Skill_Base
         Vector2 endpoint;
         while (besizer > 0 )
         {
-            startpoint = (1 - besizer) * orign_pos;
-            endpoint = besizer * target_pos;
+            endpoint = (1 - besizer) * target_pos;
+            startpoint = besizer * orign_pos;
 
             newItem.transform.position = (startpoint + endpoint);
             if(besizer > 0.5f)

@@ -22,11 +22,10 @@ public class Skill_chiken_meter : Skill_Base
     public override void Release_SKill(Vector2 place_pos,Card_Base owner)
     {
         base.Release_SKill(place_pos, owner);
-        // Card screen position plus offset turned into world space becomes the flight's end point.
-        // Shoot_Item takes it as target_pos, and place_pos as orign_pos.
+        // Card screen position plus offset turned into world space becomes the flight's start point.
         StartCoroutine(Shoot_Item(Camera.main.ScreenToWorldPoint((Vector2)owner.card.transform.position+owner.card.Card_offset), place_pos));
     }
-    public IEnumerator Shoot_Item(Vector2 target_pos,Vector2 orign_pos)
+    public IEnumerator Shoot_Item(Vector2 orign_pos,Vector2 target_pos)
     {
         // Reads Count before the null check, so a null queue throws rather than being caught by
         // it.
@@ -40,14 +39,14 @@ public class Skill_chiken_meter : Skill_Base
         newItem.gameObject.SetActive(true);
         newItem.transform.localScale = Vector3.one;
         float besizer = 1;
-        // besizer falls from 1 to 0, so the item travels from target_pos to orign_pos, the point
+        // besizer falls from 1 to 0, so the item travels from orign_pos to target_pos, the point
         // where the skill was placed.
         Vector2 point1;
         Vector2 point2;
         while (besizer>0)
         {
-            point1 = (1 - besizer) * orign_pos;
-            point2 = besizer * target_pos;
+            point1 = (1 - besizer) * target_pos;
+            point2 = besizer * orign_pos;
             newItem.transform.position = point1 + point2;
             // Grows during the first half of the flight and shrinks during the second.
             if (besizer>0.5f)
@@ -69,7 +68,7 @@ public class Skill_chiken_meter : Skill_Base
         for(float Skill_Duration=skil_duration;Skill_Duration>0;Skill_Duration-=0.5f)
         {
             // Pulses hit around the placed point, where the item lands.
-            Skill_Action(orign_pos);
+            Skill_Action(target_pos);
             yield return new WaitForSeconds(0.5f);
         }
         newItem.Pause_coco();
